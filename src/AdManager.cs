@@ -19,6 +19,9 @@ public class AdManager : MonoBehaviour {
         BOTTOM,
         MAX,
     }
+    public enum ICON_AD_POS { RIGHT_BOTTOM, RIGHT_BOTTOM2, MAX }
+    public enum iMOBILE_SPOT { RESULT }
+    public enum ICON_AD_INDEX { START_UP }
 
     private bool mMovieAdShowFlg;
     private MOVIE_AD_TYPE mMovieAdShowNo;

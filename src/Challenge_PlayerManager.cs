@@ -477,7 +477,7 @@ public class Challenge_PlayerManager : SingletonCustom<Challenge_PlayerManager> 
 	IEnumerator ShotEraser(){
 		if( mSkillUsingFlg ){
 			mCutInPlayFlg = true;
-			SingletonCustom<SkillCutInManager>.Instance.PlayCutInChallenge( Challenge_Data.mChallengeData[ Scene_Challenge.GetSelectChallengeNo() ].mUseEraserNo, 0 );
+			SingletonCustom<SkillCutInManager>.Instance.PlayCutInChallenge( Challenge_Data.mChallengeData[ Scene_Challenge.GetSelectChallengeNo() ].mUseEraserNo, 0, false );
 			yield return new WaitForSeconds( 2.0f );
 			mCutInPlayFlg = false;
 		} // if

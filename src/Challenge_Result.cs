@@ -288,7 +288,7 @@ public class Challenge_Result : MonoBehaviour {
 		//スポット広告表示
 		if(gameObject.activeSelf){
 			AdManager.Instance.iMobileSetPercentage(10);							//課金因子設定
-			AdManager.Instance.ShowiMobileSpotIn(AdManager.iMOBILE_SPOT.RESULT);	//リザルトスポット
+			AdManager.Instance.ShowiMobileSpotIn((int)AdManager.iMOBILE_SPOT.RESULT);	//リザルトスポット
 		}
 	}
 }

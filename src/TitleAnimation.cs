@@ -275,7 +275,7 @@ public class TitleAnimation : StateBaseClass
 		// The popup shows only on the first entry; a re-entry through ChangeNormalState skips it.
 		if (!mStartFlg)
 		{
-			AdManager.Instance.ShowiMobileTextPopUp(AdManager.ICON_AD_INDEX.START_UP);
+			AdManager.Instance.ShowiMobileTextPopUp((int)AdManager.ICON_AD_INDEX.START_UP);
 		}
 		mStartFlg = true;
 		

@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 
-public class GachaManagerScript : MonoBehaviour
+public class Scene_Gacha : MonoBehaviour
 {
 
     //ポイント関連

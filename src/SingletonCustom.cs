@@ -1,0 +1,31 @@
+using UnityEngine;
+
+/// <summary>
+/// シングルトンの基底クラス.
+/// The live instance of T: a scene object of T takes the place when it awakes; otherwise the first
+/// live one found, or a new object named after T when there is none.
+/// </summary>
+public class SingletonCustom<T> : MonoBehaviour where T : MonoBehaviour
+{
+	private static T mInstance;
+
+	public static T Instance
+	{
+		get {
+			// A destroyed instance equals null, so the next live one is looked for.
+			if( mInstance == null ){
+				mInstance = (T)FindObjectOfType( typeof( T ) );
+				if( mInstance == null ){
+					mInstance = new GameObject( typeof( T ).Name ).AddComponent<T>();
+				}
+			}
+			return mInstance;
+		}
+	}
+
+	// Subclasses that declare their own Awake hide this one; Instance then finds them.
+	private void Awake()
+	{
+		mInstance = this as T;
+	}
+}

@@ -1,0 +1,99 @@
+// Stands in for the Unity engine: assets. Resources.Load(name) gives a prefab (an object outside the
+// scene, never updated) carrying the MonoBehaviour whose class has that name, its references filled
+// with placeholders; a blank prefab where no class has the name. Materials, textures and sprites are
+// blank; Texture2D encodes to small header-plus-zeros byte arrays (no image library).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public static class Resources
+	{
+		static readonly Dictionary<string, Object> sCache = new Dictionary<string, Object>();
+		static Dictionary<string, Type> sTypes;
+		static int sAssemblies;
+
+		internal static void Reset() { sCache.Clear(); }
+
+		public static Object Load(string path)
+		{
+			if (sCache.TryGetValue(path, out var o)) return o;
+			string name = path.Substring(path.LastIndexOf('/') + 1);
+			var type = FindType(name);
+			GameObject go;
+			Engine.sBuildingPrefab = true;
+			try
+			{
+				go = new GameObject(name, false) { mMade = 1 };
+				if (type != null) go.AddComponent(type);
+			}
+			finally { Engine.sBuildingPrefab = false; }
+			return sCache[path] = go;
+		}
+		public static T Load<T>(string path) where T : Object { var go = (GameObject)Load(path); return typeof(T) == typeof(GameObject) ? go as T : go.GetComponent<T>(); }
+		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
+
+		static Type FindType(string name)
+		{
+			int loaded = AppDomain.CurrentDomain.GetAssemblies().Length;
+			if (sTypes == null || loaded != sAssemblies)
+			{
+				sAssemblies = loaded;
+				sTypes = new Dictionary<string, Type>();
+				foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
+				{
+					Type[] types;
+					try { types = asm.GetTypes(); } catch (System.Reflection.ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
+					foreach (var t in types)
+						if (typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract && !t.IsGenericTypeDefinition && !sTypes.ContainsKey(t.Name)) sTypes[t.Name] = t;
+				}
+			}
+			return sTypes.TryGetValue(name, out var type) ? type : null;
+		}
+	}
+
+	public class Material : Object
+	{
+		readonly Dictionary<string, object> mValues = new Dictionary<string, object>();
+		public Material() { }
+		public Material(Material source) { if (source != null) { name = source.name; renderQueue = source.renderQueue; color = source.color; } }
+		public int renderQueue { get; set; } = 2000;
+		public Color color { get; set; } = Color.white;
+		public Texture mainTexture { get; set; }
+		public void SetMatrix(string key, Matrix4x4 value) { mValues[key] = value; }
+		public void SetVector(string key, Vector4 value) { mValues[key] = value; }
+		public void SetColor(string key, Color value) { mValues[key] = value; }
+		public void SetFloat(string key, float value) { mValues[key] = value; }
+		public Color GetColor(string key) { return mValues.TryGetValue(key, out var v) && v is Color c ? c : Color.white; }
+		public float GetFloat(string key) { return mValues.TryGetValue(key, out var v) && v is float f ? f : 0f; }
+	}
+
+	public class Texture : Object
+	{
+		public virtual int width { get; set; } = 4;
+		public virtual int height { get; set; } = 4;
+	}
+
+	public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+
+	public class Texture2D : Texture
+	{
+		public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, false) { }
+		public Texture2D(int width, int height, TextureFormat format, bool mipmap) { this.width = width; this.height = height; this.format = format; }
+		public TextureFormat format { get; }
+		public void ReadPixels(Rect source, int destX, int destY) { }
+		public void Apply() { }
+		public Color GetPixel(int x, int y) { return Color.black; }
+		public void SetPixel(int x, int y, Color c) { }
+		public bool LoadImage(byte[] data) { return true; }
+		public byte[] EncodeToPNG() { return Blank(new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A }); }
+		public byte[] EncodeToJPG() { return Blank(new byte[] { 0xFF, 0xD8, 0xFF, 0xE0 }); }
+		public byte[] EncodeToJPG(int quality) { return EncodeToJPG(); }
+		static byte[] Blank(byte[] header) { var b = new byte[64]; header.CopyTo(b, 0); return b; }
+	}
+
+	public class Sprite : Object { }
+	public class Shader : Object { public static Shader Find(string name) { return new Shader { name = name }; } }
+	public class Mesh : Object { }
+}

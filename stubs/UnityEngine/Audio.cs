@@ -1,0 +1,44 @@
+// Stands in for the Unity engine: audio. Nothing is heard; an AudioSource is "playing" while a looping
+// clip plays, or until a non-looping clip's length (blank clips: 1 s) has passed.
+namespace UnityEngine
+{
+	public class AudioClip : Object
+	{
+		public float length { get; set; } = 1f;
+	}
+
+	public class AudioSource : Behaviour
+	{
+		float mEnd, mStart;
+		bool mPlaying;
+
+		public AudioClip clip { get; set; }
+		public bool loop { get; set; }
+		public float volume { get; set; } = 1f;
+		public float pitch { get; set; } = 1f;
+		public bool mute { get; set; }
+		public bool playOnAwake { get; set; }
+		public float time { get { return mPlaying ? Time.time - mStart : 0f; } set { } }
+		public bool isPlaying { get { return mPlaying && !mDestroyed && (loop || Time.time < mEnd); } }
+
+		internal override void Alive() { if (playOnAwake && clip != null) Play(); }
+		public void Play() { PlayDelayed(0f); }
+		public void PlayDelayed(float delay)
+		{
+			if (clip == null) return;
+			mPlaying = true;
+			mStart = Time.time + delay;
+			mEnd = mStart + clip.length / (pitch <= 0f ? 1f : pitch);
+		}
+		public void Stop() { mPlaying = false; }
+		public void Pause() { mPlaying = false; }
+		public void PlayOneShot(AudioClip clip) { }
+		public void PlayOneShot(AudioClip clip, float volumeScale) { }
+	}
+
+	public class AudioListener : Behaviour
+	{
+		public static float volume { get; set; } = 1f;
+		public static bool pause { get; set; }
+	}
+}

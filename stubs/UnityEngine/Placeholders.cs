@@ -1,0 +1,187 @@
+// Stands in for the Unity engine: what a scene or prefab would have filled in. When the stand-in
+// brings a component to life (a loaded prefab, AddComponent, the Player's first scene), each
+// serialized reference (public or [SerializeField] instance field) that is still null gets a blank
+// placeholder. The rule:
+// - GameObject field: a blank child object named after the field; Transform field: that child's
+//   transform; a field of a concrete component type: a child named after the field carrying a new
+//   component of that type, itself filled by this rule. Abstract types and interfaces stay null.
+// - Asset fields (Material, Texture, Sprite, AudioClip, Mesh, Shader): a blank asset, no child.
+// - Arrays: a null array becomes ArrayLength elements (null elements of an array that the code
+//   made are filled, its length kept); a null List<T> gets one element (code grows lists from
+//   element 0). Elements hang under one holder child named after the field.
+// - Names: a placeholder is named after its field, less an "m" or "_" prefix, followed by its index
+//   (0 for a single field): mButton[3] -> "Button3" (under holder "mButton"), mLoadingManager ->
+//   "LoadingManager0". So "ButtonN" names and a name's last digit give the element's index.
+// - [Serializable] classes and structs (and arrays of them) are made and their fields filled the
+//   same way, under a holder child named after the field (per element: the index).
+// - Prefab fields: a field whose name contains "pref" (any case: mPlayerPref, itemPrefab) holds an
+//   asset, not a scene object: its placeholder is a prefab outside the scene (as Resources.Load
+//   gives), never updated; Instantiate makes live copies of it.
+// - Bound: a component type already being filled on the path from the root is not filled again,
+//   and nothing deeper than MaxDepth components is filled (placeholders still made, left blank).
+// - Asked for what it lacks, a placeholder answers as an authored prefab would: Transform.Find by a
+//   name it has no child of makes a blank child of that name, and GetComponent<T> on such a found
+//   child adds a T (filled by this rule). Objects that the code made never do this.
+// Value fields keep what the code gives them.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+	internal static class Placeholders
+	{
+		public const int ArrayLength = 10;
+		public const int MaxDepth = 6;
+		const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+		static readonly Dictionary<Type, List<FieldInfo>> sFields = new Dictionary<Type, List<FieldInfo>>();
+		static readonly List<Type> sPath = new List<Type>();
+
+		internal static void Fill(Component c)
+		{
+			if (c is Transform || Fields(c.GetType()).Count == 0) return;
+			sPath.Clear();
+			FillComponent(c, 0);
+		}
+
+		static void FillComponent(Component c, int depth)
+		{
+			var type = c.GetType();
+			if (depth > MaxDepth || sPath.Contains(type)) return;
+			sPath.Add(type);
+			FillFields(c, type, c.gameObject, depth);
+			sPath.RemoveAt(sPath.Count - 1);
+		}
+
+		static void FillFields(object target, Type type, GameObject owner, int depth)
+		{
+			foreach (var f in Fields(type))
+			{
+				var cur = f.GetValue(target);
+				if (cur is Object o && !Object.IsNull(o)) continue;
+				if (cur != null && !(cur is Object) && !f.FieldType.IsArray && !IsSerializable(f.FieldType)) continue;
+				bool prefab = f.Name.IndexOf("pref", StringComparison.OrdinalIgnoreCase) >= 0;
+				var v = Make(f.FieldType, cur, f.Name, prefab ? null : owner, depth);
+				if (v != null) f.SetValue(target, v);
+			}
+		}
+
+		// A value for element `index` of field `field` (a slot of `type` holding `cur`), hung under
+		// `owner` (null: a prefab); null: leave the slot as it is.
+		static object Make(Type type, object cur, string field, GameObject owner, int depth, int index = 0)
+		{
+			string name = Name(field, index);
+			if (type == typeof(GameObject)) return Child(owner, name).gameObject;
+			if (type == typeof(Transform)) return Child(owner, name);
+			if (typeof(Component).IsAssignableFrom(type))
+			{
+				if (!Makeable(type)) return null;
+				var go = Child(owner, name).gameObject;
+				var c = go.Own(type) ?? Attach(go, type);
+				FillComponent(c, depth + 1);
+				return c;
+			}
+			if (typeof(Object).IsAssignableFrom(type)) return Makeable(type) ? Activator.CreateInstance(type) : null;
+			if (type.IsArray && type.GetArrayRank() == 1 && Wanted(type.GetElementType()))
+			{
+				var et = type.GetElementType();
+				var arr = cur as Array ?? Array.CreateInstance(et, ArrayLength);
+				var holder = Child(owner, field).gameObject;
+				for (int i = 0; i < arr.Length; i++)
+				{
+					var e = arr.GetValue(i);
+					if (e is Object eo && !Object.IsNull(eo)) continue;
+					if (e != null && !(e is Object) && !et.IsValueType) continue;
+					var v = Make(et, e, field, holder, depth, i);
+					if (v != null) arr.SetValue(v, i);
+				}
+				return arr;
+			}
+			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) && Wanted(type.GetGenericArguments()[0]))
+			{
+				if (cur != null) return null;
+				var list = (IList)Activator.CreateInstance(type);
+				var v = Make(type.GetGenericArguments()[0], null, field, Child(owner, field).gameObject, depth);
+				if (v != null) list.Add(v);
+				return list;
+			}
+			if (IsSerializable(type))
+			{
+				var obj = cur ?? Activator.CreateInstance(type);
+				if (Fields(type).Count > 0 && depth < MaxDepth) FillFields(obj, type, Child(owner, name).gameObject, depth + 1);
+				return obj;
+			}
+			return null;
+		}
+
+		static string Name(string field, int index)
+		{
+			if (field.Length > 1 && (field[0] == '_' || field[0] == 'm' && char.IsUpper(field[1]))) field = field.Substring(1);
+			return field + index;
+		}
+
+		static Transform Child(GameObject owner, string name)
+		{
+			if (owner == null) return new GameObject(name, false) { mMade = 1 }.transform;   // a prefab
+			var t = owner.transform.FindDirect(name);
+			if (t != null) return t;
+			var go = new GameObject(name, owner.mScene) { mMade = 1 };
+			go.transform.mParent = owner.transform;
+			owner.transform.mChildren.Add(go.transform);
+			return go.transform;
+		}
+
+		// Transform.Find on a placeholder by a name it lacks: a found child (see the rule above).
+		internal static Transform Found(Transform parent, string name)
+		{
+			var t = Child(parent.gameObject, name);
+			t.gameObject.mMade = 2;
+			if (parent.gameObject.activeInHierarchy) Life.WakeTree(t.gameObject);
+			return t;
+		}
+
+		// GetComponent on a found child: the component it lacks.
+		internal static Component Lacking(GameObject go, Type type)
+		{
+			if (!typeof(Component).IsAssignableFrom(type) || !Makeable(type)) return null;
+			var c = Attach(go, type);
+			Fill(c);
+			if (go.activeInHierarchy) { foreach (Transform ch in go.transform) Life.WakeTree(ch.gameObject); Life.Wake(c); }
+			return c;
+		}
+
+		static Component Attach(GameObject go, Type type)
+		{
+			var c = (Component)Activator.CreateInstance(type);
+			c.mGameObject = go;
+			go.mComponents.Add(c);
+			return c;
+		}
+
+		static bool Makeable(Type t) { return !t.IsAbstract && !t.IsInterface && !t.ContainsGenericParameters && t.GetConstructor(Type.EmptyTypes) != null && t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour) && t != typeof(Object); }
+		static bool IsSerializable(Type t) { return t.IsDefined(typeof(SerializableAttribute), false) && !t.IsPrimitive && !t.IsEnum && t != typeof(string) && !t.IsArray && !typeof(Object).IsAssignableFrom(t) && t.Assembly != typeof(object).Assembly && (t.IsValueType || t.GetConstructor(Type.EmptyTypes) != null); }
+		static bool Wanted(Type t) { return typeof(Object).IsAssignableFrom(t) || (IsSerializable(t) && Fields(t).Count > 0); }
+
+		// Serialized fields that may hold references (directly, in arrays, lists or [Serializable] types).
+		static List<FieldInfo> Fields(Type type)
+		{
+			if (sFields.TryGetValue(type, out var list)) return list;
+			list = new List<FieldInfo>();
+			sFields[type] = list;
+			for (var t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Component) && t != typeof(object); t = t.BaseType)
+			{
+				if (t.Assembly == typeof(Object).Assembly) continue;
+				foreach (var f in t.GetFields(Flags))
+				{
+					if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false))) continue;
+					var ft = f.FieldType;
+					if (ft.IsArray && ft.GetArrayRank() == 1) ft = ft.GetElementType();
+					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) ft = ft.GetGenericArguments()[0];
+					if (typeof(Object).IsAssignableFrom(ft) || (IsSerializable(ft) && ft != type && Fields(ft).Count > 0)) list.Add(f);
+				}
+			}
+			return list;
+		}
+	}
+}

@@ -1,0 +1,40 @@
+// Stands in for the Unity engine's Random (Unity 4 API: setting seed re-seeds the generator; the host may seed it).
+namespace UnityEngine
+{
+	public sealed class Random
+	{
+		static int sSeed = System.Environment.TickCount;
+		static System.Random sGenerator = new System.Random(sSeed);
+
+		public static int seed
+		{
+			get { return sSeed; }
+			set { sSeed = value; sGenerator = new System.Random(value); }
+		}
+
+		// 0..1, both ends included.
+		public static float value { get { return sGenerator.Next(0, 0x1000001) / (float)0x1000000; } }
+
+		// min..max, both ends included.
+		public static float Range(float min, float max) { return min + (max - min) * value; }
+
+		// min..max-1; min when the two are equal; when max < min, max+1..min.
+		public static int Range(int min, int max)
+		{
+			if (min < max) return min + sGenerator.Next(max - min);
+			if (min > max) return min - sGenerator.Next(min - max);
+			return min;
+		}
+
+		public static Vector2 insideUnitCircle
+		{
+			get { float a = Range(0f, 2f * Mathf.PI), r = Mathf.Sqrt(value); return new Vector2(Mathf.Cos(a) * r, Mathf.Sin(a) * r); }
+		}
+		public static Vector3 onUnitSphere
+		{
+			get { float z = Range(-1f, 1f), a = Range(0f, 2f * Mathf.PI), r = Mathf.Sqrt(1f - z * z); return new Vector3(Mathf.Cos(a) * r, Mathf.Sin(a) * r, z); }
+		}
+		public static Vector3 insideUnitSphere { get { return onUnitSphere * Mathf.Pow(value, 1f / 3f); } }
+		public static Quaternion rotation { get { return Quaternion.Euler(Range(0f, 360f), Range(0f, 360f), Range(0f, 360f)); } }
+	}
+}

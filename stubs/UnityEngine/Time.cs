@@ -1,0 +1,35 @@
+// Stands in for the Unity engine: Time (frames of 1/60 s scaled by timeScale, fixed steps of 0.02 s).
+namespace UnityEngine
+{
+	public static class Time
+	{
+		static float sDelta, sTime, sFixedTime, sUnscaled;
+		static bool sInFixed;
+
+		public static float timeScale = 1f;
+		public static float fixedDeltaTime = 0.02f;
+		public static float deltaTime { get { return sInFixed ? fixedDeltaTime : sDelta; } }
+		public static float unscaledDeltaTime { get { return Engine.FrameTime; } }
+		public static float time { get { return sInFixed ? sFixedTime : sTime; } }
+		public static float fixedTime { get { return sFixedTime; } }
+		public static float realtimeSinceStartup { get { return sUnscaled; } }
+		public static float timeSinceLevelLoad { get { return sTime; } }
+		public static int frameCount { get { return Engine.FrameCount; } }
+
+		internal static void Reset() { sDelta = sTime = sFixedTime = sUnscaled = 0f; timeScale = 1f; sInFixed = false; }
+		internal static void BeginFrame()
+		{
+			sDelta = Engine.FrameTime * timeScale;
+			sTime += sDelta;
+			sUnscaled += Engine.FrameTime;
+		}
+		internal static bool NextFixedStep()
+		{
+			if (fixedDeltaTime <= 0f || sFixedTime + fixedDeltaTime > sTime + 1e-5f) return false;
+			sFixedTime += fixedDeltaTime;
+			sInFixed = true;
+			return true;
+		}
+		internal static void EndFixed() { sInFixed = false; }
+	}
+}

@@ -1,0 +1,13 @@
+// Stands in for the Unity engine: UnityEngine.UI (only Text's string is used).
+namespace UnityEngine.UI
+{
+	public class Graphic : MonoBehaviour
+	{
+		public Color color { get; set; } = Color.white;
+	}
+
+	public class Text : Graphic
+	{
+		public string text { get; set; } = "";
+	}
+}
