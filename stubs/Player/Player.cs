@@ -22,6 +22,7 @@ public static class Player
 		PlayerPrefs.FilePath = _prefsFile;
 		Engine.Reset();
 		Engine.LevelLoader = LoadLevel;
+		Engine.ArrayLength = ArrayLength;
 		mLogRead = 0;
 		GameObject first = new GameObject("Scene_Loading");
 		first.AddComponent<Scene_Loading>();
@@ -51,6 +52,30 @@ public static class Player
 		scene.AddComponent<SceneManager>();
 		ad.SetActive(true);
 		root.SetActive(true);
+	}
+
+	// The authored sizes of the prefabs' arrays where the stand-in's own rule does not meet them.
+	static int ArrayLength(FieldInfo _field)
+	{
+		switch (_field.DeclaringType.Name + "." + _field.Name)
+		{
+		case "Scene_ChallengeSelect.mButtonAreaList":
+			return Challenge_Data.CHALLENGE_SET_NUM;
+		case "NextStageWarning.frameAnchor":
+		case "NextStageWarning.frameEndPos":
+		case "NextStageWarning.frameMovePos":
+			return 2;
+		case "Scene_PuckSelect.mPlayerButton":
+		case "Scene_PuckSelect.mPlayerIcon":
+		case "Scene_PuckSelect.mTurnIcon":
+			return 4;
+		case "ScrollObjAnchor.mPuckButton":
+		case "ScrollObjAnchor.mPuckLockObj":
+		case "ScrollObjAnchor.mDifferentColorButton":
+		case "ScrollObjAnchor.mDifferentColorLock":
+			return 54;
+		}
+		return 0;
 	}
 
 	// Runs one command line; returns false on quit.
@@ -99,9 +124,13 @@ public static class Player
 		return float.Parse(_s, CultureInfo.InvariantCulture);
 	}
 
-	// A button press: the message goes to the named active object, or to every active object that has it.
+	// A button press: a touch down and up in the middle of the screen, then the message goes to the
+	// named active object, or to every active object that has it.
 	public static void Tap(string _message, string _object)
 	{
+		Engine.TouchDown(0, new Vector2(UnityEngine.Screen.width / 2, UnityEngine.Screen.height / 2));
+		Engine.Frame();
+		Engine.TouchUp(0);
 		if (_object != null)
 		{
 			GameObject obj = Find(_object);

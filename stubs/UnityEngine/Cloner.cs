@@ -1,7 +1,8 @@
 // Stands in for the Unity engine: Object.Instantiate. The whole hierarchy is cloned with each
 // component's field values (public and private, through the class chain); references to objects
 // inside the original point at their clones, as Unity does. Arrays, lists and [Serializable]
-// class instances are copied; other references are shared. The clone comes alive (Awake, OnEnable)
+// class instances are copied; delegates on objects inside the original are bound to the clones;
+// other references are shared. The clone comes alive (Awake, OnEnable)
 // after the whole hierarchy is cloned and wired.
 using System;
 using System.Collections;
@@ -68,6 +69,14 @@ namespace UnityEngine
 		{
 			if (v == null || v is string || v.GetType().IsPrimitive || v.GetType().IsEnum) return v;
 			if (v is Object o) return map.TryGetValue(o, out var clone) ? clone : v;
+			if (v is Delegate d)
+			{
+				// a method of an object inside the original is called on its clone
+				Delegate r = null;
+				foreach (var one in d.GetInvocationList())
+					r = Delegate.Combine(r, one.Target != null && map.TryGetValue(one.Target, out var nt) ? Delegate.CreateDelegate(d.GetType(), nt, one.Method) : one);
+				return r;
+			}
 			if (v is Array arr)
 			{
 				var et = arr.GetType().GetElementType();

@@ -12,6 +12,8 @@ namespace UnityEngine
 		public static List<string> Log = new List<string>();
 		public static bool Echo;
 		public static Action<string> LevelLoader;
+		// Length of a placeholder array for a serialized field (0: the stand-in's rule, see Placeholders).
+		public static Func<System.Reflection.FieldInfo, int> ArrayLength;
 
 		static readonly List<GameObject> sObjects = new List<GameObject>();
 		static readonly List<MonoBehaviour> sLive = new List<MonoBehaviour>();

@@ -65,7 +65,7 @@ namespace UnityEngine
 		}
 
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-		public Component GetComponent(Type type) { return Own(type) ?? (mMade == 2 ? Placeholders.Lacking(this, type) : null); }
+		public Component GetComponent(Type type) { return Own(type) ?? (mMade != 0 ? Placeholders.Lacking(this, type) : null); }
 		internal Component Own(Type type)
 		{
 			foreach (var c in mComponents) if (type.IsInstanceOfType(c)) return c;

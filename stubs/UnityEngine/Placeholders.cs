@@ -5,23 +5,33 @@
 // - GameObject field: a blank child object named after the field; Transform field: that child's
 //   transform; a field of a concrete component type: a child named after the field carrying a new
 //   component of that type, itself filled by this rule. Abstract types and interfaces stay null.
+//   But where the object holding the field, or one above it, carries that type already, the field
+//   points at it (a part's reference to the screen or manager that holds it).
 // - Asset fields (Material, Texture, Sprite, AudioClip, Mesh, Shader): a blank asset, no child.
-// - Arrays: a null array becomes ArrayLength elements (null elements of an array that the code
-//   made are filled, its length kept); a null List<T> gets one element (code grows lists from
-//   element 0). Elements hang under one holder child named after the field.
+// - Arrays: a null array gets 9 elements when its element type has references of its own to fill
+//   (parts such as buttons, sprites with a collection, [Serializable] entries: 9 covers indexes by
+//   game title and by slot of a set) and 10 otherwise (plain objects and assets picked from, one
+//   more than the parts that show them); the host may set other lengths per field through
+//   Engine.ArrayLength (the authored scene's sizes). Null elements of an array that the code made
+//   are filled, its length kept. A null List<T> gets one element (code grows lists from element 0).
+//   Elements hang under one holder child named after the field.
 // - Names: a placeholder is named after its field, less an "m" or "_" prefix, followed by its index
 //   (0 for a single field): mButton[3] -> "Button3" (under holder "mButton"), mLoadingManager ->
 //   "LoadingManager0". So "ButtonN" names and a name's last digit give the element's index.
-// - [Serializable] classes and structs (and arrays of them) are made and their fields filled the
-//   same way, under a holder child named after the field (per element: the index).
+// - [Serializable] classes and structs are made where null, as Unity's serializer does, and their
+//   fields filled the same way, under a child named after the field when they hold references. A
+//   null array of [Serializable] value-only entries (authored data) becomes an empty array.
 // - Prefab fields: a field whose name contains "pref" (any case: mPlayerPref, itemPrefab) holds an
 //   asset, not a scene object: its placeholder is a prefab outside the scene (as Resources.Load
 //   gives), never updated; Instantiate makes live copies of it.
 // - Bound: a component type already being filled on the path from the root is not filled again,
 //   and nothing deeper than MaxDepth components is filled (placeholders still made, left blank).
 // - Asked for what it lacks, a placeholder answers as an authored prefab would: Transform.Find by a
-//   name it has no child of makes a blank child of that name, and GetComponent<T> on such a found
-//   child adds a T (filled by this rule). Objects that the code made never do this.
+//   name it has no child of makes a blank placeholder child of that name, and GetComponent<T> on a
+//   placeholder that lacks T adds a T (filled by this rule) when T is passive: an engine component
+//   (Rigidbody, renderers, ParticleSystem...) or a script with no Awake, OnEnable, Start, Update,
+//   FixedUpdate or LateUpdate, so nothing starts running that was not there. Objects that the code
+//   made never do this.
 // Value fields keep what the code gives them.
 using System;
 using System.Collections;
@@ -32,11 +42,13 @@ namespace UnityEngine
 {
 	internal static class Placeholders
 	{
-		public const int ArrayLength = 10;
+		public const int PartsLength = 9, PlainLength = 10;
 		public const int MaxDepth = 6;
 		const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 		static readonly Dictionary<Type, List<FieldInfo>> sFields = new Dictionary<Type, List<FieldInfo>>();
+		static readonly Dictionary<Type, bool> sRefs = new Dictionary<Type, bool>();
 		static readonly List<Type> sPath = new List<Type>();
+		static readonly string[] sActive = { "Awake", "OnEnable", "Start", "Update", "FixedUpdate", "LateUpdate" };
 
 		internal static void Fill(Component c)
 		{
@@ -62,20 +74,26 @@ namespace UnityEngine
 				if (cur is Object o && !Object.IsNull(o)) continue;
 				if (cur != null && !(cur is Object) && !f.FieldType.IsArray && !IsSerializable(f.FieldType)) continue;
 				bool prefab = f.Name.IndexOf("pref", StringComparison.OrdinalIgnoreCase) >= 0;
-				var v = Make(f.FieldType, cur, f.Name, prefab ? null : owner, depth);
+				int length = Engine.ArrayLength == null ? 0 : Engine.ArrayLength(f);
+				var v = Make(f.FieldType, cur, f.Name, prefab ? null : owner, depth, 0, length);
 				if (v != null) f.SetValue(target, v);
 			}
 		}
 
 		// A value for element `index` of field `field` (a slot of `type` holding `cur`), hung under
 		// `owner` (null: a prefab); null: leave the slot as it is.
-		static object Make(Type type, object cur, string field, GameObject owner, int depth, int index = 0)
+		static object Make(Type type, object cur, string field, GameObject owner, int depth, int index = 0, int length = 0)
 		{
 			string name = Name(field, index);
 			if (type == typeof(GameObject)) return Child(owner, name).gameObject;
 			if (type == typeof(Transform)) return Child(owner, name);
 			if (typeof(Component).IsAssignableFrom(type))
 			{
+				for (var t = owner == null ? null : owner.transform; t != null; t = t.mParent)
+				{
+					var up = t.gameObject.Own(type);
+					if (up != null) return up;
+				}
 				if (!Makeable(type)) return null;
 				var go = Child(owner, name).gameObject;
 				var c = go.Own(type) ?? Attach(go, type);
@@ -86,13 +104,14 @@ namespace UnityEngine
 			if (type.IsArray && type.GetArrayRank() == 1 && Wanted(type.GetElementType()))
 			{
 				var et = type.GetElementType();
-				var arr = cur as Array ?? Array.CreateInstance(et, ArrayLength);
-				var holder = Child(owner, field).gameObject;
+				if (length <= 0) length = !Refs(et) ? 0 : Fields(et).Count > 0 ? PartsLength : PlainLength;
+				var arr = cur as Array ?? Array.CreateInstance(et, length);
+				var holder = Refs(et) && arr.Length > 0 ? Child(owner, field).gameObject : owner;
 				for (int i = 0; i < arr.Length; i++)
 				{
 					var e = arr.GetValue(i);
 					if (e is Object eo && !Object.IsNull(eo)) continue;
-					if (e != null && !(e is Object) && !et.IsValueType) continue;
+					if (e != null && !(e is Object) && !et.IsValueType && !Refs(et)) continue;
 					var v = Make(et, e, field, holder, depth, i);
 					if (v != null) arr.SetValue(v, i);
 				}
@@ -109,7 +128,7 @@ namespace UnityEngine
 			if (IsSerializable(type))
 			{
 				var obj = cur ?? Activator.CreateInstance(type);
-				if (Fields(type).Count > 0 && depth < MaxDepth) FillFields(obj, type, Child(owner, name).gameObject, depth + 1);
+				if (Fields(type).Count > 0 && depth < MaxDepth) FillFields(obj, type, Refs(type) ? Child(owner, name).gameObject : owner, depth + 1);
 				return obj;
 			}
 			return null;
@@ -141,10 +160,12 @@ namespace UnityEngine
 			return t;
 		}
 
-		// GetComponent on a found child: the component it lacks.
+		// GetComponent on a placeholder: the passive component it lacks.
 		internal static Component Lacking(GameObject go, Type type)
 		{
-			if (!typeof(Component).IsAssignableFrom(type) || !Makeable(type)) return null;
+			if (!typeof(Component).IsAssignableFrom(type) || !Makeable(type) || type == typeof(Transform)) return null;
+			if (typeof(MonoBehaviour).IsAssignableFrom(type))
+				foreach (var m in sActive) if (Life.Find(type, m, 0) != null) return null;
 			var c = Attach(go, type);
 			Fill(c);
 			if (go.activeInHierarchy) { foreach (Transform ch in go.transform) Life.WakeTree(ch.gameObject); Life.Wake(c); }
@@ -161,7 +182,18 @@ namespace UnityEngine
 
 		static bool Makeable(Type t) { return !t.IsAbstract && !t.IsInterface && !t.ContainsGenericParameters && t.GetConstructor(Type.EmptyTypes) != null && t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour) && t != typeof(Object); }
 		static bool IsSerializable(Type t) { return t.IsDefined(typeof(SerializableAttribute), false) && !t.IsPrimitive && !t.IsEnum && t != typeof(string) && !t.IsArray && !typeof(Object).IsAssignableFrom(t) && t.Assembly != typeof(object).Assembly && (t.IsValueType || t.GetConstructor(Type.EmptyTypes) != null); }
-		static bool Wanted(Type t) { return typeof(Object).IsAssignableFrom(t) || (IsSerializable(t) && Fields(t).Count > 0); }
+		static bool Wanted(Type t) { return typeof(Object).IsAssignableFrom(t) || IsSerializable(t); }
+
+		// Whether objects of type t hold references to fill (directly or in their [Serializable] parts).
+		static bool Refs(Type t)
+		{
+			if (typeof(Object).IsAssignableFrom(t)) return true;
+			if (sRefs.TryGetValue(t, out var r)) return r;
+			sRefs[t] = false;
+			foreach (var f in Fields(t)) if (Refs(Element(f.FieldType))) { r = true; break; }
+			return sRefs[t] = r;
+		}
+		static Type Element(Type t) { return t.IsArray ? t.GetElementType() : t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) ? t.GetGenericArguments()[0] : t; }
 
 		// Serialized fields that may hold references (directly, in arrays, lists or [Serializable] types).
 		static List<FieldInfo> Fields(Type type)
@@ -175,10 +207,9 @@ namespace UnityEngine
 				foreach (var f in t.GetFields(Flags))
 				{
 					if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false))) continue;
-					var ft = f.FieldType;
-					if (ft.IsArray && ft.GetArrayRank() == 1) ft = ft.GetElementType();
-					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) ft = ft.GetGenericArguments()[0];
-					if (typeof(Object).IsAssignableFrom(ft) || (IsSerializable(ft) && ft != type && Fields(ft).Count > 0)) list.Add(f);
+					var ft = Element(f.FieldType);
+					if ((f.FieldType.IsArray && f.FieldType.GetArrayRank() != 1) || (ft == type && !typeof(Object).IsAssignableFrom(ft))) continue;
+					if (typeof(Object).IsAssignableFrom(ft) || IsSerializable(ft)) list.Add(f);
 				}
 			}
 			return list;
