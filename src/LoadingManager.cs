@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// シーン切り替えのフェード.
-/// Fades to black, has SceneManager swap the scenes while black, fades back in and lifts the pause
+/// Fades to black, has SceneManager swap the scenes while black (showing the loading picture while a
+/// scene is built from its prefab), fades back in and lifts the pause
 /// that SceneManager.NextScene set. Counted in frames, not seconds, so a changed Time.timeScale
 /// does not stretch it.
 /// </summary>
@@ -24,6 +25,8 @@ public class LoadingManager : MonoBehaviour
 
 	[SerializeField]
 	private tk2dSpriteController mFadeSprite;	//画面を覆う黒.
+	[SerializeField]
+	private LoadingObject mLoadingObject;		//読み込み中の絵.
 
 	private const int FADE_FRAME = 10;		//フェードにかけるフレーム数.
 
@@ -61,6 +64,8 @@ public class LoadingManager : MonoBehaviour
 		if( mLoadFlg ){
 			SingletonCustom<SceneManager>.Instance.DestroyScene();
 		}
+		//プレハブから作るシーンの間だけ絵を出す.
+		mLoadingObject.gameObject.SetActive( mLoadingFrame > 0 );
 		mFrame	= 0;
 		mState	= STATE.LOADING;
 	}
@@ -81,6 +86,7 @@ public class LoadingManager : MonoBehaviour
 				if( mLoadFlg ){
 					SingletonCustom<SceneManager>.Instance.LoadScene();
 				}
+				mLoadingObject.gameObject.SetActive( false );
 				mFrame	= 0;
 				mState	= STATE.FADE_IN;
 			}

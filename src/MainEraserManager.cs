@@ -1541,7 +1541,7 @@ public class MainEraserManager : SingletonCustom<MainEraserManager> {
         }
         else
         {
-            for (int i = 0; i < MAX_PLAYER_NUM; i++)
+            for (int i = 0; i < mPlayerNum; i++)
             {
                 if (!SingletonCustom<ItemManager>.Instance.IsItemActiveFlg(i))
                 {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// メインのステージ管理. Shows the area's stage (one scene object an area), places the erasers on
-/// its anchors once, and builds the stage's objects from MainStageData. SaveGameObject writes what a
+/// its anchors, and builds the stage's objects from MainStageData. SaveGameObject writes what a
 /// continue reads back: each eraser's state and motion, the eraser in use, and the objects.
 /// </summary>
 public class MainStageManager : MonoBehaviour
@@ -49,7 +49,13 @@ public class MainStageManager : MonoBehaviour
 		MainStageData.STAGE_DATE data = mStageData.GetStageData( mAreaNo, _stageNo % Define.STAGE_NUM );
 		mFieldAddNum = data.mFieldAddNum;
 
-		// 消しゴムは最初の一度だけ作る（次のステージでは元の位置へ戻る）
+		// 続きからは保存した消しゴムを使う
+		if( _flg && PlayerPrefs.GetInt( "CONTINUE_FLG" ) == 1 ){
+			PuckStatusManager.SetUsePuckNo( PlayerPrefs.GetInt( "SAVE_ERASER_TYPE" ) );
+			PuckStatusManager.SetUseEraserColor( PlayerPrefs.GetInt( "SAVE_ERASER_COLOR_TYPE" ) );
+		}
+
+		// 消しゴムはステージごとに作る（敵はステージで変わる）
 		if( mEraser == null ){
 			CreateEraser( _flg, _playerNum );
 		}
@@ -78,6 +84,7 @@ public class MainStageManager : MonoBehaviour
 			Transform anchor = mStage[ mAreaNo ].GetCreateEraserTransform( _playerNum, i );
 			mEraser[ i ] = ( (GameObject)Instantiate( Resources.Load( ERASER_PREF_NAME ), anchor.position, anchor.rotation ) ).GetComponent<MainObjectEraser>();
 			mEraser[ i ].transform.parent = transform;
+			mEraser[ i ].name = ERASER_PREF_NAME + i;	//プレイヤー番号で見分ける
 
 			if( !_singleFlg ){
 				CalcManager.mCalcInt = PuckStatusManager.GetMultiUseEraserNo( i );
@@ -114,7 +121,7 @@ public class MainStageManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The stage's objects go; the erasers stay for the next stage.
+	/// The stage's objects and erasers go; the next stage makes its own.
 	/// </summary>
 	public void AllDeleteObject()
 	{
@@ -123,6 +130,10 @@ public class MainStageManager : MonoBehaviour
 		}
 		mObject.Clear();
 		mObjectDataNo.Clear();
+		for( int i = 0; mEraser != null && i < mEraser.Length; i++ ){
+			Destroy( mEraser[ i ].gameObject );
+		}
+		mEraser = null;
 	}
 
 	/// <summary>

@@ -84,10 +84,10 @@ public class MiniGame_Pause : MonoBehaviour
 		
 		SingletonCustom<AudioManager>.Instance.SePlay (AudioManager.SE_INDEX.BUTTON_OK01);
 		
-		SingletonCustom<SceneManager>.Instance.NextScene(SceneManager.SCENE_TYPE.CHALLENGE,LoadingManager.FADE_TYPE.OUT);
+		SingletonCustom<SceneManager>.Instance.NextScene(SceneManager.SCENE_TYPE.MINI_GAME,LoadingManager.FADE_TYPE.OUT);
 
 		// The flag is stored in PlayerPrefs, so it survives the scene load and makes the next
-		// challenge start skip the entry dialog.
+		// mini game start skip the entry dialog.
 		Scene_MiniGame.gsMiniGameRetry = true;
 	}
 

@@ -250,7 +250,7 @@ public class Scene_MiniGame : StateBaseClass
 
 	public void ClickScreenShotButton()
 	{
-		// The game is paused for the capture, and this code never clears that pause.
+		// The game is paused for the capture; ScreenShotManager lifts the pause once it is done.
 		SetPauseFlg (StateBaseClass.PAUSE_LEVEL.GAME);
 		SingletonCustom<AudioManager>.Instance.SePlay (AudioManager.SE_INDEX.BUTTON_OK01);
 		StartCoroutine (ScreenShot ());

@@ -142,6 +142,18 @@ public class Scene_Title : StateBaseClass
         SingletonCustom<AudioManager>.Instance.SePlay(AudioManager.SE_INDEX.BUTTON_OK02);
     }
 
+    //ミニゲームボタン
+    public void ClickMiniGameButton()
+    {
+        if (SingletonCustom<SceneManager>.Instance.GetFadeFlg() == true) return;
+
+        Scene_MiniGame.SetSelectMiniGameNo(0);
+        SingletonCustom<SceneManager>.Instance.NextScene(
+             SceneManager.SCENE_TYPE.MINI_GAME,
+             LoadingManager.FADE_TYPE.OUT);
+        SingletonCustom<AudioManager>.Instance.SePlay(AudioManager.SE_INDEX.BUTTON_OK02);
+    }
+
     //ガチャボタン
     public void ClickGachaButton()
     {
@@ -314,8 +326,8 @@ public class Scene_Title : StateBaseClass
                        GameSaveData.OpenEraser(i, GameSaveData.ERASER_COLOR_TYPE.COLOR1);
                        GameSaveData.OpenEraser(i, GameSaveData.ERASER_COLOR_TYPE.NORMAL);
 
-                       PlayerPrefs.SetString("PREF_PUCK_OPEN" + i, EncDec.EncryptString(0.ToString(), "CIPHER_KEY_PLACEHOLDER"));
-                       PlayerPrefs.SetString("PREF_DIFFERENT_COLOR1_UNLOCK" + i, EncDec.EncryptString(0.ToString(), "CIPHER_KEY_PLACEHOLDER"));
+                       PlayerPrefs.SetString("PREF_PUCK_OPEN" + i, EncDec.EncryptString(0.ToString(), "2DDBPANJJLUUT9Z9"));
+                       PlayerPrefs.SetString("PREF_DIFFERENT_COLOR1_UNLOCK" + i, EncDec.EncryptString(0.ToString(), "2DDBPANJJLUUT9Z9"));
                    }
                }
            });

@@ -27,7 +27,7 @@ public class ScreenShotManager : SingletonCustom<ScreenShotManager> {
 
 	/// <summary>
 	/// Captures at the end of this frame; -1 takes the screen's size. _flg opens the share sheet.
-	/// IsCompleteScreeShot turns true once it is done.
+	/// Once it is done the game paused for it goes on and IsCompleteScreeShot turns true.
 	/// </summary>
 	public void ShowScreenShot(bool _flg = true, int _width = -1, int _height = -1){
 		mCompleteFlg = false;
@@ -53,6 +53,8 @@ public class ScreenShotManager : SingletonCustom<ScreenShotManager> {
 				AndroidSocialGate.StartShareIntent("シェア", string.Empty, mScreenShotTex);
 			}
 		}
+		// 撮影のために止めたゲームを再開する
+		StateBaseClass.SetPauseFlg(StateBaseClass.PAUSE_LEVEL.NONE);
 		mCompleteFlg = true;
 	}
 

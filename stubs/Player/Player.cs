@@ -1,6 +1,6 @@
 // Stand-in for the Unity player: it loads the first scene (a GameObject holding Scene_Loading), builds the
 // scene "Scene_Main" that Scene_Loading asks for (the game's root: a parent object with SceneManager below
-// it, and AdManager with its FelloAd), runs frames and feeds a player's commands to the engine stand-in.
+// it and the skill cut-in, AdManager with its FelloAd, and a GoalCheck below the desk), runs frames and feeds a player's commands to the engine stand-in.
 // These scene contents are the only names of the game that stubs/ holds.
 using System;
 using System.Collections.Generic;
@@ -23,6 +23,7 @@ public static class Player
 		Engine.Reset();
 		Engine.LevelLoader = LoadLevel;
 		Engine.ArrayLength = ArrayLength;
+		Engine.Authored = Authored;
 		mLogRead = 0;
 		GameObject first = new GameObject("Scene_Loading");
 		first.AddComponent<Scene_Loading>();
@@ -50,21 +51,49 @@ public static class Player
 		GameObject scene = new GameObject("SceneManager");
 		scene.transform.parent = root.transform;
 		scene.AddComponent<SceneManager>();
+		// The skill cut-in that the play screens show: a band, a portrait and a ray effect.
+		GameObject cutIn = new GameObject("SkillCutInManager");
+		cutIn.transform.parent = root.transform;
+		new GameObject("Back").AddComponent<tk2dSprite>().transform.parent = cutIn.transform;
+		new GameObject("Chara").AddComponent<tk2dSprite>().transform.parent = cutIn.transform;
+		new GameObject("RayEffect").AddComponent<ParticleSystem>().transform.parent = cutIn.transform;
+		cutIn.AddComponent<SkillCutInManager>();
 		ad.SetActive(true);
 		root.SetActive(true);
+		// What a falling eraser lands on below the desk (a contact partner for hit).
+		new GameObject("GoalCheck").tag = "GoalCheck";
+		// The eraser prefab as authored: its tag, and the desk's friction (drag) that brings it to rest.
+		GameObject eraser = (GameObject)Resources.Load("MainObjectEraser");
+		eraser.tag = "CharaEraser";
+		eraser.rigidbody.drag = 2f;
+		eraser.rigidbody.angularDrag = 2f;
+		// The gacha screen as authored: its debug button's script sits beside the screen's own.
+		((GameObject)Resources.Load("Scene_Gacha")).AddComponent<_GachaDebugScript>();
 	}
 
 	// The authored sizes of the prefabs' arrays where the stand-in's own rule does not meet them.
-	static int ArrayLength(FieldInfo _field)
+	static int ArrayLength(FieldInfo _field, GameObject _owner)
 	{
 		switch (_field.DeclaringType.Name + "." + _field.Name)
 		{
 		case "Scene_ChallengeSelect.mButtonAreaList":
+		case "Scene_ChallengeSelect.mLock":
 			return Challenge_Data.CHALLENGE_SET_NUM;
+		case "ScrollManager.mAnchor":
+			for (Transform t = _owner.transform; t != null; t = t.parent)
+				if (t.GetComponent<Scene_PuckSelect>() != null) return 9;	// the eraser select: a page a game title
+			return Challenge_Data.CHALLENGE_SET_NUM + 1;	// page 0, then one a lock (the last: the set to come)
 		case "NextStageWarning.frameAnchor":
 		case "NextStageWarning.frameEndPos":
 		case "NextStageWarning.frameMovePos":
 			return 2;
+		case "Scene_PuckSelect.mScrollManager":
+			return 1;
+		case "Scene_PuckSelect.mPuckButton":	// filled in Start from the page prefab
+		case "Scene_PuckSelect.mPuckLockObj":
+		case "Scene_PuckSelect.mDifferentColorButton":
+		case "Scene_PuckSelect.mDifferentColorLock":
+			return -1;
 		case "Scene_PuckSelect.mPlayerButton":
 		case "Scene_PuckSelect.mPlayerIcon":
 		case "Scene_PuckSelect.mTurnIcon":
@@ -74,8 +103,175 @@ public static class Player
 		case "ScrollObjAnchor.mDifferentColorButton":
 		case "ScrollObjAnchor.mDifferentColorLock":
 			return 54;
+		case "MiniGame_MiniGameManager.mStagePref":
+		case "MiniGame_MiniGameManager.mPlayerPref":
+			return MiniGame_Data.mMiniGameData.Length;
 		}
 		return 0;
+	}
+
+	// The authored scene's placeholders that start hidden (shown by the code) or carry a script besides.
+	static void Authored(FieldInfo _field, GameObject _obj)
+	{
+		switch (_field.DeclaringType.Name + "." + _field.Name)
+		{
+		case "Scene_Main.mSingleMenuObject":
+		case "Scene_Main.mMultiMenuObject":
+		case "Tk2dDialogManager.mDialog":
+		case "Tk2dDialogManager.mTouchBlock":
+		case "Scene_Help.mBackGround":
+		case "Scene_Help.mReturnButton":
+		case "HelpManager.mHelpList":
+		case "LoadingManager.mLoadingObject":
+		case "Scene_PuckSelect.mHelpObj":
+		case "Scene_PuckSelect.mHelpBack":
+		case "Scene_PuckSelect.mReleaseCheckObject":
+		case "Scene_SingleAreaSelect.mHelpObj":
+		case "Scene_SingleAreaSelect.mHelpBack":
+			_obj.SetActive(false);
+			break;
+		case "Scene_Title.titleAnimation":	// the intro's timings in seconds (the logo shrinks from 3 times its size)
+			foreach (var (name, value) in new[] { ("BACK_FADEIN_TIME", 0.8f), ("WHITE_FADEOUT_TIME", 0.4f), ("LOGO_SCALE_MAX", 3f),
+				("LOGO_SCALE_TIME", 0.4f), ("WHITE_FADEIN_TIME", 0.4f), ("BG_MIN_ALPHA", 0.6f), ("BG_ANIME_TIME", 1f) })
+				typeof(TitleAnimation).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(_obj.GetComponent<TitleAnimation>(), value);
+			break;
+		case "ScrollObjAnchor.mDifferentColorButton":	// the eraser select tells a second-colour button by this name
+			_obj.name = "DifferentColorButton1";
+			break;
+		case "Scene_Main.mResultClearObject":
+		case "Scene_Main.mResultFailedObject":
+		case "Scene_Main.mResultEndlessClearObject":
+		case "Scene_Main.mResultEndlessFailedObject":
+			_obj.SetActive(false);
+			break;
+		case "Main3DObjectManger.mStageManager":	// the main game's managers live in its scene, beside the stage they play on
+			_obj.AddComponent<MainEraserManager>();
+			_obj.AddComponent<ItemManager>();
+			break;
+		case "MainStageManager.mStage":	// each area's desk: a box whose top is just below the erasers (10 long, as FIELD_LENGTH)
+			GameObject desk = new GameObject("Desk");
+			desk.transform.parent = _obj.transform;
+			desk.transform.localPosition = new Vector3(0f, -0.51f, 0f);
+			desk.transform.localScale = new Vector3(6f, 1f, 10f);
+			desk.AddComponent<BoxCollider>();
+			desk.tag = "Field";
+			break;
+		case "Main_Stage.createAnchor2Player":	// the player at the near end of the desk, the other at the far end
+			_obj.transform.localPosition = new Vector3(0f, 0f, _obj.name.EndsWith("0") ? -3f : 3f);
+			break;
+		case "ItemManager.itemPrefab":
+			_obj.tag = "Item";
+			break;
+		case "ItemManager.lifeUpItemPrefab":
+			_obj.tag = "ItemLifeUp";
+			break;
+		case "Scene_Main.mMainScreenObject":
+			_obj.AddComponent<MainScreenManager>();
+			break;
+		case "Scene_Main.mMultiResultObject":
+			_obj.SetActive(false);
+			_obj.AddComponent<MultiResultManager>();
+			break;
+		case "PauseMenuManager.mMainStageManager":	// the pause menu saves the stage in play
+			PauseMenuManager menu = _obj.transform.parent.GetComponent<PauseMenuManager>();
+			_field.SetValue(menu, menu.transform.parent.GetComponent<Scene_Main>().mMain3DObjectManger.mStageManager);
+			break;
+		case "MainEraserManager.mTouchAreaObj":	// two players face each other: player 1 touches the lower half, player 2 the upper
+			_obj.AddComponent<BoxCollider>();
+			_obj.transform.position = new Vector3(320, _obj.name.EndsWith("0") ? 284 : 852, 0);
+			_obj.transform.localScale = new Vector3(640, 568, 1);
+			break;
+		case "Scene_ChallengeSelect.mHelpObj":
+		case "Scene_ChallengeSelect.mHelpBack":
+		case "Scene_Challenge.mResultObject":
+		case "Challenge_Result.mClearAnchor":
+		case "Challenge_Result.mFailedAnchor":
+		case "Challenge_Result.mOpenErasrDialogBack":
+			_obj.SetActive(false);
+			break;
+		case "Scene_Challenge.mPauseObject":
+			_obj.SetActive(false);
+			_obj.AddComponent<Challenge_Pause>();
+			break;
+		case "Scene_Gacha.NewText":
+		case "Scene_Gacha.retryButton":
+		case "Scene_Gacha.backbrack":
+		case "Scene_Gacha.arrowEffect":
+		case "Scene_Gacha.rotArrowEffect":
+		case "Scene_Gacha.capsuleOpenEffect":
+		case "Scene_Gacha.backLightEffect":
+		case "Scene_Gacha.pointMinusText":
+		case "Scene_Gacha.helpWindow":
+		case "Scene_Gacha.helpObj":
+		case "Scene_Gacha.helpBack":
+		case "AdvanceReservationsCodeManager.mDialogObj":
+		case "AdvanceReservationsCodeManager.mTouchBack":
+			_obj.SetActive(false);
+			break;
+		case "Scene_Gacha.mHitCheck":	// the area over the prize that turns it, in the middle of the screen
+			_obj.SetActive(false);
+			_obj.AddComponent<BoxCollider>();
+			_obj.transform.position = new Vector3(320, 568, 100);
+			_obj.transform.localScale = new Vector3(640, 640, 100);
+			break;
+		case "Challenge_StageManager.mPlayerPref":
+			_obj.tag = Scene_Challenge.TAG_PLAYER;
+			break;
+		case "Challenge_Stage.mTarget":
+			_obj.tag = Scene_Challenge.TAG_TARGET_OBJ;
+			break;
+		case "Scene_Challenge.m3DCamera":
+			// the play's managers belong to the scene (each retry starts them afresh)
+			_obj.AddComponent<Challenge_StageManager>();	// the stage is set under the camera
+			foreach (Type manager in new[] { typeof(Challenge_PlayerManager), typeof(Challenge_ItemManager), typeof(Challenge_EnemyManager) })
+			{
+				new GameObject(manager.Name, manager).transform.parent = _obj.transform.parent;
+			}
+			break;
+		case "STAGE_LIST.mStagePref":
+			_obj.GetComponent<Challenge_Stage>().mFallRot = new Vector3(30, 360, 30);	// a target tilted 30 degrees has fallen
+			break;
+		case "Scene_MiniGame.mHomerunEraser":	// the home-run game carries the mini game's managers
+			_obj.AddComponent<MiniGame_MiniGameManager>();
+			_obj.AddComponent<MiniGame_PlayerManager>();
+			break;
+		case "Scene_MiniGame.mPauseObject":
+			_obj.SetActive(false);
+			_obj.AddComponent<MiniGame_Pause>();
+			break;
+		case "MiniGame_MiniGameManager.mStagePref":	// the home-run field: a trigger zone for each result number
+			string[] zones = { "ThreeBase", "DoublePlay", "HomeRun", "Out", "TwoBase", "Hit" };
+			for (int i = 0; i < zones.Length; i++)
+			{
+				GameObject zone = new GameObject(zones[i] + "Zone");
+				zone.transform.parent = _obj.transform;
+				zone.AddComponent<BoxCollider>().isTrigger = true;
+				typeof(PointCheck_HomerunEraser).GetField("POINT_NUM", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(zone.AddComponent<PointCheck_HomerunEraser>(), i);
+			}
+			break;
+		case "MiniGame_MiniGameManager.mPlayerPref":	// its tag, and the desk's friction (drag) that brings it to rest
+			_obj.tag = Scene_MiniGame.TAG_PLAYER;
+			_obj.rigidbody.drag = 2f;
+			_obj.rigidbody.angularDrag = 2f;
+			break;
+		case "MiniGame_MiniGame.mCheckAnchor":	// the line a shot must pass
+			_obj.transform.localPosition = new Vector3(0f, 0f, 2f);
+			break;
+		case "MiniGame_MiniGame.mResultObj":	// the field holds the home-run result
+			_obj.SetActive(false);
+			GameObject result = new GameObject("HomerunResult");
+			result.transform.parent = _obj.transform.parent;
+			_field.SetValue(_obj.transform.parent.GetComponent<MiniGame_MiniGame>(), result.AddComponent<Result_HomerunEraser>());
+			break;
+		case "Result_HomerunEraser.HomeRun":
+		case "Result_HomerunEraser.ThreeBase":
+		case "Result_HomerunEraser.TwoBase":
+		case "Result_HomerunEraser.Hit":
+		case "Result_HomerunEraser.Out":
+		case "Result_HomerunEraser.DoublePlay":
+			_obj.SetActive(false);
+			break;
+		}
 	}
 
 	// Runs one command line; returns false on quit.
@@ -105,6 +301,7 @@ public static class Player
 			GameObject target = Find(w[1]);
 			GameObject other = Find(w[2]);
 			if (target == null || other == null) Debug.Log("hit: no object " + (target == null ? w[1] : w[2]));
+			else if (IsTrigger(target) || IsTrigger(other)) Engine.Trigger(target, other);	// a trigger's contact, as Unity sends it
 			else Engine.Collide(target, other);
 			Engine.Frame();
 			break;
@@ -112,11 +309,23 @@ public static class Player
 			DialogManager.Instance.Answer(w[1] == "yes");
 			Engine.Frame();
 			break;
+		case "type":
+			GameObject field = Find(w[1]);
+			if (field == null || field.GetComponent<UnityEngine.UI.Text>() == null) Debug.Log("type: no text field " + w[1]);
+			else field.GetComponent<UnityEngine.UI.Text>().text = w.Length > 2 ? w[2] : "";
+			Engine.Frame();
+			break;
 		default:
-			Debug.Log("unknown command: " + w[0] + " (tap, key, drag, hit, answer, wait, quit)");
+			Debug.Log("unknown command: " + w[0] + " (tap, key, drag, hit, answer, type, wait, quit)");
 			break;
 		}
 		return true;
+	}
+
+	static bool IsTrigger(GameObject _obj)
+	{
+		Collider c = _obj.GetComponent<Collider>();
+		return c != null && c.isTrigger;
 	}
 
 	static float F(string _s)
@@ -142,7 +351,7 @@ public static class Player
 		List<GameObject> targets = Engine.Objects().Where(o => o.activeInHierarchy
 			&& o.GetComponents<MonoBehaviour>().Any(c => c != null && c.enabled && c.GetType().GetMethod(_message, FLAGS) != null)).ToList();
 		if (targets.Count == 0) Debug.Log("tap: nothing active has " + _message);
-		foreach (GameObject obj in targets) obj.SendMessage(_message);
+		foreach (GameObject obj in targets) if (obj.activeInHierarchy) obj.SendMessage(_message);	// not one an earlier receiver hid
 	}
 
 	// A one-finger drag in screen pixels over a third of a second.
@@ -160,9 +369,13 @@ public static class Player
 	}
 
 	// The active object of that name.
+	// "NAME#N": the N-th active object of that name (N from 1), e.g. the second of two clones.
 	public static GameObject Find(string _name)
 	{
-		return Engine.Objects().FirstOrDefault(o => o.activeInHierarchy && o.name == _name);
+		int n = _name.LastIndexOf('#'), nth;
+		if (n <= 0 || !int.TryParse(_name.Substring(n + 1), out nth)) nth = 1;
+		else _name = _name.Substring(0, n);
+		return Engine.Objects().Where(o => o.activeInHierarchy && o.name == _name).Skip(nth - 1).FirstOrDefault();
 	}
 
 	// The scenes that SceneManager holds and shows now.

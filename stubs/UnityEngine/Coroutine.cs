@@ -59,7 +59,8 @@ namespace UnityEngine
 			{
 				if (co.mDone || co.mEndOfFrame != endOfFrame) continue;
 				if (!endOfFrame && co.mFrame >= Engine.FrameCount) continue;
-				if (co.mResumeTime >= 0f && Time.time < co.mResumeTime) continue;
+				// a wait ends on the frame that reaches its time, less the float sum's drift (0.5 s: frame 30, 0.51 s: frame 31)
+				if (co.mResumeTime >= 0f && Time.time + 1e-4f < co.mResumeTime) continue;
 				if (co.mWaitFor != null && !co.mWaitFor.mDone) continue;
 				Step(co);
 			}

@@ -12,8 +12,10 @@ namespace UnityEngine
 		public static List<string> Log = new List<string>();
 		public static bool Echo;
 		public static Action<string> LevelLoader;
-		// Length of a placeholder array for a serialized field (0: the stand-in's rule, see Placeholders).
-		public static Func<System.Reflection.FieldInfo, int> ArrayLength;
+		// Length of a placeholder array for a serialized field of a component on that object (0: the stand-in's rule, see Placeholders; -1: empty).
+		public static Func<System.Reflection.FieldInfo, GameObject, int> ArrayLength;
+		// Shapes a field's new placeholder object as the authored scene has it (inactive, a script it carries).
+		public static Action<System.Reflection.FieldInfo, GameObject> Authored;
 
 		static readonly List<GameObject> sObjects = new List<GameObject>();
 		static readonly List<MonoBehaviour> sLive = new List<MonoBehaviour>();
@@ -123,6 +125,7 @@ namespace UnityEngine
 			if (!target.activeInHierarchy) return;
 			var col = other.GetComponent<Collider>() ?? new BoxCollider { mGameObject = other };   // a collider the other would have
 			foreach (var c in target.mComponents.ToArray()) Life.Call(c, "OnTriggerEnter", col, true);
+			foreach (var c in target.mComponents.ToArray()) Life.Call(c, "OnTriggerStay", col, true);   // the physics step it spends inside
 		}
 
 		// Application.LoadLevel: the old scene goes at the end of the frame (less DontDestroyOnLoad roots).

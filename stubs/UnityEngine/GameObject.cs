@@ -119,7 +119,7 @@ namespace UnityEngine
 
 		public void SendMessage(string methodName) { Life.Send(this, methodName, null, false); }
 		public void SendMessage(string methodName, object value) { Life.Send(this, methodName, value, true); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { Life.Send(this, methodName, value, true); }
+		public void SendMessage(string methodName, object value, SendMessageOptions options) { Life.Send(this, methodName, value, true, options == SendMessageOptions.RequireReceiver); }
 		public void BroadcastMessage(string methodName)
 		{
 			Life.Send(this, methodName, null, false);

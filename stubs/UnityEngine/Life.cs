@@ -43,13 +43,13 @@ namespace UnityEngine
 			return true;
 		}
 
-		internal static void Send(GameObject go, string name, object arg, bool hasArg)
+		internal static void Send(GameObject go, string name, object arg, bool hasArg, bool require = true)
 		{
 			bool any = false;
 			if (go.activeInHierarchy)
 				foreach (var c in go.mComponents.ToArray())
 					if (!c.mDestroyed) any |= Call(c, name, arg, hasArg);
-			if (!any) Engine.AddLog("SendMessage " + name + " has no receiver on " + go.name);
+			if (!any && require) Engine.AddLog("SendMessage " + name + " has no receiver on " + go.name);
 		}
 
 		// A component comes alive: Awake once, then OnEnable when enabled.

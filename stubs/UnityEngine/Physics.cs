@@ -1,5 +1,5 @@
 // Stands in for the Unity engine: physics without a physics engine. A Rigidbody keeps its velocity,
-// moves by it at each fixed step and slows by its drag (no gravity, no contacts); contacts reach
+// moves by it at each fixed step, slows by its drag and rests once slower than Unity's sleep velocity (no gravity, no contacts); contacts reach
 // scripts only through Engine.Collide/Trigger; rays hit colliders' boxes (the unit cube of the
 // collider's transform, scaled by lossyScale).
 using System;
@@ -64,7 +64,11 @@ namespace UnityEngine
 			angularVelocity = w * Mathf.Clamp01(1f - angularDrag * dt);
 			float speed = angularVelocity.magnitude;
 			if (speed > 0f) transform.rotation = Quaternion.AngleAxis(speed * dt * Mathf.Rad2Deg, angularVelocity / speed) * transform.rotation;
+			// slow enough on both counts: the body falls asleep and comes to rest (Unity 4's sleepVelocity, sleepAngularVelocity)
+			if (velocity.sqrMagnitude < SleepVelocity * SleepVelocity && angularVelocity.sqrMagnitude < SleepVelocity * SleepVelocity)
+				velocity = angularVelocity = Vector3.zero;
 		}
+		const float SleepVelocity = 0.14f;
 	}
 
 	public class Collider : Component

@@ -12,12 +12,14 @@
 //   (parts such as buttons, sprites with a collection, [Serializable] entries: 9 covers indexes by
 //   game title and by slot of a set) and 10 otherwise (plain objects and assets picked from, one
 //   more than the parts that show them); the host may set other lengths per field through
-//   Engine.ArrayLength (the authored scene's sizes). Null elements of an array that the code made
+//   Engine.ArrayLength (the authored scene's sizes; -1: empty). Null elements of an array that the code made
 //   are filled, its length kept. A null List<T> gets one element (code grows lists from element 0).
 //   Elements hang under one holder child named after the field.
 // - Names: a placeholder is named after its field, less an "m" or "_" prefix, followed by its index
 //   (0 for a single field): mButton[3] -> "Button3" (under holder "mButton"), mLoadingManager ->
 //   "LoadingManager0". So "ButtonN" names and a name's last digit give the element's index.
+// - Placeholders start active and carry only their field's type; the host may shape a field's new
+//   placeholder as the authored scene has it through Engine.Authored (inactive, a script it carries).
 // - [Serializable] classes and structs are made where null, as Unity's serializer does, and their
 //   fields filled the same way, under a child named after the field when they hold references. A
 //   null array of [Serializable] value-only entries (authored data) becomes an empty array.
@@ -32,7 +34,7 @@
 //   (Rigidbody, renderers, ParticleSystem...) or a script with no Awake, OnEnable, Start, Update,
 //   FixedUpdate or LateUpdate, so nothing starts running that was not there. Objects that the code
 //   made never do this.
-// Value fields keep what the code gives them.
+// Value fields keep what the code gives them; a null array of plain values (int[], Vector3[]) becomes empty.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -48,18 +50,26 @@ namespace UnityEngine
 		static readonly Dictionary<Type, List<FieldInfo>> sFields = new Dictionary<Type, List<FieldInfo>>();
 		static readonly Dictionary<Type, bool> sRefs = new Dictionary<Type, bool>();
 		static readonly List<Type> sPath = new List<Type>();
+		static readonly List<(FieldInfo, GameObject)> sAuthored = new List<(FieldInfo, GameObject)>();
 		static readonly string[] sActive = { "Awake", "OnEnable", "Start", "Update", "FixedUpdate", "LateUpdate" };
 
 		internal static void Fill(Component c)
 		{
-			if (c is Transform || Fields(c.GetType()).Count == 0) return;
+			if (c is Transform) return;
+			ValueArrays(c);
+			if (Fields(c.GetType()).Count == 0) return;
 			sPath.Clear();
 			FillComponent(c, 0);
+			// the host shapes the new placeholders once they are whole (it may add scripts, which fill in turn)
+			var made = sAuthored.ToArray();
+			sAuthored.Clear();
+			foreach (var (f, go) in made) Engine.Authored(f, go);
 		}
 
 		static void FillComponent(Component c, int depth)
 		{
 			var type = c.GetType();
+			ValueArrays(c);
 			if (depth > MaxDepth || sPath.Contains(type)) return;
 			sPath.Add(type);
 			FillFields(c, type, c.gameObject, depth);
@@ -74,9 +84,11 @@ namespace UnityEngine
 				if (cur is Object o && !Object.IsNull(o)) continue;
 				if (cur != null && !(cur is Object) && !f.FieldType.IsArray && !IsSerializable(f.FieldType)) continue;
 				bool prefab = f.Name.IndexOf("pref", StringComparison.OrdinalIgnoreCase) >= 0;
-				int length = Engine.ArrayLength == null ? 0 : Engine.ArrayLength(f);
+				int length = Engine.ArrayLength == null ? 0 : Engine.ArrayLength(f, owner);
 				var v = Make(f.FieldType, cur, f.Name, prefab ? null : owner, depth, 0, length);
 				if (v != null) f.SetValue(target, v);
+				if (Engine.Authored != null) foreach (var e in v is Array ? (IEnumerable)v : new[] { v })
+						if (e is GameObject || e is Component) { var go = e is GameObject g ? g : ((Component)e).gameObject; if (go.mMade == 1) sAuthored.Add((f, go)); }
 			}
 		}
 
@@ -104,7 +116,8 @@ namespace UnityEngine
 			if (type.IsArray && type.GetArrayRank() == 1 && Wanted(type.GetElementType()))
 			{
 				var et = type.GetElementType();
-				if (length <= 0) length = !Refs(et) ? 0 : Fields(et).Count > 0 ? PartsLength : PlainLength;
+				if (length == 0) length = !Refs(et) ? 0 : Fields(et).Count > 0 ? PartsLength : PlainLength;
+				if (length < 0) length = 0;   // the host's -1: authored empty
 				var arr = cur as Array ?? Array.CreateInstance(et, length);
 				var holder = Refs(et) && arr.Length > 0 ? Child(owner, field).gameObject : owner;
 				for (int i = 0; i < arr.Length; i++)
@@ -128,10 +141,21 @@ namespace UnityEngine
 			if (IsSerializable(type))
 			{
 				var obj = cur ?? Activator.CreateInstance(type);
+				ValueArrays(obj);
 				if (Fields(type).Count > 0 && depth < MaxDepth) FillFields(obj, type, Refs(type) ? Child(owner, name).gameObject : owner, depth + 1);
 				return obj;
 			}
 			return null;
+		}
+
+		// Unity's serializer never leaves a serialized array null: one of plain values (int[], Vector3[]...) starts empty.
+		static void ValueArrays(object target)
+		{
+			for (var t = target.GetType(); t != null && t != typeof(object) && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
+				foreach (var f in t.GetFields(Flags))
+					if (f.FieldType.IsArray && !f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsDefined(typeof(NonSerializedAttribute), false)
+						&& !Wanted(f.FieldType.GetElementType()) && f.GetValue(target) == null)
+						f.SetValue(target, Array.CreateInstance(f.FieldType.GetElementType(), 0));
 		}
 
 		static string Name(string field, int index)

@@ -10,9 +10,5 @@ namespace UnityEngine
 
 		public Vector3 origin { get { return mOrigin; } set { mOrigin = value; } }
 		public Vector3 direction { get { return mDirection; } set { mDirection = value.normalized; } }
-
-		public Vector3 GetPoint(float distance) { return mOrigin + mDirection * distance; }
-
-		public override string ToString() { return "Origin: " + mOrigin + ", Dir: " + mDirection; }
 	}
 }

@@ -1,0 +1,476 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Challenge mode, reached from the title: the select screen (sets, locks, points), a challenge's play,
+// its result and its pause menu.
+public abstract class ChallengePlay : Play
+{
+	// The select screen, with the first visit's help closed.
+	protected void ToSelect()
+	{
+		Do("tap ClickChallengeButton", "wait 3", "tap ClickHelp", "wait 1");
+	}
+
+	// Challenge _no started: chosen, confirmed, its rules read.
+	protected void ToChallenge(int _no)
+	{
+		ToSelect();
+		Do("tap ClickButton Button" + _no, "wait 1", "tap ClickDialogButton DialogButton0", "wait 3", "tap ClickDialogButton", "wait 3");
+	}
+
+	protected static bool Shown(string _name)
+	{
+		return Player.Find(_name) != null;
+	}
+
+	protected static bool DialogOpen
+	{
+		get { return Tk2dDialogManager.Instance.IsOpenDialog(); }
+	}
+
+	protected static Challenge_Player Eraser
+	{
+		get { return Challenge_PlayerManager.Instance.GetMyEraser(); }
+	}
+
+	protected static void SetField(object _obj, string _name, object _value)
+	{
+		_obj.GetType().GetField(_name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).SetValue(_obj, _value);
+	}
+
+	protected static Challenge_Stage Stage
+	{
+		get { return Object.FindObjectOfType<Challenge_Stage>(); }
+	}
+
+	protected static GameObject EraserModel
+	{
+		get { return Eraser.transform.Cast<Transform>().First(t => t.tag == Scene_Challenge.TAG_PLAYER).gameObject; }
+	}
+
+	// Every target of the stage falls off the desk.
+	protected void DropTargets()
+	{
+		for (int i = 0; i < 9; i++) Do("hit Target" + i + " GoalCheck");
+	}
+}
+
+public class ChallengeSelectTests : ChallengePlay
+{
+	[Fact]
+	public void EnteringMarksTheClearsAndOpensTheNextSetAtFiveClears()
+	{
+		for (int i = 0; i < 4; i++) Challenge_Data.SetChallengeClearData(i, true);
+		Do("tap ClickChallengeButton", "wait 3");
+		Assert.True(Shown("HelpObj0"));	// the first visit opens the help
+		Assert.True(Shown("ClearMark0") && Player.Find("Button3").transform.Find("ClearMark0").gameObject.activeSelf);
+		Assert.False(Player.Find("Button4").transform.Find("ClearMark0").gameObject.activeSelf);
+		Assert.True(Shown("Lock0"));
+
+		Do("tap ClickHelp", "wait 1", "tap ClickTitleButton", "wait 3");
+		Challenge_Data.SetChallengeClearData(4, true);
+		Do("tap ClickChallengeButton", "wait 3");
+		Assert.False(Shown("HelpObj0"));
+		Assert.True(Player.Find("Button4").transform.Find("ClearMark0").gameObject.activeSelf);
+		Assert.False(Shown("Lock0"));
+	}
+
+	[Fact]
+	public void ChoosingAChallengeAsksFirstThenStartsIt()
+	{
+		ToSelect();
+		Do("tap ClickButton Button3", "wait 1");
+		Assert.True(DialogOpen);
+		Assert.Equal(3, Scene_Challenge.GetSelectChallengeNo());
+		Do("tap ClickDialogButton DialogButton1", "wait 1");
+		Assert.False(DialogOpen);
+		Assert.Equal("Scene_ChallengeSelect", Screen);
+
+		// every challenge shows its own title's text
+		var texts = new System.Collections.Generic.HashSet<string>();
+		for (int i = 0; i < Challenge_Data.mChallengeData.Length; i++)
+		{
+			Do("tap ClickButton Button" + i, "wait 1");
+			texts.Add(Player.Find("DialogText0").GetComponent<TextMesh>().text);
+			Do("tap ClickDialogButton DialogButton1", "wait 1");
+		}
+		Assert.Equal(Challenge_Data.mChallengeData.Length, texts.Count);
+
+		Do("tap ClickButton Button3", "wait 1", "tap ClickDialogButton DialogButton0", "wait 3");
+		Assert.Equal("Scene_Challenge", Screen);
+		Assert.Equal(3, Scene_Challenge.GetSelectChallengeNo());
+	}
+
+	[Fact]
+	public void AChoiceIsRefusedWhileADialogIsOpenOrAfterADrag()
+	{
+		ToSelect();
+		Do("tap ClickButton Button3", "wait 1");
+		Player.Find("Button5").SendMessage("ClickButton");
+		Assert.Equal(3, Scene_Challenge.GetSelectChallengeNo());
+		Do("tap ClickDialogButton DialogButton1", "wait 1");
+
+		// the finger that scrolled the page lifts over a button
+		Player.Drag(new Vector2(100, 500), new Vector2(300, 500));
+		Player.Find("Button5").SendMessage("ClickButton");
+		Assert.False(DialogOpen);
+		Assert.Equal(3, Scene_Challenge.GetSelectChallengeNo());
+	}
+
+	[Fact]
+	public void ALockedSetIsBoughtFor5000Points()
+	{
+		GameSaveData.SetEraserPoint(5000);
+		ToSelect();
+		Do("tap ClicRightArrowButton", "wait 1", "tap ClickLockButton", "wait 1");
+		Assert.True(DialogOpen);
+		Do("tap ClickDialogButton DialogButton0", "wait 1");
+		Assert.Equal(0, GameSaveData.GetEraserPoint());
+		Assert.True(Challenge_Data.IsUnlockChallenge(0));
+		Assert.False(Shown("Lock0"));
+		Assert.True(DialogOpen);	// "the area is open"
+	}
+
+	[Fact]
+	public void WithTooFewPointsTheLockOffersFreePointsInstead()
+	{
+		GameSaveData.SetEraserPoint(4999);
+		ToSelect();
+		Do("tap ClicRightArrowButton", "wait 1", "tap ClickLockButton", "wait 1", "tap ClickDialogButton DialogButton0", "wait 1");
+		Assert.True(PointGetManager.Instance.IsOpenDialog());
+		Assert.Equal(4999, GameSaveData.GetEraserPoint());
+		Assert.False(Challenge_Data.IsUnlockChallenge(0));
+		Assert.True(Shown("Lock0"));
+	}
+
+	[Fact]
+	public void ArrowsTurnThePagesAndHelpAndTitleWork()
+	{
+		ToSelect();
+		ScrollManager scroll = Object.FindObjectOfType<ScrollManager>();
+		Assert.False(Shown("LeftArrow0"));
+		Do("tap ClicRightArrowButton");
+		Assert.Equal(1, scroll.GetNowAnchorNo());
+		Do("tap ClicRightArrowButton");	// the last page
+		Assert.Equal(1, scroll.GetNowAnchorNo());
+		Assert.True(Shown("LeftArrow0"));
+		Assert.False(Shown("RightArrow0"));
+		Do("tap ClickLeftArrowButton");
+		Assert.Equal(0, scroll.GetNowAnchorNo());
+		Do("tap ClickRightArrowDButton");
+		Assert.Equal(1, scroll.GetNowAnchorNo());
+		Do("tap ClickLeftArrowDButton");
+		Assert.Equal(0, scroll.GetNowAnchorNo());
+
+		Do("tap ClickHelpButton", "wait 1");
+		Assert.True(Shown("HelpObj0"));
+		Do("tap ClickHelp", "wait 1");
+		Assert.False(Shown("HelpObj0"));
+
+		Do("tap ClickTitleButton", "wait 3");
+		Assert.Equal("Scene_Title", Screen);
+	}
+}
+
+public class ChallengePlayTests : ChallengePlay
+{
+	[Fact]
+	public void TheRulesComeFirstAndARetrySkipsThem()
+	{
+		ToSelect();
+		Do("tap ClickButton Button0", "wait 1", "tap ClickDialogButton DialogButton0", "wait 3");
+		Assert.True(DialogOpen);
+		Do("wait 3");
+		Assert.False(Challenge_PlayerManager.Instance.GetGameStartFlg());
+		Do("tap ClickDialogButton", "wait 3");
+		Assert.True(Challenge_PlayerManager.Instance.GetGameStartFlg());
+
+		Do("tap ClickPauseButton", "tap ClickRetryButton", "wait 4");
+		Assert.Equal("Scene_Challenge", Screen);
+		Assert.False(DialogOpen);
+		Assert.True(Challenge_PlayerManager.Instance.GetGameStartFlg());
+		Assert.False(Scene_Challenge.gsChallengeRetry);
+	}
+
+	[Fact]
+	public void AFlickShootsTheEraserAndUsesAStockButATapDoesNot()
+	{
+		ToChallenge(0);
+		Assert.True(Eraser.IsStandby());
+		Assert.Equal(2, Challenge_PlayerManager.Instance.GetStockNum());	// one is on the desk
+
+		Do("drag 320 600 320 620");
+		Assert.True(Eraser.IsStandby());
+		Assert.Equal(2, Challenge_PlayerManager.Instance.GetStockNum());
+
+		Do("drag 320 600 320 900");
+		Assert.True(Eraser.rigidbody.velocity.z < -5.0f);	// away from the pull
+		Assert.Equal(1, Challenge_PlayerManager.Instance.GetStockNum());
+		Do("wait 4");
+		Assert.True(Eraser.IsStandby());
+	}
+
+	[Fact]
+	public void AnItemGivesASkillShotTwiceAsStrong()
+	{
+		ToChallenge(0);
+		GameObject item = new GameObject("Item");
+		item.tag = "Item";
+		Engine.Collide(Eraser.gameObject, item);
+		Assert.Equal(Challenge_PlayerManager.SKILL_LIST.SPEED_UP, Challenge_PlayerManager.Instance.GetEnabledSkill());
+
+		// two fingers pull together
+		Engine.TouchDown(0, new Vector2(300, 600));
+		Engine.TouchDown(1, new Vector2(340, 600));
+		Engine.Frame();
+		for (int i = 1; i <= 10; i++)
+		{
+			Engine.TouchMove(0, new Vector2(300, 600 + 30 * i));
+			Engine.TouchMove(1, new Vector2(340, 600 + 30 * i));
+			Engine.Frame();
+		}
+		Engine.TouchUp(1);
+		Engine.TouchUp(0);
+		Engine.Frame();
+		Assert.True(Challenge_PlayerManager.Instance.IsCutInPlayFlg());
+		Do("wait 2.1");
+		Assert.True(Eraser.rigidbody.velocity.z < -15.0f);	// a plain shot tops out near 10
+		Do("wait 5");
+		Assert.Equal(Challenge_PlayerManager.SKILL_LIST.NONE, Challenge_PlayerManager.Instance.GetEnabledSkill());
+	}
+}
+
+public class ChallengeRuleTests : ChallengePlay
+{
+	// Each clear type of Challenge_Data (one a challenge), met as its stage checks it; the clear is
+	// confirmed once the eraser has rested.
+	[Theory]
+	[InlineData(0)][InlineData(1)][InlineData(2)][InlineData(3)][InlineData(4)][InlineData(5)][InlineData(6)][InlineData(7)][InlineData(8)]
+	public void EachClearTypeClearsItsChallenge(int _no)
+	{
+		ToChallenge(_no);
+		Challenge_Stage stage = Stage;
+		switch (Challenge_Data.mChallengeData[_no].mClearType)
+		{
+		case Define.ClearType05_DropOut:	// every target off the desk
+			Assert.False(Challenge_StageManager.Instance.IsGameClear());
+			DropTargets();
+			break;
+		case Define.ClearType06_Soccer:		// a target rests in the goal for a second
+			GameObject goal = new GameObject("Goal");
+			goal.AddComponent<Challenge_SoccerCheck>();
+			Engine.Trigger(goal, stage.mTarget[0].gameObject);
+			Assert.False(Challenge_StageManager.Instance.IsGameClear());
+			break;
+		case Define.ClearType07_Switch:		// every target knocked over
+			Assert.False(Challenge_StageManager.Instance.IsGameClear());
+			foreach (Challenge_Object t in stage.mTarget) t.transform.rotation = Quaternion.Euler(90, 0, 0);
+			break;
+		case Define.ClearType10_Kill:		// the targets come to rest, none lost: cleared without a shot
+			Do("wait 1");
+			Assert.True(Challenge_Data.GetChallengeClearData(_no));
+			return;
+		case Define.ClearType11_GetPoint:	// the points reach the quota when the eraser rests
+			Do("drag 320 600 320 900");
+			Assert.False(Challenge_StageManager.Instance.IsGameClear());
+			Do("wait 3.5");
+			break;
+		case Define.ClearType13_Rot:		// every target stands upright
+			SetField(stage, "mCheckRot", new Vector3(10, 360, 10));
+			break;
+		case Define.ClearType14_AllDelete:	// the eraser touches every target away
+		case Define.ClearType16_Gather:
+			Assert.False(Challenge_StageManager.Instance.IsGameClear());
+			foreach (Challenge_Object t in stage.mTarget)
+			{
+				SetField(t, "HIT_INVISIBLE", true);
+				Engine.Trigger(t.gameObject, EraserModel);
+			}
+			break;
+		case Define.ClearType15_BasketGather:	// every target in the basket
+			Assert.False(Challenge_StageManager.Instance.IsGameClear());
+			foreach (Challenge_Object t in stage.mTarget) Challenge_BasketGather.Instance.SendMessage("OnTriggerStay", t.GetComponent<BoxCollider>());
+			break;
+		}
+		Do("wait 1.2");
+		Assert.True(Challenge_StageManager.Instance.IsGameClear());
+		Assert.False(Challenge_Data.GetChallengeClearData(_no));	// not until the eraser has rested
+		Do("wait 2.5");
+		Assert.True(Challenge_Data.GetChallengeClearData(_no));
+		Assert.True(Shown("ClearAnchor0"));
+	}
+
+	[Theory]
+	[InlineData("out of stock")]
+	[InlineData("eraser falls")]
+	[InlineData("fail zone")]
+	[InlineData("target in a no-drop zone")]
+	public void AChallengeFails(string _how)
+	{
+		ToChallenge(0);
+		switch (_how)
+		{
+		case "out of stock":
+			for (int i = 0; i < 3; i++) Do("drag 320 600 320 900", "wait 4");
+			break;
+		case "eraser falls":
+			Engine.Collide(Eraser.gameObject, Player.Find("GoalCheck"));
+			break;
+		case "fail zone":
+			GameObject zone = new GameObject("Zone");
+			zone.AddComponent<Challenge_PlayerNG>();
+			Engine.Trigger(zone, EraserModel);
+			break;
+		case "target in a no-drop zone":
+			SetField(Stage.mTarget[0], "DROP_NG_FLG", true);
+			Do("hit Target0 GoalCheck");
+			break;
+		}
+		Do("wait 4");
+		Assert.True(Shown("FailedAnchor0"));
+		Assert.False(Shown("ClearAnchor0"));
+		Assert.False(Challenge_Data.GetChallengeClearData(0));
+	}
+}
+
+public class ChallengeResultTests : ChallengePlay
+{
+	// Challenge _no (a drop-out or a gathering) cleared and its result showing.
+	void Clear(int _no)
+	{
+		ToChallenge(_no);
+		DropTargets();
+		foreach (Challenge_Object t in Stage.mTarget) t.gameObject.SetActive(false);	// gathered
+		Do("wait 4");
+	}
+
+	[Fact]
+	public void AClearIsRecordedAndItsRewardEraserAnnounced()
+	{
+		Clear(0);
+		Assert.True(Challenge_Data.GetChallengeClearData(0));
+		Assert.True(Shown("ClearAnchor0"));
+		Assert.Equal(1, PlayerPrefs.GetInt("PREF_OPEN_ERASER0", 0));
+		Assert.Equal(0, PlayerPrefs.GetInt("PREF_OPEN_ERASER1", 0));
+		Assert.True(DialogOpen);
+		Assert.Contains("【" + "パックマン" + "】", Player.Find("DialogCenterText0").GetComponent<TextMesh>().text);
+	}
+
+	[Fact]
+	public void TheFifthClearAsksForAReviewWorth2000Points()
+	{
+		PlayerPrefs.SetInt("SAVE_CHALLENGE_REVIEW_COUNT" + GameSaveData.gsSaveNo, 3);
+		Clear(0);
+		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("[Dialog]"));
+		Do("tap ClickRetryButton ResultObject0", "wait 4");
+		DropTargets();
+		int points = GameSaveData.GetEraserPoint();
+		Assert.Contains(Do("wait 3"), l => l.StartsWith("[Dialog]"));
+		Do("answer yes");
+		Assert.Equal(points + 2000, GameSaveData.GetEraserPoint());
+		Assert.Equal(1, PlayerPrefs.GetInt("SAVE_REVIEW_FLG" + GameSaveData.gsSaveNo));
+	}
+
+	[Fact]
+	public void TheResultSharesAndGoesOnToTheNextChallenge()
+	{
+		Clear(0);
+		Assert.Contains(Do("tap ClickTwitterButton"), l => l.StartsWith("[Share] SNSMessage.twitterMessage"));
+		Assert.Contains(Do("tap ClickLineButton"), l => l.StartsWith("OpenURL: http://line.naver.jp/"));
+		Do("tap ClickNextButton", "wait 4");
+		Assert.Equal("Scene_Challenge", Screen);
+		Assert.Equal(1, Scene_Challenge.GetSelectChallengeNo());
+		Assert.True(DialogOpen);	// the next challenge's rules
+	}
+
+	[Fact]
+	public void AfterTheLastChallengeNextGoesBackToTheSelect()
+	{
+		Clear(8);
+		Do("tap ClickNextButton", "wait 4");
+		Assert.Equal("Scene_ChallengeSelect", Screen);
+		Assert.Equal(8, Scene_Challenge.GetSelectChallengeNo());
+	}
+
+	[Theory]
+	[InlineData("ClickRetryButton", "Scene_Challenge")]
+	[InlineData("ClickChallengeButton", "Scene_ChallengeSelect")]
+	[InlineData("ClickTitleButton", "Scene_Title")]
+	public void TheResultButtonsLeave(string _button, string _screen)
+	{
+		Clear(0);
+		Do("tap " + _button + " ResultObject0", "wait 4");
+		Assert.Equal(_screen, Screen);
+		Assert.False(Tk2dDialogManager.Instance.IsOpenDialog());	// a retry skips the rules
+	}
+
+	[Fact]
+	public void TheScreenshotHidesTheResultWhileItIsTaken()
+	{
+		Clear(0);
+		Do("tap ClickDialogButton", "wait 1");
+		Object.FindObjectOfType<Scene_Challenge>().ClickScreenShotButton();
+		Assert.False(Shown("ResultObject0"));
+		System.Collections.Generic.List<string> log = Do("wait 0.1");
+		Assert.Contains(log, l => l.StartsWith("ScreenShot : "));
+		Assert.Contains(log, l => l.StartsWith("[Share] AndroidSocialGate.StartShareIntent"));
+		Assert.True(Shown("ResultObject0"));
+	}
+}
+
+public class ChallengePauseTests : ChallengePlay
+{
+	[Fact]
+	public void PauseHoldsThePlayUntilResumed()
+	{
+		ToChallenge(0);
+		Do("tap ClickPauseButton");
+		Assert.True(Shown("PauseObject0"));
+		Do("drag 320 600 320 900");
+		Assert.Equal(2, Challenge_PlayerManager.Instance.GetStockNum());
+		Do("tap ClickResumeButton", "wait 0.1");
+		Assert.False(Shown("PauseObject0"));
+		Do("drag 320 600 320 900");
+		Assert.Equal(1, Challenge_PlayerManager.Instance.GetStockNum());
+
+		Do("wait 4", "key Escape");	// the Back key
+		Assert.True(Shown("PauseObject0"));
+	}
+
+	[Fact]
+	public void NoPauseOnceTheResultShows()
+	{
+		ToChallenge(0);
+		DropTargets();
+		Do("wait 3", "tap ClickPauseButton", "key Escape");
+		Assert.False(Shown("PauseObject0"));
+	}
+
+	[Theory]
+	[InlineData("ClickSteseleButton", "Scene_ChallengeSelect")]
+	[InlineData("ClickChallengeButton", "Scene_ChallengeSelect")]
+	[InlineData("ClickTitleButton", "Scene_Title")]
+	[InlineData("ClickRetryButton", "Scene_Challenge")]
+	public void ThePauseMenuLeaves(string _button, string _screen)
+	{
+		ToChallenge(0);
+		Do("tap ClickPauseButton", "tap " + _button + " PauseObject0", "wait 4");
+		Assert.Equal(_screen, Screen);
+		Assert.False(StateBaseClass.CheckPauseFlg(StateBaseClass.PAUSE_LEVEL.GAME));
+	}
+
+	[Fact]
+	public void ThePauseMenuTurnsTheSoundAndOpensTheHelp()
+	{
+		ToChallenge(0);
+		Do("tap ClickPauseButton");
+		bool se = AudioManager.Instance.GetSeFlg();
+		Do("tap ClickSoundButton PauseObject0");
+		Assert.NotEqual(se, AudioManager.Instance.GetSeFlg());
+		Do("tap ClickSoundButton PauseObject0");
+		Assert.Equal(se, AudioManager.Instance.GetSeFlg());
+		Do("tap ClickHelpButton PauseObject0", "wait 1");
+		Assert.True(Shown("BackGround0"));
+	}
+}
