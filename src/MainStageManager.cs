@@ -84,7 +84,6 @@ public class MainStageManager : MonoBehaviour
 			Transform anchor = mStage[ mAreaNo ].GetCreateEraserTransform( _playerNum, i );
 			mEraser[ i ] = ( (GameObject)Instantiate( Resources.Load( ERASER_PREF_NAME ), anchor.position, anchor.rotation ) ).GetComponent<MainObjectEraser>();
 			mEraser[ i ].transform.parent = transform;
-			mEraser[ i ].name = ERASER_PREF_NAME + i;	//プレイヤー番号で見分ける
 
 			if( !_singleFlg ){
 				CalcManager.mCalcInt = PuckStatusManager.GetMultiUseEraserNo( i );

@@ -58,21 +58,26 @@ public abstract class ChallengePlay : Play
 
 public class ChallengeSelectTests : ChallengePlay
 {
+	static bool Marked(int _no)
+	{
+		return Player.Find("Button" + _no).transform.Find("ClearMark0").gameObject.activeSelf;
+	}
+
 	[Fact]
 	public void EnteringMarksTheClearsAndOpensTheNextSetAtFiveClears()
 	{
 		for (int i = 0; i < 4; i++) Challenge_Data.SetChallengeClearData(i, true);
 		Do("tap ClickChallengeButton", "wait 3");
 		Assert.True(Shown("HelpObj0"));	// the first visit opens the help
-		Assert.True(Shown("ClearMark0") && Player.Find("Button3").transform.Find("ClearMark0").gameObject.activeSelf);
-		Assert.False(Player.Find("Button4").transform.Find("ClearMark0").gameObject.activeSelf);
+		Assert.True(Marked(3));
+		Assert.False(Marked(4));
 		Assert.True(Shown("Lock0"));
 
 		Do("tap ClickHelp", "wait 1", "tap ClickTitleButton", "wait 3");
 		Challenge_Data.SetChallengeClearData(4, true);
 		Do("tap ClickChallengeButton", "wait 3");
 		Assert.False(Shown("HelpObj0"));
-		Assert.True(Player.Find("Button4").transform.Find("ClearMark0").gameObject.activeSelf);
+		Assert.True(Marked(4));
 		Assert.False(Shown("Lock0"));
 	}
 
@@ -97,7 +102,9 @@ public class ChallengeSelectTests : ChallengePlay
 		}
 		Assert.Equal(Challenge_Data.mChallengeData.Length, texts.Count);
 
-		Do("tap ClickButton Button3", "wait 1", "tap ClickDialogButton DialogButton0", "wait 3");
+		Do("tap ClickButton Button3", "wait 1", "tap ClickDialogButton DialogButton0");
+		Player.Find("Button5").SendMessage("ClickButton");	// refused while the screen fades
+		Do("wait 3");
 		Assert.Equal("Scene_Challenge", Screen);
 		Assert.Equal(3, Scene_Challenge.GetSelectChallengeNo());
 	}
@@ -186,7 +193,7 @@ public class ChallengePlayTests : ChallengePlay
 		Do("tap ClickDialogButton", "wait 3");
 		Assert.True(Challenge_PlayerManager.Instance.GetGameStartFlg());
 
-		Do("tap ClickPauseButton", "tap ClickRetryButton", "wait 4");
+		Do("tap ClickPauseButton", "tap ClickRetryButton PauseObject0", "wait 4");
 		Assert.Equal("Scene_Challenge", Screen);
 		Assert.False(DialogOpen);
 		Assert.True(Challenge_PlayerManager.Instance.GetGameStartFlg());
@@ -234,7 +241,7 @@ public class ChallengePlayTests : ChallengePlay
 		Engine.TouchUp(0);
 		Engine.Frame();
 		Assert.True(Challenge_PlayerManager.Instance.IsCutInPlayFlg());
-		Do("wait 2.1");
+		Do("wait 2.05");
 		Assert.True(Eraser.rigidbody.velocity.z < -15.0f);	// a plain shot tops out near 10
 		Do("wait 5");
 		Assert.Equal(Challenge_PlayerManager.SKILL_LIST.NONE, Challenge_PlayerManager.Instance.GetEnabledSkill());
@@ -274,7 +281,6 @@ public class ChallengeRuleTests : ChallengePlay
 		case Define.ClearType11_GetPoint:	// the points reach the quota when the eraser rests
 			Do("drag 320 600 320 900");
 			Assert.False(Challenge_StageManager.Instance.IsGameClear());
-			Do("wait 3.5");
 			break;
 		case Define.ClearType13_Rot:		// every target stands upright
 			SetField(stage, "mCheckRot", new Vector3(10, 360, 10));
@@ -293,12 +299,25 @@ public class ChallengeRuleTests : ChallengePlay
 			foreach (Challenge_Object t in stage.mTarget) Challenge_BasketGather.Instance.SendMessage("OnTriggerStay", t.GetComponent<BoxCollider>());
 			break;
 		}
-		Do("wait 1.2");
+		for (int i = 0; i < 50 && !Challenge_StageManager.Instance.IsGameClear(); i++) Do("wait 0.1");
 		Assert.True(Challenge_StageManager.Instance.IsGameClear());
+		Do("wait 1");
 		Assert.False(Challenge_Data.GetChallengeClearData(_no));	// not until the eraser has rested
-		Do("wait 2.5");
+		Do("wait 2");
 		Assert.True(Challenge_Data.GetChallengeClearData(_no));
 		Assert.True(Shown("ClearAnchor0"));
+	}
+
+	[Fact]
+	public void ARetryStartsTheChallengeAfresh()
+	{
+		ToChallenge(7);
+		foreach (Challenge_Object t in Stage.mTarget) Challenge_BasketGather.Instance.SendMessage("OnTriggerStay", t.GetComponent<BoxCollider>());
+		Do("wait 3");
+		Assert.True(Challenge_Data.GetChallengeClearData(7));
+		Do("tap ClickRetryButton ResultObject0", "wait 4");
+		Assert.False(Challenge_StageManager.Instance.IsGameClear());
+		Assert.Equal(2, Challenge_PlayerManager.Instance.GetStockNum());
 	}
 
 	[Theory]
@@ -421,6 +440,15 @@ public class ChallengeResultTests : ChallengePlay
 
 public class ChallengePauseTests : ChallengePlay
 {
+	[Fact]
+	public void AScreenshotInPlayPausesOnlyWhileItIsTaken()
+	{
+		ToChallenge(0);
+		Assert.Contains(Do("tap ClickScreenShotButton", "wait 0.1"), l => l.StartsWith("ScreenShot : "));
+		Do("drag 320 600 320 900");
+		Assert.Equal(1, Challenge_PlayerManager.Instance.GetStockNum());
+	}
+
 	[Fact]
 	public void PauseHoldsThePlayUntilResumed()
 	{

@@ -12,7 +12,8 @@ public class EndlessTests : Play
 	// From the title into the main game at that area, until the player's first turn.
 	void Begin(int _area = 0)
 	{
-		Do("tap ClickSingleButton", "wait 3", "tap ClickButton PuckButton0", "tap ClickStartButton", "wait 3", "tap ClickButton Button" + _area, "wait 5");
+		Do("tap ClickSingleButton", "wait 3", "tap ClickButton PuckButton0", "tap ClickStartButton", "wait 3", "tap ClickButton Button" + _area, "wait 3");
+		Until(() => Manager.GetGameStartFlg() && Manager.GetNowTurn() == 0 && Eraser(0).IsStandby());
 	}
 
 	// Runs frames until the condition holds (at most that many seconds of game time).
@@ -39,6 +40,37 @@ public class EndlessTests : Play
 		Until(() => Manager.GetNowTurn() == 1);
 		Until(() => Manager.GetNowTurn() == 0 && Eraser(0).IsStandby());
 	}
+
+	// Your flick, and the computer's eraser falls off the desk: the stage is won; waits for the next stage's first turn.
+	void WinStage()
+	{
+		int now = GameSaveData.LoadEndlessNowData();
+		Do("drag 320 800 320 600", "hit MainObjectEraser(Clone)#2 GoalCheck");
+		Until(() => GameSaveData.LoadEndlessNowData() > now);
+		Until(() => Manager.GetGameStartFlg() && Manager.GetNowTurn() == 0 && Eraser(0).IsStandby());
+	}
+
+	// Your flick falls off the desk; waits for your next turn or the end.
+	void LoseEraser()
+	{
+		Do("drag 320 800 320 600", "hit MainObjectEraser(Clone) GoalCheck");
+		Until(() => Manager.GetNowTurn() == 1);
+		Until(() => Manager.GetGameEndFlg() || Manager.GetNowTurn() == 0 && Eraser(0).IsStandby(), 15);
+	}
+
+	void LoseRun()
+	{
+		for (int i = 0; i < 3; i++) LoseEraser();
+		Do("wait 2");
+	}
+
+	// The digits a number display shows (one sprite a digit, named after it).
+	static string Shown(NumberSpriteManager _number)
+	{
+		return string.Concat(_number.GetComponentsInChildren<tk2dSprite>().Where(d => d.gameObject.activeSelf && d.CurrentSprite != null).Select(d => d.CurrentSprite.name.Last()));
+	}
+
+	ResultEndlessFailedManager Result { get { return Player.Find("ResultEndlessFailedObject0")?.GetComponent<ResultEndlessFailedManager>(); } }
 
 	[Fact]
 	public void ASingleRunSetsUpAStageAgainstTheComputer()
@@ -74,7 +106,6 @@ public class EndlessTests : Play
 		Vector3 toPlayer = Eraser(0).transform.position - Eraser(1).transform.position;
 		Vector3 toAnchor = Manager.mTargetDirAnchor.position - Eraser(1).transform.position;
 		shot.y = toPlayer.y = toAnchor.y = 0f;
-		Console.WriteLine("angles " + Angle(shot, toPlayer) + " " + Angle(shot, toAnchor) + " " + shot + toPlayer + toAnchor);
 		Assert.True(Math.Min(Angle(shot, toPlayer), Angle(shot, toAnchor)) <= 9.01);
 		Until(() => Manager.GetNowTurn() == 0 && Eraser(0).IsStandby());
 		Assert.True(Eraser(0).IsStandby());
@@ -98,8 +129,161 @@ public class EndlessTests : Play
 		GameSaveData.SaveEndlessNowData(55);
 		Do("drag 320 800 320 600");
 		Until(() => Eraser(1).rigidbody.velocity != Vector3.zero);
-		Console.WriteLine("AI " + Eraser(1).rigidbody.velocity + Manager.GetNowTurn() + string.Join("|", Player.NewLog().Where(l => !l.StartsWith("mEraser[i]"))));
-		Assert.Contains(Player.NewLog(), l => l.StartsWith("威力 = "));
+		// the AI logs the action it chose
+		Assert.Contains("通常攻撃", Player.NewLog());
 		Assert.NotEqual(Vector3.zero, Eraser(1).rigidbody.velocity);
+	}
+
+	[Fact]
+	public void EveryFifthStageIsABossStage()
+	{
+		Scene_SingleAreaSelect.SetAreaUnlockButton(1);
+		Begin(1);
+		Assert.Equal(4, GameSaveData.LoadEndlessNowData());
+		Assert.True(SingletonCustom<AudioManager>.Instance.IsBgmPlaying(AudioManager.BGM_INDEX.BOSS));
+		Assert.False(SingletonCustom<AudioManager>.Instance.IsBgmPlaying(AudioManager.BGM_INDEX.MAIN));
+		Assert.Equal(0, Manager.GetNowTurn());
+		Assert.True(Eraser(0).IsStandby());
+	}
+
+	[Fact]
+	public void ItemsFromHitsGiveTheSkillShotAndTheExtraLife()
+	{
+		Begin();
+		GameObject item = null;
+		for (int k = 0; k < 10 && item == null; k++)
+		{
+			Do("drag 320 800 320 600", "hit MainObjectEraser(Clone) MainObjectEraser(Clone)#2");
+			item = Player.Find("itemPrefab0(Clone)");
+			if (item == null) FlickAndWaitForTheComputer();
+		}
+		Assert.NotNull(item);
+		// the computer's eraser does not take your item
+		Do("hit MainObjectEraser(Clone)#2 itemPrefab0(Clone)");
+		Assert.Equal(MainEraserManager.SKILL_LIST.NONE, Manager.GetEnabledSkill(1));
+		Do("hit MainObjectEraser(Clone) itemPrefab0(Clone)");
+		Assert.Equal(MainEraserManager.SKILL_LIST.SPEED_UP, Manager.GetEnabledSkill(0));
+		Assert.Null(Player.Find("itemPrefab0(Clone)"));
+		Until(() => Manager.GetNowTurn() == 1);
+		Until(() => Manager.GetNowTurn() == 0 && Eraser(0).IsStandby());
+
+		// two fingers: the cut-in, then the shot at twice the speed
+		Engine.TouchDown(0, new Vector2(300, 800));
+		Engine.TouchDown(1, new Vector2(340, 800));
+		Engine.Frame();
+		for (int i = 1; i <= 20; i++)
+		{
+			Engine.TouchMove(0, new Vector2(300, 800 - 10 * i));
+			Engine.TouchMove(1, new Vector2(340, 800 - 10 * i));
+			Engine.Frame();
+		}
+		Engine.TouchUp(0);
+		Engine.TouchUp(1);
+		Engine.Frame();
+		Until(() => Eraser(0).rigidbody.velocity != Vector3.zero, 5);
+		Assert.True(Eraser(0).rigidbody.velocity.z > 15f);
+		Assert.Equal(MainEraserManager.SKILL_LIST.NONE, Manager.GetEnabledSkill(0));
+		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception in"));
+
+		// an extra life: one more eraser in stock, four at most
+		Until(() => Manager.GetNowTurn() == 0 && Eraser(0).IsStandby());
+		for (int i = 0; i < 3; i++)
+		{
+			SingletonCustom<ItemManager>.Instance.CreateItem(0, Eraser(1).transform.position, false, true, true);
+			Do("hit MainObjectEraser(Clone) lifeUpItemPrefab0(Clone)");
+			Assert.Equal(Math.Min(3 + i, 4), StockShown());
+		}
+	}
+
+	[Fact]
+	public void AFallenEraserCostsAStockAndTheOtherIsRevived()
+	{
+		Begin();
+		Do("drag 320 800 320 600", "hit MainObjectEraser(Clone)#2 GoalCheck", "hit MainObjectEraser(Clone) GoalCheck");
+		Until(() => Manager.GetNowTurn() == 1);
+		Assert.Equal(1, StockShown());
+		Assert.False(Eraser(1).IsDrop());
+		Assert.True(SingletonCustom<MainScreenManager>.Instance.mWordObj[1].activeSelf);
+		Assert.False(Manager.GetGameEndFlg());
+		Until(() => Manager.GetNowTurn() == 0 && Eraser(0).IsStandby());
+		Assert.True(Eraser(0).IsStandby());
+		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception in"));
+	}
+
+	[Fact]
+	public void ClearingAStageMovesOnAndABeatenBossOpensTheNextArea()
+	{
+		Begin();
+		int points = GameSaveData.GetEraserPoint();
+		WinStage();
+		Assert.Equal(1, GameSaveData.LoadEndlessNowData());
+		Assert.Equal(points + 10, GameSaveData.GetEraserPoint());
+		Assert.Equal(1, PlayerPrefs.GetInt("AREA_CLEAR_NUM"));
+		Assert.Equal(2, Engine.Objects().Count(o => o.activeInHierarchy && o.GetComponent<MainObjectEraser>() != null));
+		Assert.False(Scene_SingleAreaSelect.IsAreaUnlockButton(1));
+		for (int i = 0; i < 4; i++) WinStage();
+		Assert.Equal(5, GameSaveData.LoadEndlessNowData());
+		Assert.True(Scene_SingleAreaSelect.IsAreaUnlockButton(1));
+		Assert.Equal(points + 50, GameSaveData.GetEraserPoint());
+		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception in"));
+	}
+
+	[Fact]
+	public void GameOverKeepsTheBestRecordAndSubmitsAFirstAreaRun()
+	{
+		Begin();
+		WinStage();
+		LoseRun();
+		Assert.True(Result.gameObject.activeSelf);
+		Assert.Equal(1, GameSaveData.LoadEndlessClearData());
+		Assert.True(Result.mTextNewRecord.gameObject.activeSelf);
+		// reached stage, best, points earned
+		Assert.Equal("1", Shown(Result.mNowStageNum));
+		Assert.Equal("1", Shown(Result.mMaxStageNum));
+		Assert.Equal("10", Shown(Result.mGetPointNum));
+		Assert.Contains(Social.Scores, s => s.Item2 == 1);
+		Assert.Equal(0, PlayerPrefs.GetInt(Scene_Main.ENDLESS_RESTART_FLG));
+	}
+
+	[Fact]
+	public void ARunFromALaterAreaIsNotSubmitted()
+	{
+		Scene_SingleAreaSelect.SetAreaUnlockButton(1);
+		Begin(1);
+		LoseRun();
+		Assert.True(Result.gameObject.activeSelf);
+		Assert.Empty(Social.Scores);
+		Assert.Equal(4, GameSaveData.LoadEndlessClearData());
+	}
+
+	[Fact]
+	public void TheResultScreenButtons()
+	{
+		PlayerPrefs.SetInt("SAVE_CHALLENGE_REVIEW_COUNT0", 4);
+		Begin();
+		WinStage();
+		LoseRun();
+		// the fifth result asks for a review: yes opens the store and gives 2000 points
+		int points = GameSaveData.GetEraserPoint();
+		Assert.Contains(Do("answer yes"), l => l.Contains("market://"));
+		Assert.Equal(points + 2000, GameSaveData.GetEraserPoint());
+		Assert.Equal(1, PlayerPrefs.GetInt("SAVE_REVIEW_FLG0"));
+		Assert.Contains(Do("tap ClickRankingButton"), l => l.StartsWith("ShowLeaderBoard"));
+		Assert.Contains(Do("tap ClickTwitterButton"), l => l.Contains("twitterMessage"));
+		Assert.Contains(Do("tap ClickLineButton"), l => l.Contains("line.naver.jp"));
+		Do("tap ClickMovieAdButton");
+		Assert.True(SingletonCustom<PointGetManager>.Instance.IsOpenDialog());
+		Do("wait 3");
+		// retry: a fresh run from stage 1 (a second tap during the fade is refused)
+		Do("tap ClickRetryButton", "tap ClickTitleButton", "wait 6");
+		Assert.Equal("Scene_Main", Screen);
+		Assert.Equal(0, GameSaveData.LoadEndlessNowData());
+		Assert.Equal(0, PlayerPrefs.GetInt("AREA_CLEAR_NUM"));
+		Assert.True(Eraser(0).IsStandby());
+		Assert.Equal(2, StockShown());
+		LoseRun();
+		Do("tap ClickTitleButton", "wait 3");
+		Assert.Equal("Scene_Title", Screen);
+		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception in"));
 	}
 }

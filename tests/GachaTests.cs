@@ -278,4 +278,18 @@ public class GachaTests : Play
 		Do("tap ClickCloseButton", "wait 1");
 		Assert.False(PointGetManager.Instance.IsOpenDialog());
 	}
+
+	[Fact]
+	public void TheGameOverScreenOpensTheFreePoints()
+	{
+		Do("tap ClickSingleButton", "wait 3", "tap ClickButton PuckButton0", "tap ClickStartButton", "wait 3", "tap ClickButton Button0", "wait 5");
+		for (int i = 0; i < 3; i++)	// your eraser and its two in stock fall
+		{
+			Engine.Collide(MainEraserManager.Instance.GetEraser(0).gameObject, Player.Find("GoalCheck"));
+			Do("wait 8");
+		}
+		Assert.True(Shown("ResultEndlessFailedObject0"));
+		Do("tap ClickMovieAdButton", "wait 1");
+		Assert.True(PointGetManager.Instance.IsOpenDialog());
+	}
 }

@@ -118,7 +118,7 @@ public class MiniGameTests : Play
 	{
 		Begin();
 		Do("key Escape");
-		Assert.True(Player.Find("PauseObject0") != null);
+		Assert.NotNull(Player.Find("PauseObject0"));
 		Do("drag 320 900 320 750", "wait 1");
 		Assert.Equal(0, MiniGame_PlayerManager.Instance.GetStockNum());
 
@@ -126,7 +126,7 @@ public class MiniGameTests : Play
 		Do("tap ClickSoundButton PauseObject0");
 		Assert.NotEqual(se, AudioManager.Instance.GetSeFlg());
 		Do("tap ClickSoundButton PauseObject0", "tap ClickHelpButton PauseObject0");
-		Assert.True(Player.Find("BackGround0") != null);
+		Assert.NotNull(Player.Find("BackGround0"));
 
 		Do("tap ClickResumeButton PauseObject0", "drag 320 900 320 750", "wait 1");
 		Assert.Null(Player.Find("PauseObject0"));
@@ -149,12 +149,13 @@ public class MiniGameTests : Play
 	}
 
 	[Fact]
-	public void TheScreenshotIsSharedAndHoldsTheGame()
+	public void TheScreenshotIsSharedAndTheGameGoesOn()
 	{
 		Begin();
 		List<string> log = Do("tap ClickScreenShotButton Scene_MiniGame(Clone)", "wait 1");
 		Assert.Contains(log, l => l.StartsWith("[Share] AndroidSocialGate.StartShareIntent"));
-		Assert.True(StateBaseClass.CheckPauseFlg(StateBaseClass.PAUSE_LEVEL.GAME));
+		Do("drag 320 900 320 750", "wait 1");
+		Assert.Equal(-1, MiniGame_PlayerManager.Instance.GetStockNum());
 		Assert.Contains(Do("tap ClickTwitterButton StagePref0(Clone)"), l => l.StartsWith("OpenURL: http://twitter.com/intent/tweet"));
 		Assert.Contains(Do("tap ClickLineButton StagePref0(Clone)"), l => l.StartsWith("OpenURL: http://line.naver.jp/"));
 	}

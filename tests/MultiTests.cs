@@ -68,6 +68,7 @@ public class MultiTests : Play
 
 		Do("tap ClickStartButton", "wait 3", "tap ClickButton Button2", "wait 6");
 		Assert.Equal(3, Erasers.GetPlayerNum());
+		Assert.Equal(3, Enumerable.Range(0, 3).Select(i => Erasers.GetEraser(i).transform.position).Distinct().Count());
 		Assert.Equal(2, PlayerPrefs.GetInt("PREF_MULTI_STAGE_SELECT_NO"));
 		int first = Erasers.GetNowTurn();
 		Flick();
@@ -84,7 +85,7 @@ public class MultiTests : Play
 		{
 			bool second = Erasers.GetNowTurn() == 1;
 			Flick();
-			if (second) Do("hit MainObjectEraser0 GoalCheck");
+			if (second) Do("hit MainObjectEraser(Clone) GoalCheck");
 			Do("wait 6");
 		}
 		Assert.True(Erasers.GetGameEndFlg());
@@ -117,6 +118,10 @@ public class MultiTests : Play
 		Flick();
 		Assert.True(Erasers.GetEraser(first).IsStopCheck());
 
+		Do("key Escape", "tap ClickMultiRetryButton", "wait 9");
+		Assert.Equal("Scene_Main", Screen);
+		Assert.True(Erasers.IsEraserStandBy(Erasers.GetNowTurn()));
+
 		Do("key Escape", "tap ClickStageSelectButton", "wait 3");
 		Assert.Equal("Scene_MultiStageSelect", Screen);
 		Do("tap ClickButton Button1", "wait 6", "key Escape", "tap ClickEraserSelectButton", "wait 3");
@@ -132,8 +137,11 @@ public class MultiTests : Play
 		Vector3[] at = { Erasers.GetEraser(0).transform.localPosition, Erasers.GetEraser(1).transform.localPosition };
 		Assert.NotEqual(at[0], at[1]);
 
-		Do("key Escape", "tap ClickSaveButton");
+		// A life-up (stock 2 -> 3) and a skill item for each.
+		Erasers.AddEraserStock(MainEraserManager.PLAYER_TYPE.PLAYER_1, 1);
+		Do("tap DebugSkillButton", "key Escape", "tap ClickSaveButton");
 		Assert.Equal(1, PlayerPrefs.GetInt("CONTINUE_FLG"));
+		Assert.Equal(3, PlayerPrefs.GetInt("SAVE_ERASER_STOCK0"));
 		Assert.Equal(3, PlayerPrefs.GetInt("SAVE_ERASER_TYPE"));
 		Assert.Equal("StateStandby", PlayerPrefs.GetString("SAVE_ERASER_STATE0"));
 		Assert.True(Scene("SingleMenuObject0").transform.Find("SaveAnchor0").gameObject.activeSelf);
@@ -151,7 +159,11 @@ public class MultiTests : Play
 		Assert.True(Erasers.IsEraserStandBy(0));
 		Assert.Equal(at[0], Erasers.GetEraser(0).transform.localPosition);
 		Assert.Equal(at[1], Erasers.GetEraser(1).transform.localPosition);
+		Assert.True(SingletonCustom<ItemManager>.Instance.IsItemActiveFlg(0));
 		Assert.Equal(0, PlayerPrefs.GetInt("CONTINUE_FLG"));
+		PlayerPrefs.DeleteKey("SAVE_ERASER_STOCK0");
+		Do("key Escape", "tap ClickSaveButton");
+		Assert.Equal(3, PlayerPrefs.GetInt("SAVE_ERASER_STOCK0"));
 	}
 
 	[Fact]

@@ -159,6 +159,14 @@ public static class Player
 		case "Main_Stage.createAnchor2Player":	// the player at the near end of the desk, the other at the far end
 			_obj.transform.localPosition = new Vector3(0f, 0f, _obj.name.EndsWith("0") ? -3f : 3f);
 			break;
+		case "Main_Stage.createAnchor3Player":	// round the desk: near, far left, far right
+		case "Main_Stage.createAnchor4Player":	// round the desk: near left, near right, far right, far left
+			int seat = _obj.name[_obj.name.Length - 1] - '0';
+			Vector3[] seats = _field.Name == "createAnchor3Player"
+				? new[] { new Vector3(0f, 0f, -3f), new Vector3(-2f, 0f, 3f), new Vector3(2f, 0f, 3f) }
+				: new[] { new Vector3(-2f, 0f, -3f), new Vector3(2f, 0f, -3f), new Vector3(2f, 0f, 3f), new Vector3(-2f, 0f, 3f) };
+			_obj.transform.localPosition = seats[seat];
+			break;
 		case "ItemManager.itemPrefab":
 			_obj.tag = "Item";
 			break;
@@ -214,8 +222,10 @@ public static class Player
 			_obj.transform.position = new Vector3(320, 568, 100);
 			_obj.transform.localScale = new Vector3(640, 640, 100);
 			break;
-		case "Challenge_StageManager.mPlayerPref":
+		case "Challenge_StageManager.mPlayerPref":	// its tag, and the desk's friction (drag) that brings it to rest
 			_obj.tag = Scene_Challenge.TAG_PLAYER;
+			_obj.rigidbody.drag = 2f;
+			_obj.rigidbody.angularDrag = 2f;
 			break;
 		case "Challenge_Stage.mTarget":
 			_obj.tag = Scene_Challenge.TAG_TARGET_OBJ;
@@ -230,6 +240,11 @@ public static class Player
 			break;
 		case "STAGE_LIST.mStagePref":
 			_obj.GetComponent<Challenge_Stage>().mFallRot = new Vector3(30, 360, 30);	// a target tilted 30 degrees has fallen
+			// the basket stage holds its basket (one set: the entry is the challenge)
+			if (Challenge_Data.mChallengeData[_obj.name[_obj.name.Length - 1] - '0'].mClearType == Define.ClearType15_BasketGather)
+			{
+				new GameObject("Basket", typeof(Challenge_BasketGather)).transform.parent = _obj.transform;
+			}
 			break;
 		case "Scene_MiniGame.mHomerunEraser":	// the home-run game carries the mini game's managers
 			_obj.AddComponent<MiniGame_MiniGameManager>();
