@@ -390,10 +390,6 @@ public class Scene_Challenge : StateBaseClass
         {
             mResultObject.gameObject.SetActive(true);
         }
-        else if (mPauseObject.activeSelf == false)
-        {
-            StateBaseClass.SetPauseFlg(StateBaseClass.PAUSE_LEVEL.NONE);
-        }
     }
 
     void Update()
