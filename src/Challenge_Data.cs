@@ -74,28 +74,15 @@ public class Challenge_Data
 		new Color( 0.6f, 0.6f, 0.6f, 1.0f ),
 	};
 
-	//「質量、速さ、回転、相手回転、相手速度、エフェクト」（ゲームタイトル順）
-	private static PuckStatus[] mPuckStatusChallenge = new PuckStatus[]{
-		new PuckStatus( 0.1f, 150.0f, 50.0f, 50.0f, 150.0f, 0 ),	//0
-		new PuckStatus( 0.1f, 150.0f, 50.0f, 50.0f, 150.0f, 0 ),	//1
-		new PuckStatus( 0.1f, 150.0f, 50.0f, 50.0f, 150.0f, 0 ),	//2
-		new PuckStatus( 0.1f, 150.0f, 50.0f, 50.0f, 150.0f, 0 ),	//3
-		new PuckStatus( 0.1f, 150.0f, 50.0f, 50.0f, 150.0f, 0 ),	//4
-		new PuckStatus( 0.1f, 150.0f, 50.0f, 50.0f, 150.0f, 0 ),	//5
-		new PuckStatus( 0.1f, 150.0f, 50.0f, 50.0f, 150.0f, 0 ),	//6
-		new PuckStatus( 0.1f, 150.0f, 50.0f, 50.0f, 150.0f, 0 ),	//7
-		new PuckStatus( 0.1f, 150.0f, 50.0f, 50.0f, 150.0f, 0 ),	//8
-	};
-
 	/// <summary>
-	/// -1 means the eraser of the selected challenge.
+	/// -1 means the eraser of the selected challenge. A title's challenge eraser plays as its first eraser.
 	/// </summary>
 	public static PuckStatus GetPuckStatusChallenge( int _no )
 	{
 		if( _no == -1 ){
 			_no = mChallengeData[ Scene_Challenge.GetSelectChallengeNo() ].mUseEraserNo;
 		}
-		return mPuckStatusChallenge[ _no ];
+		return PuckStatusManager.GetPuckStatus( _no * 6 );
 	}
 
 	//クリアしたか
