@@ -89,6 +89,7 @@ public class PauseMenuManager : StateBaseClass {
         SingletonCustom<SceneManager>.Instance.NextScene( SceneManager.SCENE_TYPE.MAIN, LoadingManager.FADE_TYPE.OUT, false );
 		// Persist preferences before the scene loads so they survive a quit during the fade.
 		PlayerPrefs.Save();
+		Scene_Main.SetEndlessStartFlg( false );
 	}
 
     // ヘルプボタン押下時コールバック.

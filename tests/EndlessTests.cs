@@ -196,6 +196,18 @@ public class EndlessTests : Play
 	}
 
 	[Fact]
+	public void ThePauseMenuRetryStartsTheStageAfresh()
+	{
+		Begin();
+		WinStage();
+		Do("tap ClickMenuButton", "tap ClickRetryButton", "wait 3");
+		Until(() => Manager.GetGameStartFlg() && Manager.GetNowTurn() == 0 && Eraser(0).IsStandby());
+		Assert.Equal(1, GameSaveData.LoadEndlessNowData());
+		Do("drag 320 800 320 600");
+		Assert.True(Eraser(0).IsStopCheck());
+	}
+
+	[Fact]
 	public void AFallenEraserCostsAStockAndTheOtherIsRevived()
 	{
 		Begin();

@@ -104,6 +104,30 @@ public class MultiTests : Play
 	}
 
 	[Fact]
+	public void AnItemBoxGivesAnItemAndGoesWhenItFallsOff()
+	{
+		StartMulti(2);
+		Flick();
+		Do("wait 6");
+		Assert.NotNull(Player.Find("itemBoxPrefab0(Clone)"));
+		int now = Erasers.GetNowTurn();
+		Flick();
+		Do("hit " + Erasers.GetEraser(now).name + (now == 1 ? "#2" : "") + " itemBoxPrefab0(Clone)");
+		Assert.True(SingletonCustom<ItemManager>.Instance.IsItemActiveFlg(now));
+
+		Do("hit itemBoxPrefab0(Clone) GoalCheck");
+		Assert.Null(Player.Find("itemBoxPrefab0(Clone)"));
+		// a new box comes after four more turns
+		for (int i = 0; i < 4; i++)
+		{
+			Assert.Null(Player.Find("itemBoxPrefab0(Clone)"));
+			Flick();
+			Do("wait 6");
+		}
+		Assert.NotNull(Player.Find("itemBoxPrefab0(Clone)"));
+	}
+
+	[Fact]
 	public void ThePauseMenuHoldsTheGameAndLeadsOn()
 	{
 		StartMulti(2);

@@ -173,6 +173,10 @@ public static class Player
 		case "ItemManager.lifeUpItemPrefab":
 			_obj.tag = "ItemLifeUp";
 			break;
+		case "ItemManager.itemBoxPrefab":	// the box that gives an item, and goes when it falls off
+			_obj.tag = "ItemBox";
+			_obj.AddComponent<ItemBoxObject>();
+			break;
 		case "Scene_Main.mMainScreenObject":
 			_obj.AddComponent<MainScreenManager>();
 			break;
