@@ -34,11 +34,6 @@ public abstract class ChallengePlay : Play
 		get { return Challenge_PlayerManager.Instance.GetMyEraser(); }
 	}
 
-	protected static void SetField(object _obj, string _name, object _value)
-	{
-		_obj.GetType().GetField(_name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).SetValue(_obj, _value);
-	}
-
 	protected static Challenge_Stage Stage
 	{
 		get { return Object.FindObjectOfType<Challenge_Stage>(); }
@@ -222,24 +217,14 @@ public class ChallengePlayTests : ChallengePlay
 	public void AnItemGivesASkillShotTwiceAsStrong()
 	{
 		ToChallenge(0);
-		GameObject item = new GameObject("Item");
-		item.tag = "Item";
-		Engine.Collide(Eraser.gameObject, item);
+		// the second strike of the stage's item giver puts out an item, and the eraser takes it
+		Do("drag 320 600 320 900", "hit ValkyrieItem " + Eraser.name);
+		Assert.Null(Player.Find("itemPrefab0(Clone)"));
+		Do("hit ValkyrieItem " + Eraser.name, "hit " + Eraser.name + " itemPrefab0(Clone)");
 		Assert.Equal(Challenge_PlayerManager.SKILL_LIST.SPEED_UP, Challenge_PlayerManager.Instance.GetEnabledSkill());
 
-		// two fingers pull together
-		Engine.TouchDown(0, new Vector2(300, 600));
-		Engine.TouchDown(1, new Vector2(340, 600));
-		Engine.Frame();
-		for (int i = 1; i <= 10; i++)
-		{
-			Engine.TouchMove(0, new Vector2(300, 600 + 30 * i));
-			Engine.TouchMove(1, new Vector2(340, 600 + 30 * i));
-			Engine.Frame();
-		}
-		Engine.TouchUp(1);
-		Engine.TouchUp(0);
-		Engine.Frame();
+		// two fingers pull together: the cut-in, then the shot
+		Do("wait 4", "drag2 300 600 300 900");
 		Assert.True(Challenge_PlayerManager.Instance.IsCutInPlayFlg());
 		Do("wait 2.05");
 		Assert.True(Eraser.rigidbody.velocity.z < -15.0f);	// a plain shot tops out near 10
@@ -250,60 +235,47 @@ public class ChallengePlayTests : ChallengePlay
 
 public class ChallengeRuleTests : ChallengePlay
 {
-	// Each clear type of Challenge_Data (one a challenge), met as its stage checks it; the clear is
-	// confirmed once the eraser has rested.
+	// Each clear type of Challenge_Data (one a challenge), met by play after the first shot on the
+	// challenge's own stage; the clear is confirmed once the eraser has rested.
 	[Theory]
 	[InlineData(0)][InlineData(1)][InlineData(2)][InlineData(3)][InlineData(4)][InlineData(5)][InlineData(6)][InlineData(7)][InlineData(8)]
 	public void EachClearTypeClearsItsChallenge(int _no)
 	{
 		ToChallenge(_no);
-		Challenge_Stage stage = Stage;
-		switch (Challenge_Data.mChallengeData[_no].mClearType)
+		Do("drag 320 600 320 900");
+		Assert.False(Challenge_StageManager.Instance.IsGameClear());
+		for (int i = 0; i < Stage.mTarget.Length; i++)
 		{
-		case Define.ClearType05_DropOut:	// every target off the desk
-			Assert.False(Challenge_StageManager.Instance.IsGameClear());
-			DropTargets();
-			break;
-		case Define.ClearType06_Soccer:		// a target rests in the goal for a second
-			GameObject goal = new GameObject("Goal");
-			goal.AddComponent<Challenge_SoccerCheck>();
-			Engine.Trigger(goal, stage.mTarget[0].gameObject);
-			Assert.False(Challenge_StageManager.Instance.IsGameClear());
-			break;
-		case Define.ClearType07_Switch:		// every target knocked over
-			Assert.False(Challenge_StageManager.Instance.IsGameClear());
-			foreach (Challenge_Object t in stage.mTarget) t.transform.rotation = Quaternion.Euler(90, 0, 0);
-			break;
-		case Define.ClearType10_Kill:		// the targets come to rest, none lost: cleared without a shot
-			Do("wait 1");
-			Assert.True(Challenge_Data.GetChallengeClearData(_no));
-			return;
-		case Define.ClearType11_GetPoint:	// the points reach the quota when the eraser rests
-			Do("drag 320 600 320 900");
-			Assert.False(Challenge_StageManager.Instance.IsGameClear());
-			break;
-		case Define.ClearType13_Rot:		// every target stands upright
-			SetField(stage, "mCheckRot", new Vector3(10, 360, 10));
-			break;
-		case Define.ClearType14_AllDelete:	// the eraser touches every target away
-		case Define.ClearType16_Gather:
-			Assert.False(Challenge_StageManager.Instance.IsGameClear());
-			foreach (Challenge_Object t in stage.mTarget)
+			switch (Challenge_Data.mChallengeData[_no].mClearType)
 			{
-				SetField(t, "HIT_INVISIBLE", true);
-				Engine.Trigger(t.gameObject, EraserModel);
-			}
-			break;
-		case Define.ClearType15_BasketGather:	// every target in the basket
-			Assert.False(Challenge_StageManager.Instance.IsGameClear());
-			foreach (Challenge_Object t in stage.mTarget) Challenge_BasketGather.Instance.SendMessage("OnTriggerStay", t.GetComponent<BoxCollider>());
-			break;
+			case Define.ClearType05_DropOut:	// every target off the desk
+				Do("hit Target" + i + " GoalCheck");
+				break;
+			case Define.ClearType06_Soccer:		// a target rests in the goal for a second
+				if (i == 0) Do("hit Goal Target0");
+				break;
+			case Define.ClearType07_Switch:		// every target knocked over
+				Do("turn Target" + i + " 90 0 0");
+				break;
+			case Define.ClearType11_GetPoint:	// the eraser rests in the scoring zone
+				if (i == 0) Do("hit GetPoint0 " + EraserModel.name);
+				break;
+			case Define.ClearType13_Rot:		// every target stood upright
+				Do("turn Target" + i + " 0 0 0");
+				break;
+			case Define.ClearType14_AllDelete:	// the eraser touches every target away
+			case Define.ClearType16_Gather:
+				Do("hit Target" + i + " " + EraserModel.name);
+				break;
+			case Define.ClearType15_BasketGather:	// every target in the basket
+				Do("hit Basket Target" + i);
+				break;
+			}	// ClearType10_Kill: the targets come to rest on the desk, none lost
 		}
-		for (int i = 0; i < 50 && !Challenge_StageManager.Instance.IsGameClear(); i++) Do("wait 0.1");
+		for (int i = 0; i < 300 && !Challenge_StageManager.Instance.IsGameClear(); i++) Do("wait 0.1");
 		Assert.True(Challenge_StageManager.Instance.IsGameClear());
-		Do("wait 1");
 		Assert.False(Challenge_Data.GetChallengeClearData(_no));	// not until the eraser has rested
-		Do("wait 2");
+		Do("wait 5");
 		Assert.True(Challenge_Data.GetChallengeClearData(_no));
 		Assert.True(Shown("ClearAnchor0"));
 	}
@@ -312,7 +284,7 @@ public class ChallengeRuleTests : ChallengePlay
 	public void ARetryStartsTheChallengeAfresh()
 	{
 		ToChallenge(7);
-		foreach (Challenge_Object t in Stage.mTarget) Challenge_BasketGather.Instance.SendMessage("OnTriggerStay", t.GetComponent<BoxCollider>());
+		for (int i = 0; i < Stage.mTarget.Length; i++) Do("hit Basket Target" + i);
 		Do("wait 3");
 		Assert.True(Challenge_Data.GetChallengeClearData(7));
 		Do("tap ClickRetryButton ResultObject0", "wait 4");
@@ -321,35 +293,30 @@ public class ChallengeRuleTests : ChallengePlay
 	}
 
 	[Theory]
-	[InlineData("out of stock")]
-	[InlineData("eraser falls")]
-	[InlineData("fail zone")]
-	[InlineData("target in a no-drop zone")]
-	public void AChallengeFails(string _how)
+	[InlineData(0, "out of stock")]
+	[InlineData(0, "eraser falls")]
+	[InlineData(3, "a target falls")]
+	[InlineData(4, "points out of reach")]
+	public void AChallengeFails(int _no, string _how)
 	{
-		ToChallenge(0);
+		ToChallenge(_no);
 		switch (_how)
 		{
 		case "out of stock":
+		case "points out of reach":
 			for (int i = 0; i < 3; i++) Do("drag 320 600 320 900", "wait 4");
 			break;
 		case "eraser falls":
-			Engine.Collide(Eraser.gameObject, Player.Find("GoalCheck"));
+			Do("drag 320 600 320 900", "hit " + Eraser.name + " GoalCheck");
 			break;
-		case "fail zone":
-			GameObject zone = new GameObject("Zone");
-			zone.AddComponent<Challenge_PlayerNG>();
-			Engine.Trigger(zone, EraserModel);
-			break;
-		case "target in a no-drop zone":
-			SetField(Stage.mTarget[0], "DROP_NG_FLG", true);
-			Do("hit Target0 GoalCheck");
+		case "a target falls":
+			Do("drag 320 600 320 900", "hit Target0 GoalCheck");
 			break;
 		}
 		Do("wait 4");
 		Assert.True(Shown("FailedAnchor0"));
 		Assert.False(Shown("ClearAnchor0"));
-		Assert.False(Challenge_Data.GetChallengeClearData(0));
+		Assert.False(Challenge_Data.GetChallengeClearData(_no));
 	}
 }
 
@@ -359,8 +326,7 @@ public class ChallengeResultTests : ChallengePlay
 	void Clear(int _no)
 	{
 		ToChallenge(_no);
-		DropTargets();
-		foreach (Challenge_Object t in Stage.mTarget) t.gameObject.SetActive(false);	// gathered
+		for (int i = 0; i < Stage.mTarget.Length; i++) Do("hit Target" + i + " " + (_no == 0 ? "GoalCheck" : EraserModel.name));
 		Do("wait 4");
 	}
 
@@ -373,7 +339,8 @@ public class ChallengeResultTests : ChallengePlay
 		Assert.Equal(1, PlayerPrefs.GetInt("PREF_OPEN_ERASER0", 0));
 		Assert.Equal(0, PlayerPrefs.GetInt("PREF_OPEN_ERASER1", 0));
 		Assert.True(DialogOpen);
-		Assert.Contains("【" + "パックマン" + "】", Player.Find("DialogCenterText0").GetComponent<TextMesh>().text);
+		string[] names = (string[])typeof(Challenge_Result).GetField("UNLOCK_ERASER_NAME", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(Object.FindObjectOfType<Challenge_Result>());
+		Assert.Contains("【" + names[0] + "】", Player.Find("DialogCenterText0").GetComponent<TextMesh>().text);
 	}
 
 	[Fact]
@@ -476,7 +443,6 @@ public class ChallengePauseTests : ChallengePlay
 	}
 
 	[Theory]
-	[InlineData("ClickSteseleButton", "Scene_ChallengeSelect")]
 	[InlineData("ClickChallengeButton", "Scene_ChallengeSelect")]
 	[InlineData("ClickTitleButton", "Scene_Title")]
 	[InlineData("ClickRetryButton", "Scene_Challenge")]

@@ -168,18 +168,7 @@ public class EndlessTests : Play
 		Until(() => Manager.GetNowTurn() == 0 && Eraser(0).IsStandby());
 
 		// two fingers: the cut-in, then the shot at twice the speed
-		Engine.TouchDown(0, new Vector2(300, 800));
-		Engine.TouchDown(1, new Vector2(340, 800));
-		Engine.Frame();
-		for (int i = 1; i <= 20; i++)
-		{
-			Engine.TouchMove(0, new Vector2(300, 800 - 10 * i));
-			Engine.TouchMove(1, new Vector2(340, 800 - 10 * i));
-			Engine.Frame();
-		}
-		Engine.TouchUp(0);
-		Engine.TouchUp(1);
-		Engine.Frame();
+		Do("drag2 300 800 300 600");
 		Until(() => Eraser(0).rigidbody.velocity != Vector3.zero, 5);
 		Assert.True(Eraser(0).rigidbody.velocity.z > 15f);
 		Assert.Equal(MainEraserManager.SKILL_LIST.NONE, Manager.GetEnabledSkill(0));

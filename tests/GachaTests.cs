@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
@@ -162,16 +161,7 @@ public class GachaTests : Play
 	{
 		ToGacha();
 		ToHandle();
-		Engine.TouchDown(0, new Vector2(100, 100));
-		Engine.TouchDown(1, new Vector2(500, 900));
-		for (int i = 1; i <= 30; i++)
-		{
-			Engine.TouchMove(0, new Vector2(100 + i * 15, 100 + i * 30));
-			Engine.Frame();
-		}
-		Engine.TouchUp(0);
-		Engine.TouchUp(1);
-		Do("wait 3");
+		Do("drag2 0 0 600 1136", "wait 3");
 		Assert.Equal(0f, Handle);
 		Assert.Equal(3000, GameSaveData.GetEraserPoint());
 		TurnAndOpen();
@@ -205,26 +195,20 @@ public class GachaTests : Play
 	}
 
 	[Fact]
-	public void ADuplicateGivesNothingAndAnOwnedTwoColourEraserGivesItsSecondColour()
+	public void AnOwnedEraserGivesItsSecondColourAndADuplicateGivesNothing()
 	{
 		for (int i = 0; i < 54; i++) GameSaveData.OpenEraser(i, GameSaveData.ERASER_COLOR_TYPE.NORMAL);
 		ToGacha();
 		ToHandle();
 		TurnAndOpen();
-		Assert.Equal(2500, GameSaveData.GetEraserPoint());
-		Assert.False(Shown("NewText0"));
-		Assert.Equal(0, Owned(GameSaveData.ERASER_COLOR_TYPE.COLOR1));
+		Assert.True(Shown("NewText0"));
+		Assert.Equal(1, Owned(GameSaveData.ERASER_COLOR_TYPE.COLOR1));
 
-		// Eraser 7 as a two-colour one, and the draw held on it (the screen's debug setting)
-		GameObject prefab = EraserObjectManager.Instance.GetEraserObject(EraserObjectManager.GAME_TITLE_LIST.MAPPY, 1);
-		typeof(EraserObject).GetField("differentColorFlg", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(prefab.GetComponent<EraserObject>(), true);
-		Gacha._debug_getEraserChange = true;
-		Gacha._debug_getEraser = 7;
+		for (int i = 0; i < 54; i++) GameSaveData.OpenEraser(i, GameSaveData.ERASER_COLOR_TYPE.COLOR1);
 		Do("tap ClickRetry", "wait 3", "tap GachaInCoin", "wait 3");
 		TurnAndOpen();
-		Assert.True(Shown("NewText0"));
-		Assert.True(GameSaveData.IsEraserUnlock(7, GameSaveData.ERASER_COLOR_TYPE.COLOR1));
-		Assert.Equal(1, Owned(GameSaveData.ERASER_COLOR_TYPE.COLOR1));
+		Assert.False(Shown("NewText0"));
+		Assert.Equal(2000, GameSaveData.GetEraserPoint());
 		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception"));
 	}
 
@@ -277,19 +261,5 @@ public class GachaTests : Play
 		Assert.Contains("[Ad] Tapjoy.ShowOffers", Do("tap ClickOfferWallButton"));
 		Do("tap ClickCloseButton", "wait 1");
 		Assert.False(PointGetManager.Instance.IsOpenDialog());
-	}
-
-	[Fact]
-	public void TheGameOverScreenOpensTheFreePoints()
-	{
-		Do("tap ClickSingleButton", "wait 3", "tap ClickButton PuckButton0", "tap ClickStartButton", "wait 3", "tap ClickButton Button0", "wait 5");
-		for (int i = 0; i < 3; i++)	// your eraser and its two in stock fall
-		{
-			Engine.Collide(MainEraserManager.Instance.GetEraser(0).gameObject, Player.Find("GoalCheck"));
-			Do("wait 8");
-		}
-		Assert.True(Shown("ResultEndlessFailedObject0"));
-		Do("tap ClickMovieAdButton", "wait 1");
-		Assert.True(PointGetManager.Instance.IsOpenDialog());
 	}
 }

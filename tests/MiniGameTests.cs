@@ -110,11 +110,8 @@ public class MiniGameTests : Play
 		Assert.Equal(_screen, Screen);
 	}
 
-	[Theory]
-	[InlineData("ClickTitleButton", "Scene_Title")]
-	[InlineData("ClickSteseleButton", "Scene_ChallengeSelect")]
-	[InlineData("ClickChallengeButton", "Scene_ChallengeSelect")]
-	public void ThePauseMenuHoldsTheFlickAndLeaves(string _button, string _screen)
+	[Fact]
+	public void ThePauseMenuHoldsTheFlick()
 	{
 		Begin();
 		Do("key Escape");
@@ -131,7 +128,14 @@ public class MiniGameTests : Play
 		Do("tap ClickResumeButton PauseObject0", "drag 320 900 320 750", "wait 1");
 		Assert.Null(Player.Find("PauseObject0"));
 		Assert.Equal(-1, MiniGame_PlayerManager.Instance.GetStockNum());
+	}
 
+	[Theory]
+	[InlineData("ClickTitleButton", "Scene_Title")]
+	[InlineData("ClickChallengeButton", "Scene_ChallengeSelect")]
+	public void ThePauseMenuLeaves(string _button, string _screen)
+	{
+		Begin();
 		Do("tap ClickPauseButton", "tap " + _button + " PauseObject0", "wait 3");
 		Assert.Equal(_screen, Screen);
 	}

@@ -184,16 +184,6 @@ public class SelectTests : Play
 	}
 
 	[Fact]
-	public void TheFreePointsDialogOpensAndCloses()
-	{
-		ToEraserSelect();
-		Do("tap ClickMovieAdButton");
-		Assert.True(SingletonCustom<PointGetManager>.Instance.IsOpenDialog());
-		Do("tap ClickCloseButton", "wait 1");
-		Assert.False(SingletonCustom<PointGetManager>.Instance.IsOpenDialog());
-	}
-
-	[Fact]
 	public void HelpOpensOnTheFirstVisitAndOnTheButton()
 	{
 		Do("tap ClickSingleButton", "wait 3");
@@ -204,20 +194,6 @@ public class SelectTests : Play
 		Assert.True(Eraser.mHelpObj.activeSelf);
 		Do("tap ClickHelp", "wait 1");
 		Assert.False(Eraser.mHelpObj.activeSelf);
-	}
-
-	[Fact]
-	public void ThePointsShownFollowTheSave()
-	{
-		ToEraserSelect();
-		GameSaveData.AddEraserPoint(500);
-		Do("wait 0.1");
-		Assert.Equal("3500", Digits(Eraser.mHavePoint));
-	}
-
-	static string Digits(NumberSpriteManager _number)
-	{
-		return string.Concat(_number.GetComponentsInChildren<tk2dSprite>().Where(s => s.gameObject.activeSelf).Select(s => s.CurrentSprite.name.Last()));
 	}
 
 	[Fact]

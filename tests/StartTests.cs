@@ -8,6 +8,7 @@ public class StartTests : Play
 	{
 		Assert.Equal("Scene_Title", Screen);
 		Assert.Equal(3000, GameSaveData.GetEraserPoint());
+		Assert.True(Social.localUser.authenticated);	// the first launch signs in
 	}
 
 	[Fact]
@@ -18,5 +19,6 @@ public class StartTests : Play
 		Player.Boot(mPrefs);
 		Do("wait 3");
 		Assert.Equal(3000, GameSaveData.GetEraserPoint());
+		Assert.False(Social.localUser.authenticated);
 	}
 }

@@ -89,17 +89,6 @@ public class TitleTests : Play
 	}
 
 	[Fact]
-	public void TheFirstLaunchSignsInOnce()
-	{
-		Assert.True(Social.localUser.authenticated);
-		Assert.True(GameSaveData.IsEraserUnlock(0));
-		Do("quit");
-		Player.Boot(mPrefs);
-		Do("wait 3");
-		Assert.False(Social.localUser.authenticated);
-	}
-
-	[Fact]
 	public void TheIntroPlaysThroughOrIsSkipped()
 	{
 		BootToTheTitle();

@@ -1,7 +1,9 @@
 // Stand-in for the Unity player: it loads the first scene (a GameObject holding Scene_Loading), builds the
 // scene "Scene_Main" that Scene_Loading asks for (the game's root: a parent object with SceneManager below
 // it and the skill cut-in, AdManager with its FelloAd, and a GoalCheck below the desk), runs frames and feeds a player's commands to the engine stand-in.
-// These scene contents are the only names of the game that stubs/ holds.
+// It is the one file of stubs/ that names the game's classes: the first scene, and what the game's authored scenes and
+// prefabs would hold (ArrayLength, Authored: array sizes, parts that start hidden, tags, the scripts a part carries,
+// field values, the challenge stages' layouts).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -81,8 +83,11 @@ public static class Player
 			return Challenge_Data.CHALLENGE_SET_NUM;
 		case "ScrollManager.mAnchor":
 			for (Transform t = _owner.transform; t != null; t = t.parent)
+			{
 				if (t.GetComponent<Scene_PuckSelect>() != null) return 9;	// the eraser select: a page a game title
-			return Challenge_Data.CHALLENGE_SET_NUM + 1;	// page 0, then one a lock (the last: the set to come)
+				if (t.GetComponent<Scene_ChallengeSelect>() != null) return Challenge_Data.CHALLENGE_SET_NUM + 1;	// page 0, then one a lock (the last: the set to come)
+			}
+			return 2;	// the area and stage selects: two pages
 		case "NextStageWarning.frameAnchor":
 		case "NextStageWarning.frameEndPos":
 		case "NextStageWarning.frameMovePos":
@@ -133,10 +138,13 @@ public static class Player
 		case "Scene_Title.titleAnimation":	// the intro's timings in seconds (the logo shrinks from 3 times its size)
 			foreach (var (name, value) in new[] { ("BACK_FADEIN_TIME", 0.8f), ("WHITE_FADEOUT_TIME", 0.4f), ("LOGO_SCALE_MAX", 3f),
 				("LOGO_SCALE_TIME", 0.4f), ("WHITE_FADEIN_TIME", 0.4f), ("BG_MIN_ALPHA", 0.6f), ("BG_ANIME_TIME", 1f) })
-				typeof(TitleAnimation).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(_obj.GetComponent<TitleAnimation>(), value);
+				Set(_obj.GetComponent<TitleAnimation>(), name, value);
 			break;
 		case "ScrollObjAnchor.mDifferentColorButton":	// the eraser select tells a second-colour button by this name
 			_obj.name = "DifferentColorButton1";
+			break;
+		case "ERASER_OBJECT_LIST.eraserObjectPrefab":	// every eraser comes in a second colour too, as the eraser select shows
+			Set(_obj.GetComponent<EraserObject>(), "differentColorFlg", true);
 			break;
 		case "Scene_Main.mResultClearObject":
 		case "Scene_Main.mResultFailedObject":
@@ -168,6 +176,7 @@ public static class Player
 			_obj.transform.localPosition = seats[seat];
 			break;
 		case "ItemManager.itemPrefab":
+		case "Challenge_ItemManager.itemPrefab":
 			_obj.tag = "Item";
 			break;
 		case "ItemManager.lifeUpItemPrefab":
@@ -242,12 +251,47 @@ public static class Player
 				new GameObject(manager.Name, manager).transform.parent = _obj.transform.parent;
 			}
 			break;
-		case "STAGE_LIST.mStagePref":
-			_obj.GetComponent<Challenge_Stage>().mFallRot = new Vector3(30, 360, 30);	// a target tilted 30 degrees has fallen
-			// the basket stage holds its basket (one set: the entry is the challenge)
-			if (Challenge_Data.mChallengeData[_obj.name[_obj.name.Length - 1] - '0'].mClearType == Define.ClearType15_BasketGather)
+		case "STAGE_LIST.mStagePref":	// each challenge's stage holds what its rule needs (one set: the entry is the challenge)
+			Challenge_Stage stage = _obj.GetComponent<Challenge_Stage>();
+			stage.mFallRot = new Vector3(30, 360, 30);	// a target tilted 30 degrees has fallen
+			switch (Challenge_Data.mChallengeData[_obj.name[_obj.name.Length - 1] - '0'].mClearType)
 			{
-				new GameObject("Basket", typeof(Challenge_BasketGather)).transform.parent = _obj.transform;
+			case Define.ClearType05_DropOut:	// an item giver that the eraser strikes
+				Part(_obj, "ValkyrieItem", typeof(Valkyrie_Item)).AddComponent<Rigidbody>();
+				break;
+			case Define.ClearType06_Soccer:	// the goal: a target resting in it scores
+				Part(_obj, "Goal", typeof(Challenge_SoccerCheck)).AddComponent<BoxCollider>().isTrigger = true;
+				break;
+			case Define.ClearType10_Kill:	// the targets creep towards the edge from the stage's start (for about 25 seconds), and must not fall
+				foreach (Challenge_Object target in stage.mTarget)
+				{
+					target.rigidbody.velocity = new Vector3(0f, 0f, 0.3f);
+					target.rigidbody.drag = 0.03f;
+					Set(target, "DROP_NG_FLG", true);
+				}
+				break;
+			case Define.ClearType11_GetPoint:	// one scoring zone worth the quota
+				GameObject zone = stage.mGetPoint[0].gameObject;
+				zone.AddComponent<BoxCollider>().isTrigger = true;
+				Set(stage.mGetPoint[0], "GET_POINT", 100);
+				stage.CLEAR_POINT = 100;
+				Set(stage, "HIGHEST_POINT", 100);
+				break;
+			case Define.ClearType13_Rot:	// the targets lie on their sides; upright is within 10 degrees
+				foreach (Challenge_Object target in stage.mTarget) target.transform.rotation = Quaternion.Euler(90, 0, 0);
+				Set(stage, "mCheckRot", new Vector3(10, 360, 10));
+				break;
+			case Define.ClearType14_AllDelete:	// the targets vanish at the eraser's touch
+			case Define.ClearType16_Gather:
+				foreach (Challenge_Object target in stage.mTarget)
+				{
+					Set(target, "HIT_INVISIBLE", true);
+					target.GetComponent<BoxCollider>().isTrigger = true;
+				}
+				break;
+			case Define.ClearType15_BasketGather:
+				Part(_obj, "Basket", typeof(Challenge_BasketGather)).AddComponent<BoxCollider>().isTrigger = true;
+				break;
 			}
 			break;
 		case "Scene_MiniGame.mHomerunEraser":	// the home-run game carries the mini game's managers
@@ -265,7 +309,7 @@ public static class Player
 				GameObject zone = new GameObject(zones[i] + "Zone");
 				zone.transform.parent = _obj.transform;
 				zone.AddComponent<BoxCollider>().isTrigger = true;
-				typeof(PointCheck_HomerunEraser).GetField("POINT_NUM", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(zone.AddComponent<PointCheck_HomerunEraser>(), i);
+				Set(zone.AddComponent<PointCheck_HomerunEraser>(), "POINT_NUM", i);
 			}
 			break;
 		case "MiniGame_MiniGameManager.mPlayerPref":	// its tag, and the desk's friction (drag) that brings it to rest
@@ -293,6 +337,20 @@ public static class Player
 		}
 	}
 
+	// A part of an authored prefab: a child carrying that script.
+	static GameObject Part(GameObject _parent, string _name, Type _script)
+	{
+		GameObject part = new GameObject(_name, _script);
+		part.transform.parent = _parent.transform;
+		return part;
+	}
+
+	// An authored value of a script's serialized field.
+	static void Set(object _script, string _field, object _value)
+	{
+		_script.GetType().GetField(_field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(_script, _value);
+	}
+
 	// Runs one command line; returns false on quit.
 	public static bool Command(string _line)
 	{
@@ -314,7 +372,14 @@ public static class Player
 			Engine.Frame();
 			break;
 		case "drag":
-			Drag(new Vector2(F(w[1]), F(w[2])), new Vector2(F(w[3]), F(w[4])));
+		case "drag2":
+			Drag(new Vector2(F(w[1]), F(w[2])), new Vector2(F(w[3]), F(w[4])), w[0] == "drag2" ? 2 : 1);
+			break;
+		case "turn":	// the pose a physics engine would leave the object in
+			GameObject turned = Find(w[1]);
+			if (turned == null) Debug.Log("turn: no object " + w[1]);
+			else turned.transform.eulerAngles = new Vector3(F(w[2]), F(w[3]), F(w[4]));
+			Engine.Frame();
 			break;
 		case "hit":
 			GameObject target = Find(w[1]);
@@ -335,7 +400,7 @@ public static class Player
 			Engine.Frame();
 			break;
 		default:
-			Debug.Log("unknown command: " + w[0] + " (tap, key, drag, hit, answer, type, wait, quit)");
+			Debug.Log("unknown command: " + w[0] + " (tap, key, drag, drag2, hit, turn, answer, type, wait, quit)");
 			break;
 		}
 		return true;
@@ -373,17 +438,18 @@ public static class Player
 		foreach (GameObject obj in targets) if (obj.activeInHierarchy) obj.SendMessage(_message);	// not one an earlier receiver hid
 	}
 
-	// A one-finger drag in screen pixels over a third of a second.
-	public static void Drag(Vector2 _from, Vector2 _to)
+	// A drag in screen pixels over a third of a second, with one finger or two side by side (40 pixels apart).
+	public static void Drag(Vector2 _from, Vector2 _to, int _fingers = 1)
 	{
-		Engine.TouchDown(0, _from);
+		Vector2 apart = new Vector2(40, 0);
+		for (int f = 0; f < _fingers; f++) Engine.TouchDown(f, _from + apart * f);
 		Engine.Frame();
 		for (int i = 1; i <= 20; i++)
 		{
-			Engine.TouchMove(0, _from + (_to - _from) * (i / 20.0f));
+			for (int f = 0; f < _fingers; f++) Engine.TouchMove(f, _from + (_to - _from) * (i / 20.0f) + apart * f);
 			Engine.Frame();
 		}
-		Engine.TouchUp(0);
+		for (int f = _fingers - 1; f >= 0; f--) Engine.TouchUp(f);
 		Engine.Frame();
 	}
 
