@@ -3,7 +3,7 @@
 // report a failed one). It never reports a change of availability.
 using UnityEngine;
 
-public enum ADCVideoZoneType { None, Interstitial, V4VC }
+public enum ADCVideoZoneType { }
 
 public class AdColony : MonoBehaviour
 {

@@ -6,7 +6,7 @@ using UnityEngine;
 public class DialogManager : MonoBehaviour
 {
 	static DialogManager instance;
-	string decideLabel = "OK", cancelLabel = "Cancel", closeLabel = "Close";
+	string decideLabel = "OK", cancelLabel = "Cancel";
 	Action<bool> pending;
 	int lastId;
 
@@ -28,7 +28,6 @@ public class DialogManager : MonoBehaviour
 	{
 		decideLabel = decide;
 		cancelLabel = cancel;
-		closeLabel = close;
 	}
 
 	public int ShowSelectDialog(string msg, Action<bool> del)

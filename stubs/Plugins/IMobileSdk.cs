@@ -4,8 +4,8 @@ using UnityEngine;
 public class IMobileSdkAdsUnityPlugin
 {
 	public enum AdType { Inline }
-	public enum AdAlignPosition { LEFT, CENTER, RIGHT }
-	public enum AdValignPosition { TOP, MIDDLE, BOTTOM }
+	public enum AdAlignPosition { CENTER }
+	public enum AdValignPosition { TOP, BOTTOM }
 
 	static int sLastViewId;
 

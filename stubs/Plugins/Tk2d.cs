@@ -42,16 +42,9 @@ public class tk2dSlicedSprite : tk2dBaseSprite
 	public Vector2 dimensions { get { return mDimensions; } set { mDimensions = value; } }
 }
 
-// The legacy tk2d button: when clicked it sends messageName to targetObject.
+// The legacy tk2d button: its message name and target as plain values.
 public class tk2dButton : MonoBehaviour
 {
 	public string messageName = "";
 	public GameObject targetObject { get; set; }
-
-	// A click (the host's or a wrapper's): nothing happens while the button is disabled.
-	public void Click()
-	{
-		if (!isActiveAndEnabled || targetObject == null || string.IsNullOrEmpty(messageName)) return;
-		targetObject.SendMessage(messageName);
-	}
 }

@@ -14,7 +14,7 @@ public class iTween : MonoBehaviour
 {
 	public enum EaseType { linear, easeInQuad, easeOutQuad, easeInOutQuad, easeOutCubic, easeInQuart, easeOutQuart, easeOutExpo,
 		easeInOutSine, easeInBack, easeOutBack, easeInOutBack, easeOutBounce, easeInOutBounce, easeOutElastic }
-	public enum LoopType { none, loop, pingPong }
+	public enum LoopType { none, pingPong }
 	public enum PARAM_LIST { AMOUNT, CALL_END_METHOD, CALL_UPDATE_METHOD, COLOR, DELAY, EASE_TYPE, FROM, LOOP_TYPE, POSITION, TIME, TO, X, Y, Z }
 	static readonly string[] sParamKeys = { "amount", "oncomplete", "onupdate", "color", "delay", "easetype", "from", "looptype",
 		"position", "time", "to", "x", "y", "z" };

@@ -31,7 +31,6 @@ namespace UnityEngine
 			finally { Engine.sBuildingPrefab = false; }
 			return sCache[path] = go;
 		}
-		public static T Load<T>(string path) where T : Object { var go = (GameObject)Load(path); return typeof(T) == typeof(GameObject) ? go as T : go.GetComponent<T>(); }
 		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
 
 		static Type FindType(string name)
@@ -55,18 +54,11 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		readonly Dictionary<string, object> mValues = new Dictionary<string, object>();
 		public Material() { }
-		public Material(Material source) { if (source != null) { name = source.name; renderQueue = source.renderQueue; color = source.color; } }
 		public int renderQueue { get; set; } = 2000;
 		public Color color { get; set; } = Color.white;
-		public Texture mainTexture { get; set; }
-		public void SetMatrix(string key, Matrix4x4 value) { mValues[key] = value; }
-		public void SetVector(string key, Vector4 value) { mValues[key] = value; }
-		public void SetColor(string key, Color value) { mValues[key] = value; }
-		public void SetFloat(string key, float value) { mValues[key] = value; }
-		public Color GetColor(string key) { return mValues.TryGetValue(key, out var v) && v is Color c ? c : Color.white; }
-		public float GetFloat(string key) { return mValues.TryGetValue(key, out var v) && v is float f ? f : 0f; }
+		public void SetMatrix(string key, Matrix4x4 value) { }
+		public void SetVector(string key, Vector4 value) { }
 	}
 
 	public class Texture : Object
@@ -75,25 +67,17 @@ namespace UnityEngine
 		public virtual int height { get; set; } = 4;
 	}
 
-	public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+	public enum TextureFormat { RGB24 = 3, ARGB32 = 5 }
 
 	public class Texture2D : Texture
 	{
-		public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, false) { }
-		public Texture2D(int width, int height, TextureFormat format, bool mipmap) { this.width = width; this.height = height; this.format = format; }
-		public TextureFormat format { get; }
+		public Texture2D(int width, int height, TextureFormat format, bool mipmap) { this.width = width; this.height = height; }
 		public void ReadPixels(Rect source, int destX, int destY) { }
 		public void Apply() { }
-		public Color GetPixel(int x, int y) { return Color.black; }
-		public void SetPixel(int x, int y, Color c) { }
-		public bool LoadImage(byte[] data) { return true; }
 		public byte[] EncodeToPNG() { return Blank(new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A }); }
 		public byte[] EncodeToJPG() { return Blank(new byte[] { 0xFF, 0xD8, 0xFF, 0xE0 }); }
-		public byte[] EncodeToJPG(int quality) { return EncodeToJPG(); }
 		static byte[] Blank(byte[] header) { var b = new byte[64]; header.CopyTo(b, 0); return b; }
 	}
 
 	public class Sprite : Object { }
-	public class Shader : Object { public static Shader Find(string name) { return new Shader { name = name }; } }
-	public class Mesh : Object { }
 }

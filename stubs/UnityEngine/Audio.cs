@@ -16,9 +16,7 @@ namespace UnityEngine
 		public bool loop { get; set; }
 		public float volume { get; set; } = 1f;
 		public float pitch { get; set; } = 1f;
-		public bool mute { get; set; }
 		public bool playOnAwake { get; set; }
-		public float time { get { return mPlaying ? Time.time - mStart : 0f; } set { } }
 		public bool isPlaying { get { return mPlaying && !mDestroyed && (loop || Time.time < mEnd); } }
 
 		internal override void Alive() { if (playOnAwake && clip != null) Play(); }
@@ -31,14 +29,5 @@ namespace UnityEngine
 			mEnd = mStart + clip.length / (pitch <= 0f ? 1f : pitch);
 		}
 		public void Stop() { mPlaying = false; }
-		public void Pause() { mPlaying = false; }
-		public void PlayOneShot(AudioClip clip) { }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { }
-	}
-
-	public class AudioListener : Behaviour
-	{
-		public static float volume { get; set; } = 1f;
-		public static bool pause { get; set; }
 	}
 }

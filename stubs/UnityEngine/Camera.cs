@@ -2,20 +2,14 @@
 // fieldOfView, or orthographic) onto its rect of the fixed screen.
 namespace UnityEngine
 {
-	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
 
 	public class Camera : Behaviour
 	{
 		public float fieldOfView { get; set; } = 60f;
 		public float nearClipPlane { get; set; } = 0.3f;
-		public float farClipPlane { get; set; } = 1000f;
 		public bool orthographic { get; set; }
 		public float orthographicSize { get; set; } = 5f;
 		public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
-		public float depth { get; set; }
-		public int cullingMask { get; set; } = -1;
-		public Color backgroundColor { get; set; } = Color.black;
-		public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
 
 		public static Camera main
 		{
@@ -38,8 +32,6 @@ namespace UnityEngine
 		public static Camera current { get { return main; } }
 
 		public Rect pixelRect { get { var r = rect; return new Rect(r.x * Screen.width, r.y * Screen.height, r.width * Screen.width, r.height * Screen.height); } }
-		public float pixelWidth { get { return pixelRect.width; } }
-		public float pixelHeight { get { return pixelRect.height; } }
 		public float aspect { get { var r = pixelRect; return r.height == 0f ? 1f : r.width / r.height; } }
 
 		// Half extents of the view at distance 1 (perspective) or of the whole view (orthographic).
@@ -64,12 +56,6 @@ namespace UnityEngine
 			var h = Half(s.z);
 			var v = new Vector3((vx * 2f - 1f) * h.x, (vy * 2f - 1f) * h.y, s.z);
 			return transform.position + transform.rotation * v;
-		}
-		public Vector3 WorldToViewportPoint(Vector3 p)
-		{
-			var s = WorldToScreenPoint(p);
-			var r = pixelRect;
-			return new Vector3((s.x - r.x) / r.width, (s.y - r.y) / r.height, s.z);
 		}
 		public Ray ScreenPointToRay(Vector3 s)
 		{

@@ -8,14 +8,12 @@ namespace UnityEngine
 	public class YieldInstruction { }
 	public sealed class WaitForSeconds : YieldInstruction { internal float mSeconds; public WaitForSeconds(float seconds) { mSeconds = seconds; } }
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
-	public class AsyncOperation : YieldInstruction { public bool isDone { get { return true; } } public float progress { get { return 1f; } } }
+	public class AsyncOperation : YieldInstruction { }
 
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour mOwner;
 		internal readonly Stack<IEnumerator> mStack = new Stack<IEnumerator>();
-		internal string mMethod;
 		internal bool mDone, mEndOfFrame;
 		internal float mResumeTime = -1f;
 		internal Coroutine mWaitFor;
@@ -39,14 +37,6 @@ namespace UnityEngine
 			return co;
 		}
 
-		internal static void Stop(MonoBehaviour owner, string method)
-		{
-			foreach (var co in sAll) if (co.mOwner == (object)owner && co.mMethod != null && co.mMethod.StartsWith(method)) co.mDone = true;
-		}
-		internal static void Stop(MonoBehaviour owner, IEnumerator routine)
-		{
-			foreach (var co in sAll) if (co.mOwner == (object)owner && co.mStack.Contains(routine)) co.mDone = true;
-		}
 		internal static void StopAll(MonoBehaviour owner)
 		{
 			foreach (var co in sAll) if (co.mOwner == (object)owner) co.mDone = true;

@@ -1,4 +1,4 @@
-// Stands in for the Unity engine: GameObject (components, active flags, tags, layers, messages, Find).
+// Stands in for the Unity engine: GameObject (components, active flags, tags, layers, messages).
 using System;
 using System.Collections.Generic;
 
@@ -33,7 +33,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return this; } }
 		public int layer { get; set; }
 		public string tag { get; set; } = "Untagged";
-		public bool CompareTag(string t) { return tag == t; }
 		public bool activeSelf { get { return mActiveSelf; } }
 		public bool activeInHierarchy { get { return mScene && !mDestroyed && ActiveChain; } }
 		internal bool ActiveChain { get { return mActiveSelf && (mTransform.mParent == null || mTransform.mParent.gameObject.ActiveChain); } }
@@ -47,7 +46,6 @@ namespace UnityEngine
 			Life.ActiveChanged(this, was);
 		}
 		internal void SetActiveQuiet(bool value) { mActiveSelf = value; }
-		[Obsolete] public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public Component AddComponent(Type type)
@@ -69,11 +67,6 @@ namespace UnityEngine
 		internal Component Own(Type type)
 		{
 			foreach (var c in mComponents) if (type.IsInstanceOfType(c)) return c;
-			return null;
-		}
-		public Component GetComponent(string type)
-		{
-			foreach (var c in mComponents) if (c.GetType().Name == type) return c;
 			return null;
 		}
 		public T[] GetComponents<T>()
@@ -113,36 +106,10 @@ namespace UnityEngine
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 
 		public void SendMessage(string methodName) { Life.Send(this, methodName, null, false); }
 		public void SendMessage(string methodName, object value) { Life.Send(this, methodName, value, true); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { Life.Send(this, methodName, value, true, options == SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName)
-		{
-			Life.Send(this, methodName, null, false);
-			foreach (var ch in mTransform.mChildren.ToArray()) ch.gameObject.BroadcastMessage(methodName);
-		}
-
-		public static GameObject Find(string name)
-		{
-			foreach (var go in Engine.Objects())
-				if (go.activeInHierarchy && (go.name == name || Path(go) == name.TrimStart('/'))) return go;
-			return null;
-		}
-		static string Path(GameObject go)
-		{
-			var p = go.transform.parent;
-			return p == null ? go.name : Path(p.gameObject) + "/" + go.name;
-		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			foreach (var go in Engine.Objects()) if (go.activeInHierarchy && go.tag == tag) return go;
-			return null;
-		}
 	}
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }

@@ -3,16 +3,14 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z, UpArrow = 273, DownArrow, RightArrow, LeftArrow, Home = 278, Menu = 319 }
+	public enum KeyCode { Escape = 27, Space = 32, A = 97, R = 114, Home = 278, Menu = 319 }
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public struct Touch
 	{
 		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
 		public TouchPhase phase { get; set; }
-		public int tapCount { get { return 1; } }
 	}
 
 	public static class Input
@@ -44,7 +42,7 @@ namespace UnityEngine
 			sFrameKeys.UnionWith(sKeys);
 			sKeys.Clear();
 			sTouches.RemoveAll(t => t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled);
-			for (int i = 0; i < sTouches.Count; i++) { var t = sTouches[i]; t.phase = TouchPhase.Stationary; t.deltaPosition = Vector2.zero; sTouches[i] = t; }
+			for (int i = 0; i < sTouches.Count; i++) { var t = sTouches[i]; t.phase = TouchPhase.Stationary; sTouches[i] = t; }
 			var used = new HashSet<int>();
 			for (int k = 0; k < sFed.Count; k++)
 			{
@@ -54,7 +52,6 @@ namespace UnityEngine
 				int i = sTouches.FindIndex(t => t.fingerId == e.fingerId);
 				if (i < 0) { if (e.phase == TouchPhase.Began || e.phase == TouchPhase.Moved) { e.phase = TouchPhase.Began; sTouches.Add(e); } continue; }
 				var t = sTouches[i];
-				t.deltaPosition = e.position - t.position;
 				t.position = e.position;
 				t.phase = e.phase == TouchPhase.Began ? TouchPhase.Moved : e.phase;
 				sTouches[i] = t;
@@ -69,15 +66,11 @@ namespace UnityEngine
 		internal static void EndFrame() { }
 
 		public static bool GetKeyDown(KeyCode key) { return sFrameKeys.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return false; }
-		public static bool GetKey(KeyCode key) { return sFrameKeys.Contains(key); }
 		public static int touchCount { get { return sTouches.Count; } }
 		public static Touch GetTouch(int index) { return sTouches[index]; }
-		public static Touch[] touches { get { return sTouches.ToArray(); } }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && sMouseDown; }
 		public static bool GetMouseButton(int button) { return button == 0 && sMouseHeld; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && sMouseUp; }
 		public static Vector3 mousePosition { get { return sMouse; } }
-		public static bool multiTouchEnabled { get; set; } = true;
 	}
 }

@@ -12,7 +12,7 @@ namespace UnityEngine
 	public enum RigidbodyConstraints
 	{
 		None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32,
-		FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
+		FreezeRotationZ = 64
 	}
 
 	public class Rigidbody : Component
@@ -29,7 +29,6 @@ namespace UnityEngine
 		public RigidbodyConstraints constraints { get; set; }
 		public bool freezeRotation { get; set; }
 		public bool isKinematic { get; set; }
-		public bool useGravity { get; set; } = true;
 
 		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
 		public void AddForce(Vector3 force, ForceMode mode)
@@ -43,8 +42,6 @@ namespace UnityEngine
 				default: velocity += force; break;
 			}
 		}
-		public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z)); }
-		public void AddTorque(Vector3 torque) { angularVelocity += torque * Time.fixedDeltaTime; }
 
 		internal void Step()
 		{
@@ -96,18 +93,16 @@ namespace UnityEngine
 				if (near > far) return false;
 			}
 			if (near < 0f) return false;   // starts inside the box (or behind it): no hit, as in Unity
-			hitInfo = new RaycastHit { collider = this, distance = near, point = ray.origin + ray.direction * near };
+			hitInfo = new RaycastHit { collider = this, distance = near };
 			return true;
 		}
 	}
-	public class BoxCollider : Collider { public Vector3 size { get; set; } = Vector3.one; public Vector3 center { get; set; } }
-	public class SphereCollider : Collider { public float radius { get; set; } = 0.5f; }
+	public class BoxCollider : Collider { }
 	public class MeshCollider : Collider { public bool convex { get; set; } }
 
 	public struct ContactPoint
 	{
 		public Vector3 point { get; internal set; }
-		public Vector3 normal { get; internal set; }
 	}
 
 	public class Collision
@@ -120,17 +115,13 @@ namespace UnityEngine
 		public GameObject gameObject { get; }
 		public Transform transform { get { return gameObject.transform; } }
 		public Rigidbody rigidbody { get { return gameObject.GetComponent<Rigidbody>(); } }
-		public Collider collider { get { return gameObject.GetComponent<Collider>(); } }
 		public ContactPoint[] contacts { get; }
-		public Vector3 relativeVelocity { get { var r = rigidbody; return r == null ? Vector3.zero : r.velocity; } }
 	}
 
 	public struct RaycastHit
 	{
 		public Collider collider { get; internal set; }
 		public float distance { get; internal set; }
-		public Vector3 point { get; internal set; }
-		public Vector3 normal { get; internal set; }
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
 		public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
 	}
@@ -153,7 +144,5 @@ namespace UnityEngine
 			}
 			return any;
 		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) { return Raycast(origin, direction, out _, maxDistance); }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance); }
 	}
 }

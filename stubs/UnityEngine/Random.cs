@@ -3,13 +3,11 @@ namespace UnityEngine
 {
 	public sealed class Random
 	{
-		static int sSeed = System.Environment.TickCount;
-		static System.Random sGenerator = new System.Random(sSeed);
+		static System.Random sGenerator = new System.Random(System.Environment.TickCount);
 
 		public static int seed
 		{
-			get { return sSeed; }
-			set { sSeed = value; sGenerator = new System.Random(value); }
+			set { sGenerator = new System.Random(value); }
 		}
 
 		// 0..1, both ends included.

@@ -9,8 +9,6 @@ namespace UnityEngine.SocialPlatforms
 	public interface ILocalUser
 	{
 		bool authenticated { get; }
-		string userName { get; }
-		string id { get; }
 		void Authenticate(Action<bool> callback);
 	}
 }
@@ -22,12 +20,10 @@ namespace UnityEngine
 		class LocalUser : ILocalUser
 		{
 			public bool authenticated { get; private set; }
-			public string userName { get { return "LocalPlayer"; } }
-			public string id { get { return "0"; } }
 			public void Authenticate(Action<bool> callback)
 			{
 				authenticated = true;
-				Engine.AddLog("Social: authenticated as " + userName);
+				Engine.AddLog("Social: authenticated as LocalPlayer");
 				callback?.Invoke(true);
 			}
 		}
@@ -43,7 +39,6 @@ namespace UnityEngine
 			callback?.Invoke(true);
 		}
 		public static void ShowLeaderboardUI() { Engine.AddLog("ShowLeaderboardUI"); }
-		public static void ShowAchievementsUI() { Engine.AddLog("ShowAchievementsUI"); }
 		internal static void Reset() { sUser = new LocalUser(); Scores.Clear(); }
 	}
 }

@@ -9,12 +9,7 @@ namespace UnityEngine
 		public static float timeScale = 1f;
 		public static float fixedDeltaTime = 0.02f;
 		public static float deltaTime { get { return sInFixed ? fixedDeltaTime : sDelta; } }
-		public static float unscaledDeltaTime { get { return Engine.FrameTime; } }
 		public static float time { get { return sInFixed ? sFixedTime : sTime; } }
-		public static float fixedTime { get { return sFixedTime; } }
-		public static float realtimeSinceStartup { get { return sUnscaled; } }
-		public static float timeSinceLevelLoad { get { return sTime; } }
-		public static int frameCount { get { return Engine.FrameCount; } }
 
 		internal static void Reset() { sDelta = sTime = sFixedTime = sUnscaled = 0f; timeScale = 1f; sInFixed = false; }
 		internal static void BeginFrame()

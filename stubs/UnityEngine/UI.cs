@@ -3,7 +3,6 @@ namespace UnityEngine.UI
 {
 	public class Graphic : MonoBehaviour
 	{
-		public Color color { get; set; } = Color.white;
 	}
 
 	public class Text : Graphic

@@ -6,14 +6,13 @@ using System.Text;
 
 namespace UnityEngine
 {
-	public class WWW : IDisposable
+	public class WWW
 	{
 		public static string EscapeURL(string s) { return EscapeURL(s, Encoding.UTF8); }
 		public static string EscapeURL(string s, Encoding e) { return System.Web.HttpUtility.UrlEncode(s, e); }
-		public void Dispose() { }
 	}
 
-	public class AndroidJavaObject : IDisposable
+	public class AndroidJavaObject
 	{
 		protected readonly string mClass;
 		public AndroidJavaObject(string className, params object[] args) { mClass = className; }
@@ -21,8 +20,6 @@ namespace UnityEngine
 		public T Call<T>(string method, params object[] args) { Call(method, args); return Default<T>(); }
 		public T Get<T>(string field) { return Default<T>(); }
 		public T GetStatic<T>(string field) { return Default<T>(); }
-		public void CallStatic(string method, params object[] args) { Call(method, args); }
-		public T CallStatic<T>(string method, params object[] args) { Call(method, args); return Default<T>(); }
 		static T Default<T>()
 		{
 			if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject("object");
@@ -30,7 +27,6 @@ namespace UnityEngine
 			if (typeof(T) == typeof(float)) return (T)(object)1f;   // e.g. a display density of 1
 			return default;
 		}
-		public void Dispose() { }
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject
