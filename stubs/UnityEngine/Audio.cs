@@ -4,7 +4,7 @@ namespace UnityEngine
 {
 	public class AudioClip : Object
 	{
-		public float length { get; set; } = 1f;
+		public float length { get; } = 1f;
 	}
 
 	public class AudioSource : Behaviour
@@ -16,10 +16,8 @@ namespace UnityEngine
 		public bool loop { get; set; }
 		public float volume { get; set; } = 1f;
 		public float pitch { get; set; } = 1f;
-		public bool playOnAwake { get; set; }
 		public bool isPlaying { get { return mPlaying && !mDestroyed && (loop || Time.time < mEnd); } }
 
-		internal override void Alive() { if (playOnAwake && clip != null) Play(); }
 		public void Play() { PlayDelayed(0f); }
 		public void PlayDelayed(float delay)
 		{

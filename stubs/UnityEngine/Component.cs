@@ -11,7 +11,7 @@ namespace UnityEngine
 		public GameObject gameObject { get { return mGameObject; } }
 		public Transform transform { get { return mGameObject == null ? null : mGameObject.transform; } }
 		public override string name { get { return mGameObject == null ? base.name : mGameObject.name; } set { if (mGameObject != null) mGameObject.name = value; else base.name = value; } }
-		public string tag { get { return mGameObject.tag; } set { mGameObject.tag = value; } }
+		public string tag { get { return mGameObject.tag; } }
 
 		public T GetComponent<T>() { return mGameObject.GetComponent<T>(); }
 		public T[] GetComponents<T>() { return mGameObject.GetComponents<T>(); }

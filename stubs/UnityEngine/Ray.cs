@@ -8,7 +8,7 @@ namespace UnityEngine
 
 		public Ray(Vector3 origin, Vector3 direction) { mOrigin = origin; mDirection = direction.normalized; }
 
-		public Vector3 origin { get { return mOrigin; } set { mOrigin = value; } }
-		public Vector3 direction { get { return mDirection; } set { mDirection = value.normalized; } }
+		public Vector3 origin { get { return mOrigin; } }
+		public Vector3 direction { get { return mDirection; } }
 	}
 }

@@ -47,8 +47,8 @@ namespace UnityEngine
 		public float startDelay { get; set; }
 		public float startLifetime { get; set; } = 5f;
 		public float startSize { get; set; } = 1f;
-		public float duration { get; set; } = 5f;
-		public bool playOnAwake { get; set; } = true;
+		public float duration { get; } = 5f;
+		public bool playOnAwake { get; } = true;
 		internal override void Alive() { if (playOnAwake) Play(false); }
 		public bool isPlaying { get { return mPlaying && (loop || Time.time < mStopTime); } }
 		public bool isStopped { get { return !isPlaying; } }

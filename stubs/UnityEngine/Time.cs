@@ -3,7 +3,7 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		static float sDelta, sTime, sFixedTime, sUnscaled;
+		static float sDelta, sTime, sFixedTime;
 		static bool sInFixed;
 
 		public static float timeScale = 1f;
@@ -11,12 +11,11 @@ namespace UnityEngine
 		public static float deltaTime { get { return sInFixed ? fixedDeltaTime : sDelta; } }
 		public static float time { get { return sInFixed ? sFixedTime : sTime; } }
 
-		internal static void Reset() { sDelta = sTime = sFixedTime = sUnscaled = 0f; timeScale = 1f; sInFixed = false; }
+		internal static void Reset() { sDelta = sTime = sFixedTime = 0f; timeScale = 1f; sInFixed = false; }
 		internal static void BeginFrame()
 		{
 			sDelta = Engine.FrameTime * timeScale;
 			sTime += sDelta;
-			sUnscaled += Engine.FrameTime;
 		}
 		internal static bool NextFixedStep()
 		{
