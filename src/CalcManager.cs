@@ -7,9 +7,7 @@ public static class CalcManager
 {
 	public enum AXIS
 	{
-		X,
 		Y,
-		Z,
 	}
 
 	//計算用の作業変数.
@@ -40,20 +38,8 @@ public static class CalcManager
 		float _sin = Mathf.Sin( _angle * Mathf.Deg2Rad );
 		float _cos = Mathf.Cos( _angle * Mathf.Deg2Rad );
 		Vector3 _d = _pos - _center;
-		switch( _axis ){
-		case AXIS.X:
-			_pos.y = _center.y + _d.y * _cos - _d.z * _sin;
-			_pos.z = _center.z + _d.y * _sin + _d.z * _cos;
-			break;
-		case AXIS.Y:
-			_pos.x = _center.x + _d.x * _cos + _d.z * _sin;
-			_pos.z = _center.z - _d.x * _sin + _d.z * _cos;
-			break;
-		case AXIS.Z:
-			_pos.x = _center.x + _d.x * _cos - _d.y * _sin;
-			_pos.y = _center.y + _d.x * _sin + _d.y * _cos;
-			break;
-		}
+		_pos.x = _center.x + _d.x * _cos + _d.z * _sin;
+		_pos.z = _center.z - _d.x * _sin + _d.z * _cos;
 		return _pos;
 	}
 

@@ -5,10 +5,7 @@ using UnityEngine;
 /// </summary>
 public class LabelAttribute : PropertyAttribute
 {
-	public readonly string mLabel;
-
 	public LabelAttribute( string _label )
 	{
-		mLabel = _label;
 	}
 }

@@ -12,7 +12,6 @@ public class LoadingManager : MonoBehaviour
 	public enum FADE_TYPE
 	{
 		OUT,		//暗くしてから切り替える.
-		IN,			//暗い状態から始める.
 	}
 
 	private enum STATE
@@ -46,12 +45,7 @@ public class LoadingManager : MonoBehaviour
 		mLoadFlg		= _flg;
 		mLoadingFrame	= _time;
 		mFrame			= 0;
-		if( _type == FADE_TYPE.OUT ){
-			mState = STATE.FADE_OUT;
-		}else{
-			mFadeSprite.ColorA = 1.0f;
-			StartLoading();
-		}
+		mState			= STATE.FADE_OUT;
 	}
 
 	public bool GetFadeFlg()

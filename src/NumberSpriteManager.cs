@@ -33,7 +33,7 @@ public class NumberSpriteManager : MonoBehaviour {
 	private Color mColor;
 
 	/// <summary>
-	/// -1 for _space or _scale keeps the inspector value, FONT_TYPE.MAX keeps the current font.
+	/// -1 for _space or _scale keeps the inspector value; the font stays (callers pass FONT_TYPE.MAX).
 	/// Digit sprites are made only when the number is longer than ever before; extra ones are hidden.
 	/// </summary>
 	public void SetNumber(string _num, float _space, float _scale, FONT_TYPE _font){
@@ -42,9 +42,6 @@ public class NumberSpriteManager : MonoBehaviour {
 		}
 		if(_scale == -1){
 			_scale = mScale;
-		}
-		if(_font != FONT_TYPE.MAX){
-			mFont = _font;
 		}
 		mNumber = _num;
 		mNowSpace = _space;
@@ -92,12 +89,9 @@ public class NumberSpriteManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// World position of digit _digit (0 = leftmost), or of the middle of the whole number for -1.
+	/// World position of the middle of the whole number (callers pass -1 for _digit).
 	/// </summary>
 	public Vector3 GetCenterPos(int _digit){
-		if(_digit == -1){
-			return transform.TransformPoint(new Vector3(mNowSpace * (mNumber.Length - 1) / 2.0f, 0, 0));
-		}
-		return mNumberSprite[_digit].transform.position;
+		return transform.TransformPoint(new Vector3(mNowSpace * (mNumber.Length - 1) / 2.0f, 0, 0));
 	}
 }

@@ -16,7 +16,6 @@ public class tk2dButtonController : MonoBehaviour {
 	}
 
 	public float ColorR {
-		get { return mSprite.color.r; }
 		set {
 			mColor = mSprite.color;
 			mColor.r = value;
@@ -25,7 +24,6 @@ public class tk2dButtonController : MonoBehaviour {
 	}
 
 	public float ColorG {
-		get { return mSprite.color.g; }
 		set {
 			mColor = mSprite.color;
 			mColor.g = value;
@@ -34,7 +32,6 @@ public class tk2dButtonController : MonoBehaviour {
 	}
 
 	public float ColorB {
-		get { return mSprite.color.b; }
 		set {
 			mColor = mSprite.color;
 			mColor.b = value;
@@ -43,7 +40,6 @@ public class tk2dButtonController : MonoBehaviour {
 	}
 
 	public float ColorA {
-		get { return mSprite.color.a; }
 		set {
 			mColor = mSprite.color;
 			mColor.a = value;
@@ -52,7 +48,6 @@ public class tk2dButtonController : MonoBehaviour {
 	}
 
 	public string TextureName {
-		get { return mSprite.CurrentSprite.name; }
 		set { mSprite.SetSprite(value); }
 	}
 }

@@ -11,7 +11,6 @@ public class tk2dSlicedController : MonoBehaviour {
 	private Vector2 mDimensions;
 
 	public float ColorR {
-		get { return mSprite.color.r; }
 		set {
 			mColor = mSprite.color;
 			mColor.r = value;
@@ -20,7 +19,6 @@ public class tk2dSlicedController : MonoBehaviour {
 	}
 
 	public float ColorG {
-		get { return mSprite.color.g; }
 		set {
 			mColor = mSprite.color;
 			mColor.g = value;
@@ -29,7 +27,6 @@ public class tk2dSlicedController : MonoBehaviour {
 	}
 
 	public float ColorB {
-		get { return mSprite.color.b; }
 		set {
 			mColor = mSprite.color;
 			mColor.b = value;
@@ -44,15 +41,9 @@ public class tk2dSlicedController : MonoBehaviour {
 
 	public float DimensionsX {
 		get { return mSprite.dimensions.x; }
-		set {
-			mDimensions = mSprite.dimensions;
-			mDimensions.x = value;
-			mSprite.dimensions = mDimensions;
-		}
 	}
 
 	public float DimensionsY {
-		get { return mSprite.dimensions.y; }
 		set {
 			mDimensions = mSprite.dimensions;
 			mDimensions.y = value;

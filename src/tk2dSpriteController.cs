@@ -45,7 +45,6 @@ public class tk2dSpriteController : MonoBehaviour {
 	}
 
 	public float ScaleY {
-		get { return mSprite.scale.y; }
 		set {
 			mScale = mSprite.scale;
 			mScale.y = value;

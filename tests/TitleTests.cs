@@ -128,7 +128,7 @@ public class TitleTests : Play
 		Assert.Equal("Scene_Title", Screen);
 		Assert.Equal(1, FullScreenAds(log));
 		Assert.EndsWith("True", log.Last(l => l.StartsWith("[Ad] IMobile.setVisibility")));
-		Assert.Equal("btn_title_sound_off", Player.Find("SoundButton0").GetComponent<tk2dButtonController>().TextureName);
+		Assert.Equal("btn_title_sound_off", Player.Find("SoundButton0").GetComponentInChildren<tk2dSprite>().CurrentSprite.name);
 		Assert.False(Shown("ContinueAnchor0"));
 	}
 
@@ -183,14 +183,14 @@ public class TitleTests : Play
 	[Fact]
 	public void SoundTurnsOffAndOn()
 	{
-		tk2dButtonController icon = Player.Find("SoundButton0").GetComponent<tk2dButtonController>();
+		tk2dSprite icon = Player.Find("SoundButton0").GetComponentInChildren<tk2dSprite>();
 		Do("tap ClickSoundButton");
 		Assert.False(AudioManager.Instance.GetSeFlg());
-		Assert.Equal("btn_title_sound_off", icon.TextureName);
+		Assert.Equal("btn_title_sound_off", icon.CurrentSprite.name);
 		Assert.False(AudioManager.Instance.IsBgmPlaying(AudioManager.BGM_INDEX.TITLE));
 		Do("tap ClickSoundButton");
 		Assert.True(AudioManager.Instance.GetSeFlg());
-		Assert.Equal("btn_title_sound_on", icon.TextureName);
+		Assert.Equal("btn_title_sound_on", icon.CurrentSprite.name);
 		Assert.True(AudioManager.Instance.IsBgmPlaying(AudioManager.BGM_INDEX.TITLE));
 	}
 
