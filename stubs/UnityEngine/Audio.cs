@@ -18,7 +18,6 @@ namespace UnityEngine
 		public float pitch { get; set; } = 1f;
 		public bool isPlaying { get { return mPlaying && !mDestroyed && (loop || Time.time < mEnd); } }
 
-		public void Play() { PlayDelayed(0f); }
 		public void PlayDelayed(float delay)
 		{
 			if (clip == null) return;
