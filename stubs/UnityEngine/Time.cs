@@ -3,25 +3,19 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		static float sDelta, sTime, sFixedTime, sUnscaled;
+		static float sDelta, sTime, sFixedTime;
 		static bool sInFixed;
 
 		public static float timeScale = 1f;
 		public static float fixedDeltaTime = 0.02f;
 		public static float deltaTime { get { return sInFixed ? fixedDeltaTime : sDelta; } }
-		public static float unscaledDeltaTime { get { return Engine.FrameTime; } }
 		public static float time { get { return sInFixed ? sFixedTime : sTime; } }
-		public static float fixedTime { get { return sFixedTime; } }
-		public static float realtimeSinceStartup { get { return sUnscaled; } }
-		public static float timeSinceLevelLoad { get { return sTime; } }
-		public static int frameCount { get { return Engine.FrameCount; } }
 
-		internal static void Reset() { sDelta = sTime = sFixedTime = sUnscaled = 0f; timeScale = 1f; sInFixed = false; }
+		internal static void Reset() { sDelta = sTime = sFixedTime = 0f; timeScale = 1f; sInFixed = false; }
 		internal static void BeginFrame()
 		{
 			sDelta = Engine.FrameTime * timeScale;
 			sTime += sDelta;
-			sUnscaled += Engine.FrameTime;
 		}
 		internal static bool NextFixedStep()
 		{
