@@ -218,9 +218,9 @@ public class ChallengePlayTests : ChallengePlay
 	{
 		ToChallenge(0);
 		// the second strike of the stage's item giver puts out an item, and the eraser takes it
-		Do("drag 320 600 320 900", "hit ValkyrieItem " + Eraser.name);
+		Do("drag 320 600 320 900", "hit ItemGiver " + Eraser.name);
 		Assert.Null(Player.Find("itemPrefab0(Clone)"));
-		Do("hit ValkyrieItem " + Eraser.name, "hit " + Eraser.name + " itemPrefab0(Clone)");
+		Do("hit ItemGiver " + Eraser.name, "hit " + Eraser.name + " itemPrefab0(Clone)");
 		Assert.Equal(Challenge_PlayerManager.SKILL_LIST.SPEED_UP, Challenge_PlayerManager.Instance.GetEnabledSkill());
 
 		// two fingers pull together: the cut-in, then the shot

@@ -257,7 +257,7 @@ public static class Player
 			switch (Challenge_Data.mChallengeData[_obj.name[_obj.name.Length - 1] - '0'].mClearType)
 			{
 			case Define.ClearType05_DropOut:	// an item giver that the eraser strikes
-				Part(_obj, "ValkyrieItem", typeof(Valkyrie_Item)).AddComponent<Rigidbody>();
+				Part(_obj, "ItemGiver", typeof(Valkyrie_Item)).AddComponent<Rigidbody>();
 				break;
 			case Define.ClearType06_Soccer:	// the goal: a target resting in it scores
 				Part(_obj, "Goal", typeof(Challenge_SoccerCheck)).AddComponent<BoxCollider>().isTrigger = true;
