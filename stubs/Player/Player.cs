@@ -271,8 +271,7 @@ public static class Player
 				}
 				break;
 			case Define.ClearType11_GetPoint:	// one scoring zone worth the quota
-				GameObject zone = stage.mGetPoint[0].gameObject;
-				zone.AddComponent<BoxCollider>().isTrigger = true;
+				stage.mGetPoint[0].gameObject.AddComponent<BoxCollider>().isTrigger = true;
 				Set(stage.mGetPoint[0], "GET_POINT", 100);
 				stage.CLEAR_POINT = 100;
 				Set(stage, "HIGHEST_POINT", 100);
