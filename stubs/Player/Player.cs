@@ -133,6 +133,35 @@ public static class Player
 		case "Scene_PuckSelect.mReleaseCheckObject":
 		case "Scene_SingleAreaSelect.mHelpObj":
 		case "Scene_SingleAreaSelect.mHelpBack":
+		case "Scene_Main.mResultClearObject":
+		case "Scene_Main.mResultFailedObject":
+		case "Scene_Main.mResultEndlessClearObject":
+		case "Scene_Main.mResultEndlessFailedObject":
+		case "Scene_ChallengeSelect.mHelpObj":
+		case "Scene_ChallengeSelect.mHelpBack":
+		case "Scene_Challenge.mResultObject":
+		case "Challenge_Result.mClearAnchor":
+		case "Challenge_Result.mFailedAnchor":
+		case "Challenge_Result.mOpenErasrDialogBack":
+		case "Scene_Gacha.NewText":
+		case "Scene_Gacha.retryButton":
+		case "Scene_Gacha.backbrack":
+		case "Scene_Gacha.arrowEffect":
+		case "Scene_Gacha.rotArrowEffect":
+		case "Scene_Gacha.capsuleOpenEffect":
+		case "Scene_Gacha.backLightEffect":
+		case "Scene_Gacha.pointMinusText":
+		case "Scene_Gacha.helpWindow":
+		case "Scene_Gacha.helpObj":
+		case "Scene_Gacha.helpBack":
+		case "AdvanceReservationsCodeManager.mDialogObj":
+		case "AdvanceReservationsCodeManager.mTouchBack":
+		case "Result_HomerunEraser.HomeRun":
+		case "Result_HomerunEraser.ThreeBase":
+		case "Result_HomerunEraser.TwoBase":
+		case "Result_HomerunEraser.Hit":
+		case "Result_HomerunEraser.Out":
+		case "Result_HomerunEraser.DoublePlay":
 			_obj.SetActive(false);
 			break;
 		case "Scene_Title.titleAnimation":	// the intro's timings in seconds (the logo shrinks from 3 times its size)
@@ -145,12 +174,6 @@ public static class Player
 			break;
 		case "ERASER_OBJECT_LIST.eraserObjectPrefab":	// every eraser comes in a second colour too, as the eraser select shows
 			Set(_obj.GetComponent<EraserObject>(), "differentColorFlg", true);
-			break;
-		case "Scene_Main.mResultClearObject":
-		case "Scene_Main.mResultFailedObject":
-		case "Scene_Main.mResultEndlessClearObject":
-		case "Scene_Main.mResultEndlessFailedObject":
-			_obj.SetActive(false);
 			break;
 		case "Main3DObjectManger.mStageManager":	// the main game's managers live in its scene, beside the stage they play on
 			_obj.AddComponent<MainEraserManager>();
@@ -202,32 +225,9 @@ public static class Player
 			_obj.transform.position = new Vector3(320, _obj.name.EndsWith("0") ? 284 : 852, 0);
 			_obj.transform.localScale = new Vector3(640, 568, 1);
 			break;
-		case "Scene_ChallengeSelect.mHelpObj":
-		case "Scene_ChallengeSelect.mHelpBack":
-		case "Scene_Challenge.mResultObject":
-		case "Challenge_Result.mClearAnchor":
-		case "Challenge_Result.mFailedAnchor":
-		case "Challenge_Result.mOpenErasrDialogBack":
-			_obj.SetActive(false);
-			break;
 		case "Scene_Challenge.mPauseObject":
 			_obj.SetActive(false);
 			_obj.AddComponent<Challenge_Pause>();
-			break;
-		case "Scene_Gacha.NewText":
-		case "Scene_Gacha.retryButton":
-		case "Scene_Gacha.backbrack":
-		case "Scene_Gacha.arrowEffect":
-		case "Scene_Gacha.rotArrowEffect":
-		case "Scene_Gacha.capsuleOpenEffect":
-		case "Scene_Gacha.backLightEffect":
-		case "Scene_Gacha.pointMinusText":
-		case "Scene_Gacha.helpWindow":
-		case "Scene_Gacha.helpObj":
-		case "Scene_Gacha.helpBack":
-		case "AdvanceReservationsCodeManager.mDialogObj":
-		case "AdvanceReservationsCodeManager.mTouchBack":
-			_obj.SetActive(false);
 			break;
 		case "Scene_Gacha.mHitCheck":	// the area over the prize that turns it, in the middle of the screen
 			_obj.SetActive(false);
@@ -324,14 +324,6 @@ public static class Player
 			GameObject result = new GameObject("HomerunResult");
 			result.transform.parent = _obj.transform.parent;
 			_field.SetValue(_obj.transform.parent.GetComponent<MiniGame_MiniGame>(), result.AddComponent<Result_HomerunEraser>());
-			break;
-		case "Result_HomerunEraser.HomeRun":
-		case "Result_HomerunEraser.ThreeBase":
-		case "Result_HomerunEraser.TwoBase":
-		case "Result_HomerunEraser.Hit":
-		case "Result_HomerunEraser.Out":
-		case "Result_HomerunEraser.DoublePlay":
-			_obj.SetActive(false);
 			break;
 		}
 	}
