@@ -185,8 +185,9 @@ public class ChallengePlayTests : ChallengePlay
 		Assert.True(DialogOpen);
 		Do("wait 3");
 		Assert.False(Challenge_PlayerManager.Instance.GetGameStartFlg());
-		Do("tap ClickDialogButton", "wait 3");
+		Do("tap Click DialogWholeButton0", "wait 3");	// the rules box is one button
 		Assert.True(Challenge_PlayerManager.Instance.GetGameStartFlg());
+		Assert.DoesNotContain("DialogClose", Do("tap Click DialogWholeButton0"));	// it takes one press
 
 		Do("tap ClickPauseButton", "tap ClickRetryButton PauseObject0", "wait 4");
 		Assert.Equal("Scene_Challenge", Screen);
@@ -230,6 +231,18 @@ public class ChallengePlayTests : ChallengePlay
 		Assert.True(Eraser.rigidbody.velocity.z < -15.0f);	// a plain shot tops out near 10
 		Do("wait 5");
 		Assert.Equal(Challenge_PlayerManager.SKILL_LIST.NONE, Challenge_PlayerManager.Instance.GetEnabledSkill());
+	}
+
+	[Fact]
+	public void AnItemThatFallsOffGoesAndAnotherCanCome()
+	{
+		ToChallenge(0);
+		Do("drag 320 600 320 900", "hit ItemGiver " + Eraser.name, "hit ItemGiver " + Eraser.name);
+		Assert.NotNull(Player.Find("itemPrefab0(Clone)"));
+		Do("hit itemPrefab0(Clone) GoalCheck");
+		Assert.Null(Player.Find("itemPrefab0(Clone)"));
+		Do("hit ItemGiver " + Eraser.name, "hit ItemGiver " + Eraser.name);
+		Assert.NotNull(Player.Find("itemPrefab0(Clone)"));
 	}
 }
 

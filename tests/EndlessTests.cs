@@ -78,6 +78,7 @@ public class EndlessTests : Play
 		Begin();
 		Assert.Equal("Scene_Main", Screen);
 		Assert.Equal(2, Engine.Objects().Count(o => o.activeInHierarchy && o.GetComponent<MainObjectEraser>() != null));
+		Assert.Null(Player.Find("SelectObjNumObject0"));	// the object-count popup is for another mode
 		// the start direction ends with your turn: your eraser waits for a flick
 		Assert.Equal(0, Manager.GetNowTurn());
 		Assert.True(Eraser(0).IsStandby());
@@ -146,10 +147,9 @@ public class EndlessTests : Play
 		Assert.True(Eraser(0).IsStandby());
 	}
 
-	[Fact]
-	public void ItemsFromHitsGiveTheSkillShotAndTheExtraLife()
+	// Your flicks that hit the computer's eraser, until one puts out your item.
+	GameObject ItemFromHits()
 	{
-		Begin();
 		GameObject item = null;
 		for (int k = 0; k < 10 && item == null; k++)
 		{
@@ -157,7 +157,14 @@ public class EndlessTests : Play
 			item = Player.Find("itemPrefab0(Clone)");
 			if (item == null) FlickAndWaitForTheComputer();
 		}
-		Assert.NotNull(item);
+		return item;
+	}
+
+	[Fact]
+	public void ItemsFromHitsGiveTheSkillShotAndTheExtraLife()
+	{
+		Begin();
+		Assert.NotNull(ItemFromHits());
 		// the computer's eraser does not take your item
 		Do("hit MainObjectEraser(Clone)#2 itemPrefab0(Clone)");
 		Assert.Equal(MainEraserManager.SKILL_LIST.NONE, Manager.GetEnabledSkill(1));
@@ -168,8 +175,11 @@ public class EndlessTests : Play
 		Until(() => Manager.GetNowTurn() == 0 && Eraser(0).IsStandby());
 
 		// two fingers: the cut-in, then the shot at twice the speed
+		Assert.Null(Player.Find("Chara"));
 		Do("drag2 300 800 300 600");
+		Assert.NotNull(Player.Find("Chara"));
 		Until(() => Eraser(0).rigidbody.velocity != Vector3.zero, 5);
+		Assert.Null(Player.Find("Chara"));
 		Assert.True(Eraser(0).rigidbody.velocity.z > 15f);
 		Assert.Equal(MainEraserManager.SKILL_LIST.NONE, Manager.GetEnabledSkill(0));
 		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception in"));
@@ -182,6 +192,18 @@ public class EndlessTests : Play
 			Do("hit MainObjectEraser(Clone) lifeUpItemPrefab0(Clone)");
 			Assert.Equal(Math.Min(3 + i, 4), StockShown());
 		}
+	}
+
+	[Fact]
+	public void AnItemThatFallsOffGoesAndAnotherCanCome()
+	{
+		Begin();
+		Assert.NotNull(ItemFromHits());
+		Do("hit itemPrefab0(Clone) GoalCheck");
+		Assert.Null(Player.Find("itemPrefab0(Clone)"));
+		Until(() => Manager.GetNowTurn() == 1);
+		Until(() => Manager.GetNowTurn() == 0 && Eraser(0).IsStandby());
+		Assert.NotNull(ItemFromHits());
 	}
 
 	[Fact]

@@ -56,8 +56,12 @@ public static class Player
 		// The skill cut-in that the play screens show: a band, a portrait and a ray effect.
 		GameObject cutIn = new GameObject("SkillCutInManager");
 		cutIn.transform.parent = root.transform;
-		new GameObject("Back").AddComponent<tk2dSprite>().transform.parent = cutIn.transform;
-		new GameObject("Chara").AddComponent<tk2dSprite>().transform.parent = cutIn.transform;
+		foreach (string part in new[] { "Back", "Chara" })	// shown only during a cut-in
+		{
+			GameObject sprite = new GameObject(part, typeof(tk2dSprite));
+			sprite.transform.parent = cutIn.transform;
+			sprite.SetActive(false);
+		}
 		new GameObject("RayEffect").AddComponent<ParticleSystem>().transform.parent = cutIn.transform;
 		cutIn.AddComponent<SkillCutInManager>();
 		ad.SetActive(true);
@@ -122,6 +126,7 @@ public static class Player
 		{
 		case "Scene_Main.mSingleMenuObject":
 		case "Scene_Main.mMultiMenuObject":
+		case "Scene_Main.mSelectObjNumObject":
 		case "Tk2dDialogManager.mDialog":
 		case "Tk2dDialogManager.mTouchBlock":
 		case "Scene_Help.mBackGround":
@@ -198,12 +203,17 @@ public static class Player
 				: new[] { new Vector3(-2f, 0f, -3f), new Vector3(2f, 0f, -3f), new Vector3(2f, 0f, 3f), new Vector3(-2f, 0f, 3f) };
 			_obj.transform.localPosition = seats[seat];
 			break;
-		case "ItemManager.itemPrefab":
-		case "Challenge_ItemManager.itemPrefab":
+		case "ItemManager.itemPrefab":	// an item, and it goes when it falls off
 			_obj.tag = "Item";
+			_obj.AddComponent<ItemObject>();
 			break;
 		case "ItemManager.lifeUpItemPrefab":
 			_obj.tag = "ItemLifeUp";
+			_obj.AddComponent<ItemObject>();
+			break;
+		case "Challenge_ItemManager.itemPrefab":
+			_obj.tag = "Item";
+			_obj.AddComponent<Challenge_ItemObject>();
 			break;
 		case "ItemManager.itemBoxPrefab":	// the box that gives an item, and goes when it falls off
 			_obj.tag = "ItemBox";

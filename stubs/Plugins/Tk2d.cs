@@ -47,4 +47,11 @@ public class tk2dButton : MonoBehaviour
 {
 	public string messageName = "";
 	public GameObject targetObject { get; set; }
+
+	// A press (the host's, by this message): nothing happens while the button is disabled.
+	void Click()
+	{
+		if (!enabled || targetObject == null || string.IsNullOrEmpty(messageName)) return;
+		targetObject.SendMessage(messageName);
+	}
 }
