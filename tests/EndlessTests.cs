@@ -206,6 +206,44 @@ public class EndlessTests : Play
 		Assert.NotNull(ItemFromHits());
 	}
 
+	// The stage's desk objects, in the order its layout lists them.
+	static MainObjectBase[] DeskObjects()
+	{
+		return Engine.Objects().Where(o => o.activeInHierarchy).Select(o => o.GetComponent<MainObjectBase>()).Where(o => o != null).ToArray();
+	}
+
+	[Fact]
+	public void EachStageBuildsItsDeskObjectsAndAMovingOneSways()
+	{
+		Begin();
+		MainObjectBase[] objects = DeskObjects();
+		Assert.Equal(new[] { 0, 6 }, objects.Select(o => o.GetObjectType()));
+		Vector3 still = objects[0].transform.position, moving = objects[1].transform.position;
+		Do("wait 2");
+		Assert.Equal(still, objects[0].transform.position);
+		Assert.NotEqual(moving, objects[1].transform.position);
+
+		// an eraser's hit sounds by the object's kind
+		Do("hit " + objects[0].name + " MainObjectEraser(Clone)");
+		Assert.True(SingletonCustom<AudioManager>.Instance.GetComponents<AudioSource>()[(int)AudioManager.SE_INDEX.OBJ_HIT07].isPlaying);
+
+		WinStage();
+		Assert.Equal(new[] { 1, 7 }, DeskObjects().Select(o => o.GetObjectType()));
+	}
+
+	[Fact]
+	public void TheDeskObjectsAreSavedAndComeBackOnContinue()
+	{
+		Begin();
+		MainObjectBase[] saved = DeskObjects();
+		Do("wait 2", "key Escape", "tap ClickSaveButton", "tap ClickOKButton", "wait 3", "tap ClickSingleButton", "tap ClickYesButton");
+		Until(() => saved[1] == null && DeskObjects().Length > 0);
+		MainObjectBase[] restored = DeskObjects();
+		Assert.Equal(new[] { 0, 6 }, restored.Select(o => o.GetObjectType()));
+		Assert.NotEqual(new Vector3(1.5f, 0f, 0f), restored[1].transform.localPosition);	// where it had swayed to, not where the layout puts it
+		Assert.Equal(PlayerPrefsCustom.GetVector3("SAVE_OBJECT_POSITION1"), restored[1].transform.localPosition);
+	}
+
 	[Fact]
 	public void ThePauseMenuRetryStartsTheStageAfresh()
 	{

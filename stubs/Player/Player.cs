@@ -3,7 +3,7 @@
 // it and the skill cut-in, AdManager with its FelloAd, and a GoalCheck below the desk), runs frames and feeds a player's commands to the engine stand-in.
 // It is the one file of stubs/ that names the game's classes: the first scene, and what the game's authored scenes and
 // prefabs would hold (ArrayLength, Authored: array sizes, parts that start hidden, tags, the scripts a part carries,
-// field values, the challenge stages' layouts).
+// field values, the main game's desk objects and layouts, the challenge stages' layouts).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -73,6 +73,16 @@ public static class Player
 		eraser.tag = "CharaEraser";
 		eraser.rigidbody.drag = 2f;
 		eraser.rigidbody.angularDrag = 2f;
+		// The desk objects as authored: a body that sways when its stage moves it, and a tag that gives its hit sound.
+		string[] kinds = { "NormalObj", "PlasticObj", "WoodenObj", "MetalObj", "HeavyObj", "LightObj", "AluminumObj" };
+		for (MainStageData.OBJECT_TYPE type = 0; type < MainStageData.OBJECT_TYPE.MAX_NUM; type++)
+		{
+			GameObject deskObject = (GameObject)Resources.Load("MainObject/" + type);
+			deskObject.tag = kinds[(int)type % kinds.Length];
+			deskObject.AddComponent<MainNormalObject>();
+			deskObject.AddComponent<Rigidbody>();
+			deskObject.AddComponent<BoxCollider>();
+		}
 		// The gacha screen as authored: its debug button's script sits beside the screen's own.
 		((GameObject)Resources.Load("Scene_Gacha")).AddComponent<_GachaDebugScript>();
 	}
@@ -191,6 +201,20 @@ public static class Player
 			desk.transform.localScale = new Vector3(6f, 1f, 10f);
 			desk.AddComponent<BoxCollider>();
 			desk.tag = "Field";
+			break;
+		case "MainStageManager.mStageData":	// each area's five layouts: two desk objects beside the erasers' line, the second sways along the desk
+			MainStageData layouts = _obj.GetComponent<MainStageData>();
+			int layout = 0;
+			foreach (MainStageData.STAGE_DATE[] area in new[] { layouts.mStateData01, layouts.mStateData02, layouts.mStateData03 })
+			{
+				foreach (MainStageData.STAGE_DATE stageData in area)
+				{
+					stageData.mCreateObjData = new[] {
+						new MainStageData.CREATE_OBJ_DATE { mType = (MainStageData.OBJECT_TYPE)(layout % 12), mCreatePos = new Vector3(-1.5f, 0f, 0f) },
+						new MainStageData.CREATE_OBJ_DATE { mType = (MainStageData.OBJECT_TYPE)((layout + 6) % 12), mCreatePos = new Vector3(1.5f, 0f, 0f), mMoveDir = new Vector3(0f, 0f, 1f) } };
+					layout++;
+				}
+			}
 			break;
 		case "Main_Stage.createAnchor2Player":	// the player at the near end of the desk, the other at the far end
 			_obj.transform.localPosition = new Vector3(0f, 0f, _obj.name.EndsWith("0") ? -3f : 3f);
