@@ -407,9 +407,11 @@ public static class Player
 			Engine.Frame();
 			break;
 		case "hit":
+		case "leave":	// a contact that ends
 			GameObject target = Find(w[1]);
 			GameObject other = Find(w[2]);
-			if (target == null || other == null) Debug.Log("hit: no object " + (target == null ? w[1] : w[2]));
+			if (target == null || other == null) Debug.Log(w[0] + ": no object " + (target == null ? w[1] : w[2]));
+			else if (w[0] == "leave") Engine.Leave(target, other, IsTrigger(target) || IsTrigger(other));
 			else if (IsTrigger(target) || IsTrigger(other)) Engine.Trigger(target, other);	// a trigger's contact, as Unity sends it
 			else Engine.Collide(target, other);
 			Engine.Frame();
@@ -425,7 +427,7 @@ public static class Player
 			Engine.Frame();
 			break;
 		default:
-			Debug.Log("unknown command: " + w[0] + " (tap, key, drag, drag2, hit, turn, answer, type, wait, quit)");
+			Debug.Log("unknown command: " + w[0] + " (tap, key, drag, drag2, hit, leave, turn, answer, type, wait, quit)");
 			break;
 		}
 		return true;

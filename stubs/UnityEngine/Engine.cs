@@ -127,6 +127,13 @@ namespace UnityEngine
 			foreach (var c in target.mComponents.ToArray()) Life.Call(c, "OnTriggerEnter", col, true);
 			foreach (var c in target.mComponents.ToArray()) Life.Call(c, "OnTriggerStay", col, true);   // the physics step it spends inside
 		}
+		// A contact that ends: OnTriggerExit for a trigger's, OnCollisionExit otherwise.
+		public static void Leave(GameObject target, GameObject other, bool trigger)
+		{
+			if (!target.activeInHierarchy) return;
+			object col = trigger ? other.GetComponent<Collider>() ?? new BoxCollider { mGameObject = other } : new Collision(other);
+			foreach (var c in target.mComponents.ToArray()) Life.Call(c, trigger ? "OnTriggerExit" : "OnCollisionExit", col, true);
+		}
 
 		// Application.LoadLevel: the old scene goes at the end of the frame (less DontDestroyOnLoad roots).
 		internal static void LoadLevel(string name)
