@@ -481,3 +481,42 @@ public class ChallengePauseTests : ChallengePlay
 		Assert.True(Shown("BackGround0"));
 	}
 }
+
+// The stage parts that each challenge's stage carries besides its clear rule, acting by play.
+public class ChallengeStagePartTests : ChallengePlay
+{
+	// Challenge 1 (soccer): the rival shoots on along its route, the pad launches its ball, the cushion slows the eraser,
+	// the booster pushes it, the trampoline sends it off at 10, a target that leaves the goal early does not score,
+	// and coming back into the drain fails (unless the reset zone came between).
+	[Fact]
+	public void TheSoccerStagesPartsAct()
+	{
+		ToChallenge(1);
+		GameObject rival = Player.Find("Rival");
+		Vector3 start = rival.transform.position;
+		for (int i = 0; i < 120 && rival.rigidbody.velocity == Vector3.zero; i++) Do("hit Route0 RivalModel");	// it rests at its route's start
+		Assert.True(Vector3.Dot(rival.rigidbody.velocity.normalized, (Player.Find("Route1").transform.position - start).normalized) > 0.98f);	// within 10 degrees
+		Assert.Null(Player.Find("PadBall"));
+		Do("wait 2");
+		Assert.True(Player.Find("PadBall").rigidbody.velocity.z > 0f);
+
+		Do("hit Goal Target0", "wait 0.5", "leave Goal Target0", "wait 1");
+		Assert.False(Challenge_StageManager.Instance.IsGameClear());
+
+		Do("drag 320 600 320 900");
+		float speed = Eraser.rigidbody.velocity.magnitude;
+		Do("hit Cushion " + Eraser.name);
+		Assert.True(Eraser.rigidbody.velocity.magnitude < speed * 0.6f);
+		speed = Eraser.rigidbody.velocity.z;
+		Do("hit Booster " + EraserModel.name);
+		Assert.True(Eraser.rigidbody.velocity.z < speed - 1.5f);
+		Do("wait 1", "leave Trampoline " + Eraser.name);
+		Assert.True(Eraser.rigidbody.velocity.magnitude > 9f);
+
+		string model = EraserModel.name;
+		Do("hit Drain " + model, "leave Drain " + model, "hit DrainReset " + model, "hit Drain " + model);
+		Assert.False(Challenge_StageManager.Instance.IsGameFailed());
+		Do("leave Drain " + model, "hit Drain " + model);
+		Assert.True(Challenge_StageManager.Instance.IsGameFailed());
+	}
+}

@@ -125,6 +125,8 @@ public static class Player
 		case "MiniGame_MiniGameManager.mStagePref":
 		case "MiniGame_MiniGameManager.mPlayerPref":
 			return MiniGame_Data.mMiniGameData.Length;
+		case "Challenge_EraserRaceAI.mRouteAnchor":	// authored on the stage beside the rival
+			return -1;
 		}
 		return 0;
 	}
@@ -295,6 +297,46 @@ public static class Player
 				break;
 			case Define.ClearType06_Soccer:	// the goal: a target resting in it scores
 				Part(_obj, "Goal", typeof(Challenge_SoccerCheck)).AddComponent<BoxCollider>().isTrigger = true;
+				Challenge_Cushion cushion = Part(_obj, "Cushion", typeof(BoxCollider)).AddComponent<Challenge_Cushion>();	// a cushion: what strikes it loses half its speed
+				Set(cushion, "HIT_EFFECT", true);
+				Set(cushion, "DECAY_POWER_HIT", 2f);
+				GameObject booster = Part(_obj, "Booster", typeof(Challenge_Acceleration));	// a booster: the eraser in it is pushed on along the desk
+				booster.AddComponent<BoxCollider>().isTrigger = true;
+				Set(booster.GetComponent<Challenge_Acceleration>(), "ACCEL_SPEED", new Vector3(0f, 0f, -10f));
+				GameObject pad = Part(_obj, "LaunchingPad", typeof(Challenge_LaunchingPad));	// a launching pad: 3 seconds after the start it shoots its ball out
+				GameObject ball = pad.transform.Find("Object0").gameObject;
+				ball.name = "PadBall";
+				ball.SetActive(false);
+				ball.AddComponent<Rigidbody>().drag = 2f;
+				Set(pad.GetComponent<Challenge_LaunchingPad>(), "SHOT_DELAY", 3f);
+				Set(pad.GetComponent<Challenge_LaunchingPad>(), "MOVE_POWER", new Vector3(0f, 0f, 5f));
+				GameObject drain = Part(_obj, "Drain", typeof(Challenge_PinballFailed));	// a drain: the eraser that rests in it or comes back into it fails
+				drain.AddComponent<BoxCollider>().isTrigger = true;
+				GameObject drainReset = Part(_obj, "DrainReset", typeof(Challenge_PinballFailed));	// the zone that makes coming back into the drain safe again
+				drainReset.AddComponent<BoxCollider>().isTrigger = true;
+				Set(drainReset.GetComponent<Challenge_PinballFailed>(), "RESET_PROCESS", true);
+				Set(drainReset.GetComponent<Challenge_PinballFailed>(), "mResetProcess", drain.GetComponent<Challenge_PinballFailed>());
+				Set(Part(_obj, "Trampoline", typeof(BoxCollider)).AddComponent<Challenge_MappyTrampoline>(), "ANIMATION_TIME", 0.5f);	// a trampoline: what comes off it goes at 10
+				Part(_obj, "MappyEnemy", typeof(Challenge_MappyEnemy)).AddComponent<Rigidbody>();	// a Mappy enemy (its script holds no behaviour)
+				// a rival that shoots along its route, from route point to route point (it aims at the one after the point it rests in)
+				GameObject rival = Part(_obj, "Rival", typeof(Rigidbody));
+				Part(rival, "RivalModel", typeof(BoxCollider));
+				rival.tag = Scene_Challenge.TAG_ENEMY;
+				rival.transform.localPosition = new Vector3(2f, 0f, 2f);
+				rival.rigidbody.drag = 2f;
+				rival.rigidbody.angularDrag = 2f;
+				rival.AddComponent<Challenge_Enemy>();
+				Challenge_EraserRaceAI ai = rival.AddComponent<Challenge_EraserRaceAI>();
+				Set(ai, "START_WAIT_TIME", 2f);
+				Set(ai, "WAIT_TIME", 1f);
+				Vector3[] route = { new Vector3(2f, 0f, 2f), new Vector3(-2f, 0f, 2f), new Vector3(-2f, 0f, -2f), new Vector3(2f, 0f, -2f) };
+				ai.mRouteAnchor = new Challenge_EraserRaceAnchor[route.Length];
+				for (int i = 0; i < route.Length; i++)
+				{
+					ai.mRouteAnchor[i] = Part(_obj, "Route" + i, typeof(Challenge_EraserRaceAnchor)).GetComponent<Challenge_EraserRaceAnchor>();
+					ai.mRouteAnchor[i].gameObject.AddComponent<BoxCollider>().isTrigger = true;
+					ai.mRouteAnchor[i].transform.localPosition = route[i];
+				}
 				break;
 			case Define.ClearType10_Kill:	// the targets creep towards the edge from the stage's start (for about 25 seconds), and must not fall
 				foreach (Challenge_Object target in stage.mTarget)
