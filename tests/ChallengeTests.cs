@@ -481,3 +481,50 @@ public class ChallengePauseTests : ChallengePlay
 		Assert.True(Shown("BackGround0"));
 	}
 }
+
+public class ChallengeStagePartTests : ChallengePlay
+{
+	[Fact]
+	public void TheRotStageIsDarkWithAWanderingSpotLightAndASmallerEraser()
+	{
+		ToChallenge(5);
+		Assert.False(Shown("MainLight0"));
+		Assert.Equal(0.8f, Eraser.transform.localScale.x, 3);
+		Assert.Equal(-4.9f, Physics.gravity.y, 3);
+		Vector3 spot = Player.Find("SpotTarget0").transform.position;
+		Do("wait 2");
+		Assert.NotEqual(spot, Player.Find("SpotTarget0").transform.position);
+		Do("tap ClickPauseButton", "tap ClickTitleButton PauseObject0", "wait 4");
+		Assert.Equal(-9.81f, Physics.gravity.y, 3);	// the stage's gravity goes with it
+	}
+
+	[Fact]
+	public void OnTheDeleteStageATouchedTargetFadesAndGoes()
+	{
+		ToChallenge(6);
+		GameObject target = Player.Find("Target0");
+		Do("drag 320 600 320 900", "hit Target0 " + EraserModel.name, "wait 0.2");
+		Assert.InRange(target.GetComponent<TextMesh>().color.a, 0.01f, 0.99f);
+		Do("wait 0.4");
+		Assert.False(target.activeSelf);
+		AudioSource door = SingletonCustom<AudioManager>.Instance.GetComponents<AudioSource>()[(int)AudioManager.SE_INDEX.OBJ_HIT05];
+		Assert.False(door.isPlaying);
+		Do("hit Door " + EraserModel.name);
+		Assert.True(door.isPlaying);
+		for (int i = 1; i < Stage.mTarget.Length; i++) Do("hit Target" + i + " " + EraserModel.name);
+		Do("wait 4");
+		Assert.True(Shown("ClearAnchor0"));
+	}
+
+	[Fact]
+	public void OnTheGatherStageTheCameraFollowsTheEraser()
+	{
+		ToChallenge(8);
+		Transform camera = Challenge_PlayerManager.Instance.Get3DCamera().transform;
+		Assert.Equal(2f, camera.position.z - Eraser.transform.position.z, 1);	// 2 ahead of the eraser
+		Do("drag 320 600 320 900", "wait 4");
+		Assert.True(Eraser.transform.position.z < -4f);
+		Assert.True(camera.position.z < -2f);
+		Assert.Equal(10f, camera.position.y, 3);	// along the desk, at its height
+	}
+}

@@ -125,6 +125,8 @@ public static class Player
 		case "MiniGame_MiniGameManager.mStagePref":
 		case "MiniGame_MiniGameManager.mPlayerPref":
 			return MiniGame_Data.mMiniGameData.Length;
+		case "Challenge_AllDelete.mTarget":	// the stage's targets, set with the stage
+			return -1;
 		}
 		return 0;
 	}
@@ -278,9 +280,9 @@ public static class Player
 			_obj.tag = Scene_Challenge.TAG_TARGET_OBJ;
 			break;
 		case "Scene_Challenge.m3DCamera":
-			// the play's managers belong to the scene (each retry starts them afresh)
-			_obj.AddComponent<Challenge_StageManager>();	// the stage is set under the camera
-			foreach (Type manager in new[] { typeof(Challenge_PlayerManager), typeof(Challenge_ItemManager), typeof(Challenge_EnemyManager) })
+			// the camera looks down at the desk; the play's managers belong to the scene (each retry starts them afresh), the stage's below the camera on the desk
+			_obj.transform.rotation = Quaternion.Euler(90, 0, 0);
+			foreach (Type manager in new[] { typeof(Challenge_StageManager), typeof(Challenge_PlayerManager), typeof(Challenge_ItemManager), typeof(Challenge_EnemyManager) })
 			{
 				new GameObject(manager.Name, manager).transform.parent = _obj.transform.parent;
 			}
@@ -313,14 +315,35 @@ public static class Player
 			case Define.ClearType13_Rot:	// the targets lie on their sides; upright is within 10 degrees
 				foreach (Challenge_Object target in stage.mTarget) target.transform.rotation = Quaternion.Euler(90, 0, 0);
 				Set(stage, "mCheckRot", new Vector3(10, 360, 10));
+				Part(_obj, "Darkness", typeof(Challenge_Darkness));	// the stage is played in the dark: the main light goes off
+				GameObject spot = Part(_obj, "SpotLight", typeof(Challenge_SpotLight));	// a spot light above the desk wanders over it (a new point at least 1 away, at speed 1)
+				Challenge_SpotLight spotLight = spot.GetComponent<Challenge_SpotLight>();
+				Set(spotLight, "STOP_RANGE", new Vector2(2, 3));
+				Set(spotLight, "MOVE_SPEED", 1f);
+				Set(spotLight, "RESET_LENGTH", 1f);
+				spot.transform.Find("SpotLight0").localPosition = new Vector3(0, 5, 0);
+				Set(Part(_obj, "PlayerScale", typeof(Challenge_PlayerScale)).GetComponent<Challenge_PlayerScale>(), "PLAYER_SCALE", 0.8f);	// a smaller eraser
+				Set(Part(_obj, "Gravity", typeof(Gravity_Change)).GetComponent<Gravity_Change>(), "GRAVITY", new Vector3(0, -4.9f, 0));	// half the pull while the stage is on
 				break;
-			case Define.ClearType14_AllDelete:	// the targets vanish at the eraser's touch
-			case Define.ClearType16_Gather:
+			case Define.ClearType14_AllDelete:	// the targets fade at the eraser's touch and go; clear when all are gone and the eraser rests
+				Challenge_AllDelete allDelete = Part(_obj, "AllDelete", typeof(Challenge_AllDelete)).GetComponent<Challenge_AllDelete>();
+				allDelete.mTarget = stage.mTarget.Select(t => t.gameObject.AddComponent<Challenge_DeleteObj>()).ToArray();
+				foreach (Challenge_Object target in stage.mTarget)
+				{
+					target.gameObject.AddComponent<Renderer>();	// each target is a sign: its text and the renderer that draws it
+					target.gameObject.AddComponent<TextMesh>();
+					target.GetComponent<BoxCollider>().isTrigger = true;
+				}
+				Part(_obj, "Door", typeof(Challenge_DruageDoor)).AddComponent<BoxCollider>().isTrigger = true;	// a door that sounds as the eraser passes
+				break;
+			case Define.ClearType16_Gather:	// the targets vanish at the eraser's touch
 				foreach (Challenge_Object target in stage.mTarget)
 				{
 					Set(target, "HIT_INVISIBLE", true);
 					target.GetComponent<BoxCollider>().isTrigger = true;
 				}
+				Part(_obj, "CameraFlattery", typeof(Challenge_CameraFlattery));	// the camera follows the eraser up and down the desk
+				Part(_obj, "CharStartZoomIn", typeof(Challenge_CharStartZoomIn));	// the start's zoom on the eraser (its script is empty)
 				break;
 			case Define.ClearType15_BasketGather:
 				Part(_obj, "Basket", typeof(Challenge_BasketGather)).AddComponent<BoxCollider>().isTrigger = true;
