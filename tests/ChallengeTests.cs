@@ -481,3 +481,39 @@ public class ChallengePauseTests : ChallengePlay
 		Assert.True(Shown("BackGround0"));
 	}
 }
+
+public class ChallengeStagePartTests : ChallengePlay
+{
+	static float Apart(string _a, string _b)
+	{
+		return Vector3.Distance(Player.Find(_a).transform.position, Player.Find(_b).transform.position);
+	}
+
+	// Challenge 0 (drop out): the targets walk to their anchor, four out bring the next wave of walkers,
+	// the ghost patrols its anchors, a pellet sounds, and the ghost's touch fails the shot.
+	[Fact]
+	public void TheDropOutStagesWalkersComeInWavesAndItsGhostFailsAShot()
+	{
+		ToChallenge(0);
+		float far = Apart("Target8", "MoveAnchor"), near0 = far, near1 = far;
+		for (int i = 0; i < 50; i++)
+		{
+			Do("wait 0.1");
+			near0 = Mathf.Min(near0, Apart("Ghost", "GhostAnchor0"));
+			near1 = Mathf.Min(near1, Apart("Ghost", "GhostAnchor1"));
+		}
+		Assert.True(Apart("Target8", "MoveAnchor") < far - 2f);	// 0.5 a second for 5 seconds
+		Assert.True(near0 < 0.1f && near1 < 0.1f);
+
+		Do("hit Pellet#2 " + EraserModel.name);
+		Assert.True(AudioManager.Instance.GetComponents<AudioSource>()[(int)AudioManager.SE_INDEX.ITEM_GET01].isPlaying);
+
+		for (int i = 0; i < 3; i++) Do("hit Target" + i + " GoalCheck");
+		Assert.Null(Player.Find("Walker0"));
+		Do("hit Target3 GoalCheck");
+		Assert.NotNull(Player.Find("Walker3"));
+
+		Do("hit Ghost " + EraserModel.name, "wait 2");
+		Assert.True(Shown("FailedAnchor0"));
+	}
+}

@@ -292,6 +292,60 @@ public static class Player
 			{
 			case Define.ClearType05_DropOut:	// an item giver that the eraser strikes
 				Part(_obj, "ItemGiver", typeof(Valkyrie_Item)).AddComponent<Rigidbody>();
+				// the targets walk across the desk to an anchor, each both a walker and an invader, so that neither group is out before every target is
+				Transform anchor = new GameObject("MoveAnchor").transform;
+				anchor.parent = _obj.transform;
+				anchor.localPosition = new Vector3(0f, 0f, 3f);
+				List<Challenge_Valkyrie> walkers = new List<Challenge_Valkyrie>();
+				List<Challenge_InvasionDefense> invaders = new List<Challenge_InvasionDefense>();
+				foreach (Challenge_Object target in stage.mTarget)
+				{
+					walkers.Add(target.gameObject.AddComponent<Challenge_Valkyrie>());
+					invaders.Add(target.gameObject.AddComponent<Challenge_InvasionDefense>());
+					Set(invaders[invaders.Count - 1], "CHECK_ROT_RANGE", -1f);	// only a drop puts one out (upside down is not off the desk)
+				}
+				for (int i = 0; i < 4; i++)	// the next wave of four walkers (not targets), hidden until four are out
+				{
+					GameObject walker = Part(_obj, "Walker" + i, typeof(Challenge_Object));
+					walker.AddComponent<Rigidbody>();
+					walkers.Insert(4 + i, walker.AddComponent<Challenge_Valkyrie>());
+					walker.SetActive(false);
+				}
+				foreach (MonoBehaviour mover in walkers.Cast<MonoBehaviour>().Concat(invaders))
+				{
+					Set(mover, "MOVE_ANCHOR", anchor);
+					Set(mover, "MOVE_SEED", 0.5f);
+				}
+				// the two groups' mains: each clears once all of its own are out and the eraser rests
+				Challenge_Valkyrie valkyrie = Part(_obj, "Valkyrie", typeof(Challenge_Valkyrie)).GetComponent<Challenge_Valkyrie>();
+				Set(valkyrie, "MAIN_PROCESSING", true);
+				valkyrie.mObject = walkers.ToArray();
+				Challenge_InvasionDefense defense = Part(_obj, "InvasionDefense", typeof(Challenge_InvasionDefense)).GetComponent<Challenge_InvasionDefense>();
+				Set(defense, "MAIN_PROCESSING", true);
+				defense.mObject = invaders.ToArray();
+				// a ghost that patrols between two anchors on the desk and fails the shot at the eraser's touch
+				GameObject ghost = Part(_obj, "Ghost", typeof(Challenge_EnemyAI));
+				ghost.AddComponent<Challenge_PlayerNG>();
+				ghost.AddComponent<Challenge_PacManEnemy>();
+				ghost.AddComponent<Rigidbody>();
+				ghost.AddComponent<BoxCollider>().isTrigger = true;
+				Transform[] patrol = { new GameObject("GhostAnchor0").transform, new GameObject("GhostAnchor1").transform };
+				for (int i = 0; i < patrol.Length; i++)
+				{
+					patrol[i].parent = _obj.transform;
+					patrol[i].localPosition = new Vector3(i == 0 ? -2f : 2f, 0f, 1f);
+				}
+				ghost.transform.localPosition = patrol[0].localPosition;
+				Challenge_EnemyAI ai = ghost.GetComponent<Challenge_EnemyAI>();
+				Set(ai, "mMoveAnchor", patrol);
+				Set(ai, "MOVE_TYPE", 1);	// ANCHOR
+				Set(ai, "MOVE_SPEED", 2f);
+				for (int i = 0; i < 3; i++)	// pellets on the ghost's path: the eraser picks them up with a sound
+				{
+					GameObject pellet = Part(_obj, "Pellet", typeof(Challenge_PacManFeed));
+					pellet.AddComponent<BoxCollider>().isTrigger = true;
+					pellet.transform.localPosition = new Vector3(i - 1f, 0f, 1f);
+				}
 				break;
 			case Define.ClearType06_Soccer:	// the goal: a target resting in it scores
 				Part(_obj, "Goal", typeof(Challenge_SoccerCheck)).AddComponent<BoxCollider>().isTrigger = true;
