@@ -481,3 +481,35 @@ public class ChallengePauseTests : ChallengePlay
 		Assert.True(Shown("BackGround0"));
 	}
 }
+
+public class ChallengeStagePartTests : ChallengePlay
+{
+	[Fact]
+	public void TheDefenceStagesRivalShootsBackAndItsBaseHoleAndPickupAct()
+	{
+		ToChallenge(3);
+		Do("drag 320 600 320 900", "wait 3");
+		Assert.True(Eraser.IsStop());
+		Assert.True(Player.Find("Enemy0").rigidbody.velocity.z < -0.5f);	// the rival shoots at the eraser once it rests
+		Do("wait 3");
+		Assert.True(Eraser.IsStandby());	// the turn is back once the rival rests
+		Do("hit Enemy0 GoalCheck", "hit Pickup " + EraserModel.name);
+		Assert.True(Player.Find("Enemy0").GetComponent<Challenge_Enemy>().IsDrop());
+		Assert.True(AudioManager.Instance.GetComponents<AudioSource>()[(int)AudioManager.SE_INDEX.ITEM_GET01].isPlaying);
+		Do("hit Hole Target0");
+		Assert.True(Challenge_StageManager.Instance.IsGameOnceFaile());
+		Do("wait 2", "tap ClickRetryButton ResultObject0", "wait 4", "hit Base Enemy0");
+		Assert.True(Challenge_StageManager.Instance.IsGameOnceFaile());
+	}
+
+	[Fact]
+	public void TheBasketHoldsATargetFastAndThePadStopsTheEraser()
+	{
+		ToChallenge(7);
+		Do("hit Basket Target0", "wait 1.1");
+		Assert.Equal("Basket", Player.Find("Target0").transform.parent.name);
+		Do("drag 320 600 320 900", "wait 0.1", "hit Pad " + EraserModel.name);
+		Assert.True(Eraser.IsStop());	// judged stopped while it still slides
+		Assert.True(Eraser.rigidbody.velocity.z < -5f);
+	}
+}

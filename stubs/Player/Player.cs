@@ -125,6 +125,8 @@ public static class Player
 		case "MiniGame_MiniGameManager.mStagePref":
 		case "MiniGame_MiniGameManager.mPlayerPref":
 			return MiniGame_Data.mMiniGameData.Length;
+		case "Challenge_EnemyManager.mEnemy":	// one rival eraser (the turn waits for every rival at rest, so a second that fell would hold it for ever)
+			return 1;
 		}
 		return 0;
 	}
@@ -277,6 +279,12 @@ public static class Player
 		case "Challenge_Stage.mTarget":
 			_obj.tag = Scene_Challenge.TAG_TARGET_OBJ;
 			break;
+		case "Challenge_EnemyManager.mEnemy":	// the rival at the desk's far end (the stage is set at the 3D camera's height, 10); the desk's friction brings it to rest
+			_obj.tag = Scene_Challenge.TAG_ENEMY;
+			_obj.transform.localPosition = new Vector3(0f, 10f, 3f);
+			_obj.rigidbody.drag = 2f;
+			_obj.rigidbody.angularDrag = 2f;
+			break;
 		case "Scene_Challenge.m3DCamera":
 			// the play's managers belong to the scene (each retry starts them afresh)
 			_obj.AddComponent<Challenge_StageManager>();	// the stage is set under the camera
@@ -303,6 +311,10 @@ public static class Player
 					target.rigidbody.drag = 0.03f;
 					Set(target, "DROP_NG_FLG", true);
 				}
+				Set(stage, "ENEMY_FLG", true);	// the rival shoots back after each shot
+				Part(_obj, "Base", typeof(Challenge_EnemyNG)).AddComponent<BoxCollider>().isTrigger = true;	// a rival in the base fails the shot
+				Part(_obj, "Hole", typeof(Challenge_ObjectNG)).AddComponent<BoxCollider>().isTrigger = true;	// a target in the hole fails the shot
+				Part(_obj, "Pickup", typeof(Challenge_DigDugItem)).AddComponent<BoxCollider>().isTrigger = true;	// the eraser picks it up with a sound
 				break;
 			case Define.ClearType11_GetPoint:	// one scoring zone worth the quota
 				stage.mGetPoint[0].gameObject.AddComponent<BoxCollider>().isTrigger = true;
@@ -322,8 +334,11 @@ public static class Player
 					target.GetComponent<BoxCollider>().isTrigger = true;
 				}
 				break;
-			case Define.ClearType15_BasketGather:
-				Part(_obj, "Basket", typeof(Challenge_BasketGather)).AddComponent<BoxCollider>().isTrigger = true;
+			case Define.ClearType15_BasketGather:	// the basket holds a target fast a second after it comes in; a pad stops the eraser dead
+				GameObject basket = Part(_obj, "Basket", typeof(Challenge_BasketGather));
+				basket.AddComponent<BoxCollider>().isTrigger = true;
+				basket.AddComponent<Challenge_ObjectFix>();
+				Part(_obj, "Pad", typeof(Challenge_DirectStop)).AddComponent<BoxCollider>().isTrigger = true;
 				break;
 			}
 			break;
