@@ -128,6 +128,8 @@ public static class Player
 		case "Challenge_EraserRaceAI.mRouteAnchor":	// authored on the stage beside the rival
 		case "Challenge_AllDelete.mTarget":	// the stage's targets, set with the stage
 			return -1;
+		case "Challenge_EnemyManager.mEnemy":	// one rival eraser (the turn waits for every rival at rest, so a second that fell would hold it for ever)
+			return 1;
 		}
 		return 0;
 	}
@@ -280,6 +282,12 @@ public static class Player
 		case "Challenge_Stage.mTarget":
 			_obj.tag = Scene_Challenge.TAG_TARGET_OBJ;
 			break;
+		case "Challenge_EnemyManager.mEnemy":	// the rival at the desk's far end (the stage is set at the 3D camera's height, 10); the desk's friction brings it to rest
+			_obj.tag = Scene_Challenge.TAG_ENEMY;
+			_obj.transform.localPosition = new Vector3(0f, 10f, 3f);
+			_obj.rigidbody.drag = 2f;
+			_obj.rigidbody.angularDrag = 2f;
+			break;
 		case "Scene_Challenge.m3DCamera":
 			// the camera looks down at the desk; the play's managers belong to the scene (each retry starts them afresh), the stage's below the camera on the desk
 			_obj.transform.rotation = Quaternion.Euler(90, 0, 0);
@@ -400,6 +408,10 @@ public static class Player
 					target.rigidbody.drag = 0.03f;
 					Set(target, "DROP_NG_FLG", true);
 				}
+				Set(stage, "ENEMY_FLG", true);	// the rival shoots back after each shot
+				Part(_obj, "Base", typeof(Challenge_EnemyNG)).AddComponent<BoxCollider>().isTrigger = true;	// a rival in the base fails the shot
+				Part(_obj, "Hole", typeof(Challenge_ObjectNG)).AddComponent<BoxCollider>().isTrigger = true;	// a target in the hole fails the shot
+				Part(_obj, "Pickup", typeof(Challenge_DigDugItem)).AddComponent<BoxCollider>().isTrigger = true;	// the eraser picks it up with a sound
 				break;
 			case Define.ClearType11_GetPoint:	// one scoring zone worth the quota
 				stage.mGetPoint[0].gameObject.AddComponent<BoxCollider>().isTrigger = true;
@@ -440,8 +452,11 @@ public static class Player
 				Part(_obj, "CameraFlattery", typeof(Challenge_CameraFlattery));	// the camera follows the eraser up and down the desk
 				Part(_obj, "CharStartZoomIn", typeof(Challenge_CharStartZoomIn));	// the start's zoom on the eraser (its script is empty)
 				break;
-			case Define.ClearType15_BasketGather:
-				Part(_obj, "Basket", typeof(Challenge_BasketGather)).AddComponent<BoxCollider>().isTrigger = true;
+			case Define.ClearType15_BasketGather:	// the basket holds a target fast a second after it comes in; a pad stops the eraser dead
+				GameObject basket = Part(_obj, "Basket", typeof(Challenge_BasketGather));
+				basket.AddComponent<BoxCollider>().isTrigger = true;
+				basket.AddComponent<Challenge_ObjectFix>();
+				Part(_obj, "Pad", typeof(Challenge_DirectStop)).AddComponent<BoxCollider>().isTrigger = true;
 				break;
 			}
 			break;
