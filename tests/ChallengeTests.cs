@@ -481,3 +481,46 @@ public class ChallengePauseTests : ChallengePlay
 		Assert.True(Shown("BackGround0"));
 	}
 }
+
+public class ChallengeStagePartTests : ChallengePlay
+{
+	[Fact]
+	public void TheSwitchStageShipCarriesTheEraserAndShootsStraightPastMovingParts()
+	{
+		ToChallenge(2);
+		Transform ship = Player.Find("Galaxip").transform, obstacle = Player.Find("Obstacle").transform, spinner = Player.Find("Spinner").transform;
+		float shipX = ship.position.x, obstacleX = obstacle.position.x, spin = spinner.eulerAngles.y;
+		Do("wait 0.5");
+		Assert.NotEqual(shipX, ship.position.x);	// the ship sways and the waiting eraser rides it
+		Assert.InRange(Eraser.transform.position.x - ship.position.x, -0.05f, 0.05f);
+		Assert.NotEqual(obstacleX, obstacle.position.x);
+		Assert.NotEqual(spin, spinner.eulerAngles.y);
+
+		Do("drag 320 600 420 900");	// a slanted flick goes straight
+		Assert.Equal(0f, Eraser.rigidbody.velocity.x);
+		Assert.True(Eraser.rigidbody.velocity.z < -5f);
+
+		Vector3 placed = spinner.position;	// a retry sets the spinner down elsewhere
+		Do("wait 4", "tap ClickPauseButton", "tap ClickRetryButton PauseObject0", "wait 4");
+		Assert.NotEqual(placed, Player.Find("Spinner").transform.position);
+	}
+
+	[Fact]
+	public void TheGetPointStageTurnsTheEraserToTheDragAndItsFormationDives()
+	{
+		ToChallenge(4);
+		Assert.Contains("タップ", Do("drag 320 600 400 900"));
+		Assert.InRange(Eraser.transform.eulerAngles.y, 190f, 200f);	// facing the flick, away from the pull
+
+		Transform formation = Player.Find("GalagaFormation").transform, diver = Player.Find("GalagaEnemy0").transform;
+		float formationX = formation.position.x, diverZ = diver.position.z;
+		Do("wait 3");
+		Assert.NotEqual(formationX, formation.position.x);
+		Assert.True(diver.position.z < diverZ - 1f);	// the first member dives towards the eraser's place
+
+		AudioSource sound = AudioManager.Instance.GetComponents<AudioSource>()[(int)AudioManager.SE_INDEX.ITEM_GET02];
+		Assert.False(sound.isPlaying);
+		Do("hit GalagaEnemy1 " + EraserModel.name);
+		Assert.True(sound.isPlaying);
+	}
+}

@@ -125,6 +125,8 @@ public static class Player
 		case "MiniGame_MiniGameManager.mStagePref":
 		case "MiniGame_MiniGameManager.mPlayerPref":
 			return MiniGame_Data.mMiniGameData.Length;
+		case "Challenge_GalagaEnemy.mEnemy":	// a formation of three
+			return 3;
 		}
 		return 0;
 	}
@@ -296,6 +298,25 @@ public static class Player
 			case Define.ClearType06_Soccer:	// the goal: a target resting in it scores
 				Part(_obj, "Goal", typeof(Challenge_SoccerCheck)).AddComponent<BoxCollider>().isTrigger = true;
 				break;
+			case Define.ClearType07_Switch:
+				// the ship that carries the eraser while it waits: it sways side to side (1 either way), and the eraser shoots from it straight ahead only
+				Challenge_Galaxip ship = Part(_obj, "Galaxip", typeof(Challenge_Galaxip)).GetComponent<Challenge_Galaxip>();
+				ship.gameObject.AddComponent<Rigidbody>();
+				foreach (var (name, value) in new (string, object)[] { ("GET_TO", true), ("MOVE_SPEED", new Vector3(1, 0, 0)), ("GET_TO_RANGE", new Vector3(1, 0, 0)) }) Set(ship, name, value);
+				// an obstacle that crosses the desk ahead, 1 a second, and starts again from its place after 2
+				GameObject obstacle = Part(_obj, "Obstacle", typeof(Challenge_Move));
+				obstacle.AddComponent<Rigidbody>();
+				obstacle.AddComponent<BoxCollider>();
+				obstacle.transform.localPosition = new Vector3(-1, 0, 1.5f);
+				foreach (var (name, value) in new (string, object)[] { ("MOVE_SPEED", new Vector3(1, 0, 0)), ("ROOP", true), ("ROOP_POS", new Vector3(2, 0, 0)) }) Set(obstacle.GetComponent<Challenge_Move>(), name, value);
+				// a spinner, half a turn a second, set down up to 1 from its place each try
+				GameObject spinner = Part(_obj, "Spinner", typeof(Challenge_Rot));
+				spinner.AddComponent<Rigidbody>();
+				spinner.AddComponent<BoxCollider>();
+				spinner.transform.localPosition = new Vector3(0, 0, 3);
+				spinner.GetComponent<Challenge_Rot>().ROT_SPEED = new Vector3(0, Mathf.PI, 0);
+				Set(spinner.AddComponent<Challenge_PosRandom>(), "RANDOM_RANGE", new Vector2(1, 1));
+				break;
 			case Define.ClearType10_Kill:	// the targets creep towards the edge from the stage's start (for about 25 seconds), and must not fall
 				foreach (Challenge_Object target in stage.mTarget)
 				{
@@ -309,6 +330,17 @@ public static class Player
 				Set(stage.mGetPoint[0], "GET_POINT", 100);
 				stage.CLEAR_POINT = 100;
 				Set(stage, "HIGHEST_POINT", 100);
+				// the waiting eraser turns to face the way a drag aims it, and eases back straight half a second after (it stands where the eraser starts)
+				GameObject fighter = Part(_obj, "Galaga", typeof(Challenge_Galaga));
+				Set(fighter.GetComponent<Challenge_Galaga>(), "RESET_ROT_SPEED", 5f);
+				// the enemy formation at the far end: it steps side to side, and a member dives at the eraser's start (mPlayer) every 1 to 2 seconds
+				GameObject formation = Part(_obj, "GalagaFormation", typeof(Challenge_GalagaEnemy));
+				formation.AddComponent<Rigidbody>();
+				formation.transform.localPosition = new Vector3(0, 0, 4);
+				formation.transform.Find("mEnemy").parent = _obj.transform;	// the members beside it (they move by their own bodies, as it steps them)
+				foreach (var (name, value) in new (string, object)[] { ("mPlayer", fighter.transform), ("HORIZONTAL_LENGTH", 1f), ("HORIZONTAL_MOVE_SPEED", 1f), ("HORIZONTAL_MOVE_INTERVAL", 1f),
+					("ENEMY_MOVE_INTERVAL", 1f), ("ENEMY_ROT_SPEED", 0.1f), ("ENEMY_MOVE_SPEED", 2f), ("ENEMY_TURN_LENGTH", 1f) })
+					Set(formation.GetComponent<Challenge_GalagaEnemy>(), name, value);
 				break;
 			case Define.ClearType13_Rot:	// the targets lie on their sides; upright is within 10 degrees
 				foreach (Challenge_Object target in stage.mTarget) target.transform.rotation = Quaternion.Euler(90, 0, 0);
@@ -326,6 +358,14 @@ public static class Player
 				Part(_obj, "Basket", typeof(Challenge_BasketGather)).AddComponent<BoxCollider>().isTrigger = true;
 				break;
 			}
+			break;
+		case "Challenge_GalagaEnemy.mEnemy":	// a member of the formation, side by side: a body, and a trigger that sounds at the eraser's touch
+			int member = _obj.name[_obj.name.Length - 1] - '0';
+			_obj.name = "GalagaEnemy" + member;
+			_obj.transform.localPosition = new Vector3(member - 1, 0, 0);
+			_obj.AddComponent<Rigidbody>();
+			_obj.AddComponent<BoxCollider>().isTrigger = true;
+			_obj.AddComponent<Challenge_GalagaEnemySE>();
 			break;
 		case "Scene_MiniGame.mHomerunEraser":	// the home-run game carries the mini game's managers
 			_obj.AddComponent<MiniGame_MiniGameManager>();
