@@ -485,6 +485,11 @@ public class ChallengePauseTests : ChallengePlay
 // The stage parts that each challenge's stage carries besides its clear rule, acting by play.
 public class ChallengeStagePartTests : ChallengePlay
 {
+	static float Apart(string _a, string _b)
+	{
+		return Vector3.Distance(Player.Find(_a).transform.position, Player.Find(_b).transform.position);
+	}
+
 	// Challenge 1 (soccer): the rival shoots on along its route, the pad launches its ball, the cushion slows the eraser,
 	// the booster pushes it, the trampoline sends it off at 10, a target that leaves the goal early does not score,
 	// and coming back into the drain fails (unless the reset zone came between).
@@ -562,11 +567,6 @@ public class ChallengeStagePartTests : ChallengePlay
 		Assert.True(Eraser.transform.position.z < -4f);
 		Assert.True(camera.position.z < -2f);
 		Assert.Equal(10f, camera.position.y, 3);	// along the desk, at its height
-	}
-
-	static float Apart(string _a, string _b)
-	{
-		return Vector3.Distance(Player.Find(_a).transform.position, Player.Find(_b).transform.position);
 	}
 
 	// Challenge 0 (drop out): the targets walk to their anchor, four out bring the next wave of walkers,

@@ -284,9 +284,9 @@ public static class Player
 		case "Challenge_Stage.mTarget":
 			_obj.tag = Scene_Challenge.TAG_TARGET_OBJ;
 			break;
-		case "Challenge_EnemyManager.mEnemy":	// the rival at the desk's far end (the stage is set at the 3D camera's height, 10); the desk's friction brings it to rest
+		case "Challenge_EnemyManager.mEnemy":	// the rival at the desk's far end; the desk's friction brings it to rest
 			_obj.tag = Scene_Challenge.TAG_ENEMY;
-			_obj.transform.localPosition = new Vector3(0f, 10f, 3f);
+			_obj.transform.localPosition = new Vector3(0f, 0f, 3f);
 			_obj.rigidbody.drag = 2f;
 			_obj.rigidbody.angularDrag = 2f;
 			break;
@@ -349,10 +349,10 @@ public static class Player
 					patrol[i].localPosition = new Vector3(i == 0 ? -2f : 2f, 0f, 1f);
 				}
 				ghost.transform.localPosition = patrol[0].localPosition;
-				Challenge_EnemyAI ai = ghost.GetComponent<Challenge_EnemyAI>();
-				Set(ai, "mMoveAnchor", patrol);
-				Set(ai, "MOVE_TYPE", 1);	// ANCHOR
-				Set(ai, "MOVE_SPEED", 2f);
+				Challenge_EnemyAI ghostAI = ghost.GetComponent<Challenge_EnemyAI>();
+				Set(ghostAI, "mMoveAnchor", patrol);
+				Set(ghostAI, "MOVE_TYPE", 1);	// ANCHOR
+				Set(ghostAI, "MOVE_SPEED", 2f);
 				for (int i = 0; i < 3; i++)	// pellets on the ghost's path: the eraser picks them up with a sound
 				{
 					GameObject pellet = Part(_obj, "Pellet", typeof(Challenge_PacManFeed));
