@@ -211,14 +211,14 @@ public static class Player
 			break;
 		case "MainStageManager.mStageData":	// each area's five layouts: two desk objects beside the erasers' line, the second sways along the desk
 			MainStageData layouts = _obj.GetComponent<MainStageData>();
-			int layout = 0;
+			int layout = 0, types = (int)MainStageData.OBJECT_TYPE.MAX_NUM;
 			foreach (MainStageData.STAGE_DATE[] area in new[] { layouts.mStateData01, layouts.mStateData02, layouts.mStateData03 })
 			{
 				foreach (MainStageData.STAGE_DATE stageData in area)
 				{
 					stageData.mCreateObjData = new[] {
-						new MainStageData.CREATE_OBJ_DATE { mType = (MainStageData.OBJECT_TYPE)(layout % 12), mCreatePos = new Vector3(-1.5f, 0f, 0f) },
-						new MainStageData.CREATE_OBJ_DATE { mType = (MainStageData.OBJECT_TYPE)((layout + 6) % 12), mCreatePos = new Vector3(1.5f, 0f, 0f), mMoveDir = new Vector3(0f, 0f, 1f) } };
+						new MainStageData.CREATE_OBJ_DATE { mType = (MainStageData.OBJECT_TYPE)(layout % types), mCreatePos = new Vector3(-1.5f, 0f, 0f) },
+						new MainStageData.CREATE_OBJ_DATE { mType = (MainStageData.OBJECT_TYPE)((layout + types / 2) % types), mCreatePos = new Vector3(1.5f, 0f, 0f), mMoveDir = new Vector3(0f, 0f, 1f) } };
 					layout++;
 				}
 			}
