@@ -515,8 +515,9 @@ public class ChallengeStagePartTests : ChallengePlay
 		speed = Eraser.rigidbody.velocity.z;
 		Do("hit Booster " + EraserModel.name);
 		Assert.True(Eraser.rigidbody.velocity.z < speed - 1.5f);
-		Do("wait 1", "leave Trampoline " + Eraser.name);
+		Do("wait 1", "leave Trampoline " + EraserModel.name);	// the model's contact bounces the eraser that it belongs to
 		Assert.True(Eraser.rigidbody.velocity.magnitude > 9f);
+		Assert.Equal(Eraser.transform.position, EraserModel.transform.position);
 
 		string model = EraserModel.name;
 		Do("hit Drain " + model, "leave Drain " + model, "hit DrainReset " + model, "hit Drain " + model);
@@ -569,7 +570,7 @@ public class ChallengeStagePartTests : ChallengePlay
 		Assert.Equal(10f, camera.position.y, 3);	// along the desk, at its height
 	}
 
-	// Challenge 0 (drop out): the targets walk to their anchor, four out bring the next wave of walkers,
+	// Challenge 0 (drop out): the targets walk to their anchor and stop there, four out bring the next wave of walkers,
 	// the ghost patrols its anchors, a pellet sounds, and the ghost's touch fails the shot.
 	[Fact]
 	public void TheDropOutStagesWalkersComeInWavesAndItsGhostFailsAShot()
@@ -583,6 +584,8 @@ public class ChallengeStagePartTests : ChallengePlay
 			near1 = Mathf.Min(near1, Apart("Ghost", "GhostAnchor1"));
 		}
 		Assert.True(Apart("Target8", "MoveAnchor") < far - 2f);	// 0.5 a second for 5 seconds
+		Do("wait 5");
+		Assert.True(Apart("Target8", "MoveAnchor") < 0.05f);	// it stands at the anchor and goes no further
 		Assert.True(near0 < 0.1f && near1 < 0.1f);
 
 		Do("hit Pellet#2 " + EraserModel.name);

@@ -66,8 +66,10 @@ public static class Player
 		cutIn.AddComponent<SkillCutInManager>();
 		ad.SetActive(true);
 		root.SetActive(true);
-		// What a falling eraser lands on below the desk (a contact partner for hit).
-		new GameObject("GoalCheck").tag = "GoalCheck";
+		// What a falling eraser lands on below the desk (a contact partner for hit): a part of the floor.
+		GameObject goal = new GameObject("GoalCheck");
+		goal.tag = "GoalCheck";
+		goal.transform.parent = new GameObject("Floor").transform;
 		// The eraser prefab as authored: its tag, and the desk's friction (drag) that brings it to rest.
 		GameObject eraser = (GameObject)Resources.Load("MainObjectEraser");
 		eraser.tag = "CharaEraser";
@@ -328,6 +330,8 @@ public static class Player
 				{
 					Set(mover, "MOVE_ANCHOR", anchor);
 					Set(mover, "MOVE_SEED", 0.5f);
+					mover.rigidbody.drag = 2f;	// the desk's friction, as the eraser has it: a walker slows and is aimed again
+					mover.rigidbody.angularDrag = 2f;
 				}
 				// the two groups' mains: each clears once all of its own are out and the eraser rests
 				Challenge_Valkyrie valkyrie = Part(_obj, "Valkyrie", typeof(Challenge_Valkyrie)).GetComponent<Challenge_Valkyrie>();
@@ -484,7 +488,7 @@ public static class Player
 				Part(_obj, "CameraFlattery", typeof(Challenge_CameraFlattery));	// the camera follows the eraser up and down the desk
 				Part(_obj, "CharStartZoomIn", typeof(Challenge_CharStartZoomIn));	// the start's zoom on the eraser (its script is empty)
 				break;
-			case Define.ClearType15_BasketGather:	// the basket holds a target fast a second after it comes in; a pad stops the eraser dead
+			case Define.ClearType15_BasketGather:	// the basket holds a target fast a second after it comes in; on a pad the eraser counts as stopped while it slides on
 				GameObject basket = Part(_obj, "Basket", typeof(Challenge_BasketGather));
 				basket.AddComponent<BoxCollider>().isTrigger = true;
 				basket.AddComponent<Challenge_ObjectFix>();

@@ -114,7 +114,16 @@ namespace UnityEngine
 		}
 		public GameObject gameObject { get; }
 		public Transform transform { get { return gameObject.transform; } }
-		public Rigidbody rigidbody { get { return gameObject.GetComponent<Rigidbody>(); } }
+		// the body that the touched collider belongs to: the nearest one up its parents
+		public Rigidbody rigidbody
+		{
+			get
+			{
+				for (var t = transform; t != null; t = t.parent)
+					if (t.gameObject.Own(typeof(Rigidbody)) is Rigidbody r) return r;
+				return null;
+			}
+		}
 		public ContactPoint[] contacts { get; }
 	}
 

@@ -33,7 +33,7 @@
 //   placeholder that lacks T adds a T (filled by this rule) when T is passive: an engine component
 //   (Rigidbody, renderers, ParticleSystem...) or a script with no Awake, OnEnable, Start, Update,
 //   FixedUpdate or LateUpdate, so nothing starts running that was not there. Objects that the code
-//   made never do this.
+//   made never do this, and a part inside a body gets no Rigidbody (its collider is that body's).
 // Value fields keep what the code gives them; a null array of plain values (int[], Vector3[]) becomes empty.
 using System;
 using System.Collections;
@@ -190,6 +190,8 @@ namespace UnityEngine
 			if (!typeof(Component).IsAssignableFrom(type) || !Makeable(type) || type == typeof(Transform)) return null;
 			if (typeof(MonoBehaviour).IsAssignableFrom(type))
 				foreach (var m in sActive) if (Life.Find(type, m, 0) != null) return null;
+			if (type == typeof(Rigidbody))	// a part inside a body has none of its own: its collider is that body's
+				for (var t = go.transform.parent; t != null; t = t.parent) if (t.gameObject.Own(type) != null) return null;
 			var c = Attach(go, type);
 			Fill(c);
 			if (go.activeInHierarchy) { foreach (Transform ch in go.transform) Life.WakeTree(ch.gameObject); Life.Wake(c); }
