@@ -123,7 +123,7 @@ namespace UnityEngine
 		public static void Trigger(GameObject target, GameObject other)
 		{
 			if (!target.activeInHierarchy) return;
-			var col = other.GetComponent<Collider>() ?? new BoxCollider { mGameObject = other };   // a collider the other would have
+			var col = ColliderOf(other);
 			foreach (var c in target.mComponents.ToArray()) Life.Call(c, "OnTriggerEnter", col, true);
 			foreach (var c in target.mComponents.ToArray()) Life.Call(c, "OnTriggerStay", col, true);   // the physics step it spends inside
 		}
@@ -131,9 +131,10 @@ namespace UnityEngine
 		public static void Leave(GameObject target, GameObject other, bool trigger)
 		{
 			if (!target.activeInHierarchy) return;
-			object col = trigger ? other.GetComponent<Collider>() ?? new BoxCollider { mGameObject = other } : new Collision(other);
+			object col = trigger ? ColliderOf(other) : new Collision(other);
 			foreach (var c in target.mComponents.ToArray()) Life.Call(c, trigger ? "OnTriggerExit" : "OnCollisionExit", col, true);
 		}
+		static Collider ColliderOf(GameObject other) { return other.GetComponent<Collider>() ?? new BoxCollider { mGameObject = other }; }   // a collider the other would have
 
 		// Application.LoadLevel: the old scene goes at the end of the frame (less DontDestroyOnLoad roots).
 		internal static void LoadLevel(string name)

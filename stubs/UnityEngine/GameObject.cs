@@ -69,6 +69,8 @@ namespace UnityEngine
 			foreach (var c in mComponents) if (type.IsInstanceOfType(c)) return c;
 			return null;
 		}
+		// The body that this object's collider belongs to: its own Rigidbody, or the nearest one up its parents.
+		internal Rigidbody Body { get { return Own(typeof(Rigidbody)) as Rigidbody ?? mTransform.mParent?.gameObject.Body; } }
 		public T[] GetComponents<T>()
 		{
 			var list = new List<T>();

@@ -114,16 +114,7 @@ namespace UnityEngine
 		}
 		public GameObject gameObject { get; }
 		public Transform transform { get { return gameObject.transform; } }
-		// the body that the touched collider belongs to: the nearest one up its parents
-		public Rigidbody rigidbody
-		{
-			get
-			{
-				for (var t = transform; t != null; t = t.parent)
-					if (t.gameObject.Own(typeof(Rigidbody)) is Rigidbody r) return r;
-				return null;
-			}
-		}
+		public Rigidbody rigidbody { get { return gameObject.Body; } }
 		public ContactPoint[] contacts { get; }
 	}
 

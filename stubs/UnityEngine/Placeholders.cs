@@ -190,8 +190,7 @@ namespace UnityEngine
 			if (!typeof(Component).IsAssignableFrom(type) || !Makeable(type) || type == typeof(Transform)) return null;
 			if (typeof(MonoBehaviour).IsAssignableFrom(type))
 				foreach (var m in sActive) if (Life.Find(type, m, 0) != null) return null;
-			if (type == typeof(Rigidbody))	// a part inside a body has none of its own: its collider is that body's
-				for (var t = go.transform.parent; t != null; t = t.parent) if (t.gameObject.Own(type) != null) return null;
+			if (type == typeof(Rigidbody) && go.transform.parent?.gameObject.Body != null) return null;	// a part inside a body: its collider is that body's
 			var c = Attach(go, type);
 			Fill(c);
 			if (go.activeInHierarchy) { foreach (Transform ch in go.transform) Life.WakeTree(ch.gameObject); Life.Wake(c); }
