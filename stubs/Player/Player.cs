@@ -73,8 +73,7 @@ public static class Player
 		// The eraser prefab as authored: its tag, and the desk's friction (drag) that brings it to rest.
 		GameObject eraser = (GameObject)Resources.Load("MainObjectEraser");
 		eraser.tag = "CharaEraser";
-		eraser.rigidbody.drag = 2f;
-		eraser.rigidbody.angularDrag = 2f;
+		DeskFriction(eraser.rigidbody);
 		// The desk objects as authored: a body that sways when its stage moves it, and a tag that gives its hit sound.
 		string[] kinds = { "NormalObj", "PlasticObj", "WoodenObj", "MetalObj", "HeavyObj", "LightObj", "AluminumObj" };
 		for (MainStageData.OBJECT_TYPE type = 0; type < MainStageData.OBJECT_TYPE.MAX_NUM; type++)
@@ -280,8 +279,7 @@ public static class Player
 			break;
 		case "Challenge_StageManager.mPlayerPref":	// its tag, and the desk's friction (drag) that brings it to rest
 			_obj.tag = Scene_Challenge.TAG_PLAYER;
-			_obj.rigidbody.drag = 2f;
-			_obj.rigidbody.angularDrag = 2f;
+			DeskFriction(_obj.rigidbody);
 			break;
 		case "Challenge_Stage.mTarget":
 			_obj.tag = Scene_Challenge.TAG_TARGET_OBJ;
@@ -289,8 +287,7 @@ public static class Player
 		case "Challenge_EnemyManager.mEnemy":	// the rival at the desk's far end; the desk's friction brings it to rest
 			_obj.tag = Scene_Challenge.TAG_ENEMY;
 			_obj.transform.localPosition = new Vector3(0f, 0f, 3f);
-			_obj.rigidbody.drag = 2f;
-			_obj.rigidbody.angularDrag = 2f;
+			DeskFriction(_obj.rigidbody);
 			break;
 		case "Scene_Challenge.m3DCamera":
 			// the camera looks down at the desk; the play's managers belong to the scene (each retry starts them afresh), the stage's below the camera on the desk
@@ -318,11 +315,12 @@ public static class Player
 					walkers.Add(target.gameObject.AddComponent<Challenge_Valkyrie>());
 					invaders.Add(target.gameObject.AddComponent<Challenge_InvasionDefense>());
 					Set(invaders[invaders.Count - 1], "CHECK_ROT_RANGE", -1f);	// only a drop puts one out (upside down is not off the desk)
+					DeskFriction(target.rigidbody);	// as the eraser has it: a walker slows and is aimed again
 				}
 				for (int i = 0; i < 4; i++)	// the next wave of four walkers (not targets), hidden until four are out
 				{
 					GameObject walker = Part(_obj, "Walker" + i, typeof(Challenge_Object));
-					walker.AddComponent<Rigidbody>();
+					DeskFriction(walker.AddComponent<Rigidbody>());
 					walkers.Insert(4 + i, walker.AddComponent<Challenge_Valkyrie>());
 					walker.SetActive(false);
 				}
@@ -330,8 +328,6 @@ public static class Player
 				{
 					Set(mover, "MOVE_ANCHOR", anchor);
 					Set(mover, "MOVE_SEED", 0.5f);
-					mover.rigidbody.drag = 2f;	// the desk's friction, as the eraser has it: a walker slows and is aimed again
-					mover.rigidbody.angularDrag = 2f;
 				}
 				// the two groups' mains: each clears once all of its own are out and the eraser rests
 				Challenge_Valkyrie valkyrie = Part(_obj, "Valkyrie", typeof(Challenge_Valkyrie)).GetComponent<Challenge_Valkyrie>();
@@ -392,8 +388,7 @@ public static class Player
 				Part(rival, "RivalModel", typeof(BoxCollider));
 				rival.tag = Scene_Challenge.TAG_ENEMY;
 				rival.transform.localPosition = new Vector3(2f, 0f, 2f);
-				rival.rigidbody.drag = 2f;
-				rival.rigidbody.angularDrag = 2f;
+				DeskFriction(rival.rigidbody);
 				rival.AddComponent<Challenge_Enemy>();
 				Challenge_EraserRaceAI ai = rival.AddComponent<Challenge_EraserRaceAI>();
 				Set(ai, "START_WAIT_TIME", 2f);
@@ -524,8 +519,7 @@ public static class Player
 			break;
 		case "MiniGame_MiniGameManager.mPlayerPref":	// its tag, and the desk's friction (drag) that brings it to rest
 			_obj.tag = Scene_MiniGame.TAG_PLAYER;
-			_obj.rigidbody.drag = 2f;
-			_obj.rigidbody.angularDrag = 2f;
+			DeskFriction(_obj.rigidbody);
 			break;
 		case "MiniGame_MiniGame.mCheckAnchor":	// the line a shot must pass
 			_obj.transform.localPosition = new Vector3(0f, 0f, 2f);
@@ -551,6 +545,13 @@ public static class Player
 	static void Set(object _script, string _field, object _value)
 	{
 		_script.GetType().GetField(_field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(_script, _value);
+	}
+
+	// The desk's friction (drag) that brings a body on it to rest.
+	static void DeskFriction(Rigidbody _body)
+	{
+		_body.drag = 2f;
+		_body.angularDrag = 2f;
 	}
 
 	// Runs one command line; returns false on quit.
