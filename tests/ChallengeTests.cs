@@ -549,7 +549,7 @@ public class ChallengeStagePartTests : ChallengePlay
 		Assert.InRange(target.GetComponent<TextMesh>().color.a, 0.01f, 0.99f);
 		Do("wait 0.4");
 		Assert.False(target.activeSelf);
-		AudioSource door = SingletonCustom<AudioManager>.Instance.GetComponents<AudioSource>()[(int)AudioManager.SE_INDEX.OBJ_HIT05];
+		AudioSource door = Sound(AudioManager.SE_INDEX.OBJ_HIT05);
 		Assert.False(door.isPlaying);
 		Do("hit Door " + EraserModel.name);
 		Assert.True(door.isPlaying);
@@ -589,7 +589,7 @@ public class ChallengeStagePartTests : ChallengePlay
 		Assert.True(near0 < 0.1f && near1 < 0.1f);
 
 		Do("hit Pellet#2 " + EraserModel.name);
-		Assert.True(AudioManager.Instance.GetComponents<AudioSource>()[(int)AudioManager.SE_INDEX.ITEM_GET01].isPlaying);
+		Assert.True(Sound(AudioManager.SE_INDEX.ITEM_GET01).isPlaying);
 
 		for (int i = 0; i < 3; i++) Do("hit Target" + i + " GoalCheck");
 		Assert.Null(Player.Find("Walker0"));
@@ -611,7 +611,7 @@ public class ChallengeStagePartTests : ChallengePlay
 		Assert.True(Eraser.IsStandby());	// the turn is back once the rival rests
 		Do("hit Enemy0 GoalCheck", "hit Pickup " + EraserModel.name);
 		Assert.True(Player.Find("Enemy0").GetComponent<Challenge_Enemy>().IsDrop());
-		Assert.True(AudioManager.Instance.GetComponents<AudioSource>()[(int)AudioManager.SE_INDEX.ITEM_GET01].isPlaying);
+		Assert.True(Sound(AudioManager.SE_INDEX.ITEM_GET01).isPlaying);
 		Do("hit Hole Target0");
 		Assert.True(Challenge_StageManager.Instance.IsGameOnceFaile());
 		Do("wait 2", "tap ClickRetryButton ResultObject0", "wait 4", "hit Base Enemy0");
@@ -663,7 +663,7 @@ public class ChallengeStagePartTests : ChallengePlay
 		Assert.NotEqual(formationX, formation.position.x);
 		Assert.True(diver.position.z < diverZ - 1f);	// the first member dives towards the eraser's place
 
-		AudioSource sound = AudioManager.Instance.GetComponents<AudioSource>()[(int)AudioManager.SE_INDEX.ITEM_GET02];
+		AudioSource sound = Sound(AudioManager.SE_INDEX.ITEM_GET02);
 		Assert.False(sound.isPlaying);
 		Do("hit GalagaEnemy1 " + EraserModel.name);
 		Assert.True(sound.isPlaying);

@@ -225,7 +225,7 @@ public class EndlessTests : Play
 
 		// an eraser's hit sounds by the object's kind
 		Do("hit " + objects[0].name + " MainObjectEraser(Clone)");
-		Assert.True(SingletonCustom<AudioManager>.Instance.GetComponents<AudioSource>()[(int)AudioManager.SE_INDEX.OBJ_HIT07].isPlaying);
+		Assert.True(Sound(AudioManager.SE_INDEX.OBJ_HIT07).isPlaying);
 
 		WinStage();
 		Assert.Equal(new[] { 1, 7 }, DeskObjects().Select(o => o.GetObjectType()));

@@ -31,6 +31,12 @@ public abstract class Play : IDisposable
 		get { return Player.Screen(); }
 	}
 
+	// The sound effect's source, as AudioManager plays it.
+	protected static AudioSource Sound(AudioManager.SE_INDEX _se)
+	{
+		return AudioManager.Instance.GetComponents<AudioSource>()[(int)_se];
+	}
+
 	public void Dispose()
 	{
 		File.Delete(mPrefs);
