@@ -45,7 +45,7 @@ public class Challenge_Cushion : MonoBehaviour {
 			col.transform.parent.rigidbody.angularVelocity *= DECAY_POWER_HIT / 2;
 		}
 		//	プレイヤーだった場合
-		if(col.rigidbody)
+		else if(col.rigidbody)
 		{
 			if(!ROT_ONLY){
 				col.rigidbody.velocity *= DECAY_POWER_HIT;}
@@ -61,14 +61,13 @@ public class Challenge_Cushion : MonoBehaviour {
 		//	親がプレイヤーだった場合
 		if(col.transform.parent.tag == Scene_Challenge.TAG_PLAYER)
 		{
-			// In stay callbacks a parent tagged player and a rigidbody on the collider can both
-			// apply, damping twice in one step.
+			// The parent's rigidbody is the collider's own body too, so only this branch damps it.
 			if(!ROT_ONLY){
 				col.transform.parent.rigidbody.velocity *= DECAY_POWER_STAY;}
 			col.transform.parent.rigidbody.angularVelocity *= DECAY_POWER_STAY / 2;
 		}
 		//	プレイヤーだった場合
-		if(col.transform.tag == Scene_Challenge.TAG_PLAYER && col.rigidbody)
+		else if(col.transform.tag == Scene_Challenge.TAG_PLAYER && col.rigidbody)
 		{
 			if(!ROT_ONLY){
 				col.rigidbody.velocity *= DECAY_POWER_STAY;}
@@ -123,7 +122,7 @@ public class Challenge_Cushion : MonoBehaviour {
 			col.transform.parent.rigidbody.angularVelocity *= DECAY_POWER_STAY / 2;
 		}
 		//	プレイヤーだった場合
-		if(col.transform.tag == Scene_Challenge.TAG_PLAYER && col.rigidbody)
+		else if(col.transform.tag == Scene_Challenge.TAG_PLAYER && col.rigidbody)
 		{
 			if(!ROT_ONLY){
 				col.rigidbody.velocity *= DECAY_POWER_STAY;}

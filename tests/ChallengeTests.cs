@@ -512,6 +512,9 @@ public class ChallengeStagePartTests : ChallengePlay
 		float speed = Eraser.rigidbody.velocity.magnitude;
 		Do("hit Cushion " + Eraser.name);
 		Assert.True(Eraser.rigidbody.velocity.magnitude < speed * 0.6f);
+		speed = Eraser.rigidbody.velocity.magnitude;
+		Do("hit Cushion " + EraserModel.name);	// the model's contact: the eraser that it belongs to is slowed once
+		Assert.InRange(Eraser.rigidbody.velocity.magnitude, speed * 0.4f, speed * 0.6f);
 		speed = Eraser.rigidbody.velocity.z;
 		Do("hit Booster " + EraserModel.name);
 		Assert.True(Eraser.rigidbody.velocity.z < speed - 1.5f);
