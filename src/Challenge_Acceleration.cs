@@ -15,7 +15,7 @@ public class Challenge_Acceleration : MonoBehaviour {
 	//	物理演算中の所持オブジェクト情報
 	void OnTriggerStay(Collider other) {
 		//	親がプレイヤーだった場合
-		if(other.transform.parent.tag == Scene_Challenge.TAG_PLAYER)
+		if(other.transform.parent && other.transform.parent.tag == Scene_Challenge.TAG_PLAYER)
 		{
 			// -1 turns the minimum speed off. A zero velocity normalizes to zero, so a piece at
 			// rest is not raised to the minimum.

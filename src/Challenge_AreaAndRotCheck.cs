@@ -19,19 +19,18 @@ public class Challenge_AreaAndRotCheck : MonoBehaviour {
 		Debug.Log( "Stay : " + other.transform.parent.tag );
 		if( other.transform.parent.tag == Scene_Challenge.TAG_PLAYER && other.transform.parent.GetComponent<Challenge_Player>().IsStop() ) {
 			if( CHECK_ROT_X ){
-				// The X check uses CHECK_ROT_RANGE.x for both bounds, while Y and Z use .x
-				// together with their own component.
-				if( !CalcManager.ChackRange( other.transform.parent.GetNegativeNumberRotation().x, CHECK_ROT_RANGE.x, CHECK_ROT_RANGE.x ) ){
+				// Each axis passes within its CHECK_ROT_RANGE of its CHECK_ROT angle.
+				if( !CalcManager.ChackRange( other.transform.parent.GetNegativeNumberRotation().x, CHECK_ROT.x, CHECK_ROT_RANGE.x ) ){
 					return;
 				}
 			} // if
 			if( CHECK_ROT_Y ){
-				if( !CalcManager.ChackRange( other.transform.parent.GetNegativeNumberRotation().y, CHECK_ROT_RANGE.x, CHECK_ROT_RANGE.y ) ){
+				if( !CalcManager.ChackRange( other.transform.parent.GetNegativeNumberRotation().y, CHECK_ROT.y, CHECK_ROT_RANGE.y ) ){
 					return;
 				}
 			} // if
 			if( CHECK_ROT_Z ){
-				if( !CalcManager.ChackRange( other.transform.parent.GetNegativeNumberRotation().z, CHECK_ROT_RANGE.x, CHECK_ROT_RANGE.z ) ){
+				if( !CalcManager.ChackRange( other.transform.parent.GetNegativeNumberRotation().z, CHECK_ROT.z, CHECK_ROT_RANGE.z ) ){
 					return;
 				}
 			} // if

@@ -46,11 +46,6 @@ public class Challenge_BasketShoot : MonoBehaviour
                 }
                 mObj[i].transform.parent = this.transform;
             }
-            if (mObj[i].transform.parent.rigidbody)
-            {
-                Destroy(mObj[i].transform.parent.rigidbody);
-            }
-            mObj[i].transform.parent = this.transform;
         }
 
         if (SingletonCustom<Challenge_PlayerManager>.Instance.GetMyEraser().IsStopDecision())

@@ -28,19 +28,25 @@ public class Challenge_DirectStop : MonoBehaviour {
 
 		if(mContactFlg)
 		{
-			// Contact time grows only while OnTriggerStay keeps setting the flag each frame, and
-			// drops to 0 on the first frame without contact.
+			// Contact time grows from the first OnTriggerStay until OnTriggerExit clears the flag,
+			// also over frames that run no physics step.
 			mContactTime += Time.deltaTime;
 		}
 		else{
 			mContactTime = 0;
 		}
-		mContactFlg = false;
 	}
 	
 	void OnTriggerEnter(Collider other)
 	{
 
+	}
+	void OnTriggerExit(Collider other)
+	{
+		if(other.transform.parent.tag == Scene_Challenge.TAG_PLAYER)
+		{
+			mContactFlg = false;
+		}
 	}
 	void OnTriggerStay(Collider other)
 	{

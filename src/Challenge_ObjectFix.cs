@@ -32,7 +32,7 @@ public class Challenge_ObjectFix : MonoBehaviour
 		// A duplicate Enter for an object already tracked is ignored, so each object gets only one
 		// timer.
 		if (CheckHitObj (other.gameObject)) {
-			if (other.transform.parent.tag != Scene_Challenge.TAG_PLAYER) {
+			if (other.transform.parent && other.transform.parent.tag != Scene_Challenge.TAG_PLAYER) {
 				Debug.Log ("Fix");
 
 				mObj.Add (other.gameObject);

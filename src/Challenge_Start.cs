@@ -88,12 +88,11 @@ public class Challenge_Start : StateBaseClass {
 	void StateDestroy(){							//フェードアウト演出
 		for( int i=0;i<mStartText.Length;i++ )
 		{
-			// The fade runs over DELETE_TIME but ends at SCALE_TIME. With the defaults of 0.5 and
-			// 0.3, alpha snaps from 0.4 to 0.
+			// The fade runs over DELETE_TIME and ends with it, at alpha 0.
 			mStartText[i].ColorA = 1.0f - mStateTime/DELETE_TIME;
 		}
 		
-		if( mStateTime >= SCALE_TIME )
+		if( mStateTime >= DELETE_TIME )
 		{
 			for( int i=0;i<mStartText.Length;i++ )
 			{
