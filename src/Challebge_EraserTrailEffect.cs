@@ -5,7 +5,7 @@ public class Challebge_EraserTrailEffect : MonoBehaviour {
 	/// Static so it survives a change of stage; it goes back to true whenever any instance is
 	/// destroyed.
 	/// </summary>
-	private static bool EFFECT_ACTIVE;		// ステージが変わっても、決められた値を返す
+	private static bool EFFECT_ACTIVE = true;		// ステージが変わっても、決められた値を返す
 	[SerializeField]
 	private bool EFFECT_NON_ACTIVE = false;		// inspector上で表示制御
 

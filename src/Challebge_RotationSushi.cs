@@ -36,10 +36,6 @@ public class Challebge_RotationSushi : MonoBehaviour {
 				}
 				mObj[ i ].transform.parent = transform;
 			}
-			if( mObj[ i ].transform.parent.rigidbody ){
-			   Destroy( mObj[ i ].transform.parent.rigidbody );
-			}
-			mObj[ i ].transform.parent = transform;
 		}
 
 		if( SingletonCustom<Challenge_PlayerManager>.Instance.GetMyEraser().IsStopDecision() ){

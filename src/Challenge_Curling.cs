@@ -33,6 +33,7 @@ public class Challenge_Curling : MonoBehaviour
                         // The total is rebuilt from scratch on each pass, so the points are always
                         // taken from where the stones lie now.
                         mTotalePoint = 0;
+                        mInObj.Clear();
 
                         for (int i = 0; i < mCurlingCircle.Length; i++)
                         {
@@ -89,9 +90,9 @@ public class Challenge_Curling : MonoBehaviour
     {
         for (int i = 0; i < mInObj.Count; i++)
         {
-            // Returns false as soon as any tracked object is at or below STOP_SPEED; an empty list
+            // Returns false as soon as any tracked object is faster than STOP_SPEED; an empty list
             // returns true.
-            if (Vector3.Distance(mInObj[i].rigidbody.velocity, Vector3.zero) <= STOP_SPEED)
+            if (Vector3.Distance(mInObj[i].rigidbody.velocity, Vector3.zero) > STOP_SPEED)
             {
                 return false;
             }

@@ -44,7 +44,12 @@ public class Challenge_EnemyManager : SingletonCustom<Challenge_EnemyManager>
 		{
 			if(SingletonCustom<Challenge_StageManager>.Instance.IsEnemyStop() == false)
 			{
-				if(mShotFlg == false){
+				if(mShotFlg == false && IsAllEnemyDestroy() == false){
+					// Skips enemies that dropped since the last turn, so an enemy off the board
+					// never shoots.
+					while(mEnemy[mEnemyNo].IsDrop() == true){
+						mEnemyNo = (mEnemyNo + 1) % mEnemy.Length;
+					}
 					// Shot speed is the enemy's power divided by 17; for example, a power of 34
 					// gives a speed of 2.
 					CalcManager.mCalcFloat = mEnemy[mEnemyNo].GetShootPower() / 17f;

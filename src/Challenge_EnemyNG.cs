@@ -7,6 +7,7 @@ using UnityEngine;
 public class Challenge_EnemyNG : MonoBehaviour
 {
     private bool mNGFlg;
+    private bool mTargetNGFlg;
     private float mNGTime;
     [SerializeField]
     private float CHECK_TIME;
@@ -15,13 +16,21 @@ public class Challenge_EnemyNG : MonoBehaviour
     {
 
         // With CHECK_TIME above zero, contact must last that long before the stage reports a
-        // once-failure; leaving the area resets the timer.
+        // failure, of the whole stage for the target object, else a once-failure; leaving the area
+        // resets the timer.
         if (mNGFlg)
         {
             mNGTime += Time.deltaTime;
             if (mNGTime >= CHECK_TIME)
             {
-                SingletonCustom<Challenge_StageManager>.Instance.SetGameOnceFailed(true);
+                if (mTargetNGFlg)
+                {
+                    SingletonCustom<Challenge_StageManager>.Instance.SetGameFailed(true);
+                }
+                else
+                {
+                    SingletonCustom<Challenge_StageManager>.Instance.SetGameOnceFailed(true);
+                }
             }
         }
     }
@@ -61,6 +70,7 @@ public class Challenge_EnemyNG : MonoBehaviour
         if (other.transform.tag == Scene_Challenge.TAG_TARGET_OBJ)
         {
             mNGFlg = true;
+            mTargetNGFlg = true;
             if (CHECK_TIME <= 0)
             {
                 SingletonCustom<Challenge_StageManager>.Instance.SetGameFailed(true);
@@ -73,6 +83,7 @@ public class Challenge_EnemyNG : MonoBehaviour
         if (other.transform.tag == Scene_Challenge.TAG_TARGET_OBJ)
         {
             mNGFlg = false;
+            mTargetNGFlg = false;
             mNGTime = 0;
         }
     }

@@ -9,10 +9,11 @@ public class Challenge_EraserRaceAnchor : MonoBehaviour
     private bool mStayFlg;
     private GameObject mStayObj;
 
-    void Update()
+    void LateUpdate()
     {
-        // Cleared each frame and set again by OnTriggerStay, so the flag shows only the occupant
-        // from the last physics step. If several enemies overlap, the last one reported wins.
+        // Cleared at the end of each frame and set again by OnTriggerStay, so every Update of the
+        // frame sees the occupant from its physics step. If several enemies overlap, the last one
+        // reported wins.
         mStayFlg = false;
         mStayObj = null;
 

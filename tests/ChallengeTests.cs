@@ -612,6 +612,8 @@ public class ChallengeStagePartTests : ChallengePlay
 		Do("hit Enemy0 GoalCheck", "hit Pickup " + EraserModel.name);
 		Assert.True(Player.Find("Enemy0").GetComponent<Challenge_Enemy>().IsDrop());
 		Assert.True(Sound(AudioManager.SE_INDEX.ITEM_GET01).isPlaying);
+		Do("drag 320 600 320 900", "wait 3");
+		Assert.True(Player.Find("Enemy0").GetComponent<Challenge_Enemy>().IsDrop());	// a rival off the desk shoots no more
 		Do("hit Hole Target0");
 		Assert.True(Challenge_StageManager.Instance.IsGameOnceFaile());
 		Do("wait 2", "tap ClickRetryButton ResultObject0", "wait 4", "hit Base Enemy0");
