@@ -17,6 +17,7 @@ public class EnemyArtificialIntelligence : MonoBehaviour
 	/// </summary>
 	GameObject[] mAiObject = new GameObject[2];	// AI演算オブジェクト
 	RaycastHit mAiCheckHit;					// AI演算用レイキャストヒット情報
+	GameObject[] mHoleMarker = new GameObject[4];	// プレイヤー穴確認座標の目印
 	
 	private enum ACTION_TYPE					// 行動の種類
 	{
@@ -423,10 +424,13 @@ public class EnemyArtificialIntelligence : MonoBehaviour
 		// when a probe finds no floor.
 		for (int i = 0; i < 4; ++i)
 		{
+			// The marker left on this side by the previous decision goes, so only the latest holes
+			// are marked.
+			Destroy(mHoleMarker[i]);
 			if (!Physics.Raycast(mPlayer.transform.position + CalcManager.mCalcVector3,
 				DOWN_CHECK, out mAiCheckHit, 2f))
 			{
-				GameObject _ray = new GameObject();
+				GameObject _ray = mHoleMarker[i] = new GameObject();
 				_ray.transform.parent = transform;
 				_ray.transform.position = mPlayer.transform.position + CalcManager.mCalcVector3;
 				_ray.name = "プレイヤー穴確認座標";
@@ -1103,7 +1107,7 @@ public class EnemyArtificialIntelligence : MonoBehaviour
 				mAiObject[0].transform.Translate(CHECK_PRECISION, 0, 0);
 			}
 		}
-		return mRoadDetectionFlg;
+		return false;
 	}
 
 	/// <summary>
@@ -1335,8 +1339,6 @@ public class EnemyArtificialIntelligence : MonoBehaviour
 				{
 					Debug.Log("障害物を無視");
 				}
-				mObstacleObj = mAiCheckHit.transform.gameObject;
-				mActionType = ACTION_TYPE.OBSTACLE_AVOID;
 			}
 		}
 	}

@@ -359,8 +359,8 @@ public class MainEraserManager : SingletonCustom<MainEraserManager> {
             return;
         }
 
-        // mGameClearFlg becomes true on the first frame after the start, even before any result.
-        mGameClearFlg = true;
+        // The game counts as cleared once it has ended with player 1 as the winner.
+        mGameClearFlg = mGameEndFlg && mWinPlayer == PLAYER_TYPE.PLAYER_1;
 
         if (mGameEndFlg)
         {

@@ -83,6 +83,7 @@ public class EndlessTests : Play
 		Assert.Equal(0, Manager.GetNowTurn());
 		Assert.True(Eraser(0).IsStandby());
 		Assert.True(Manager.GetGameStartFlg());
+		Assert.False(Manager.GetGameClearFlg());	// nothing is decided yet
 		Assert.Equal(2, StockShown());
 		Assert.Equal(0, GameSaveData.LoadEndlessNowData());
 		Assert.True(SingletonCustom<AudioManager>.Instance.IsBgmPlaying(AudioManager.BGM_INDEX.MAIN));
@@ -296,6 +297,7 @@ public class EndlessTests : Play
 		WinStage();
 		LoseRun();
 		Assert.True(Result.gameObject.activeSelf);
+		Assert.False(Manager.GetGameClearFlg());
 		Assert.Equal(1, GameSaveData.LoadEndlessClearData());
 		Assert.True(Result.mTextNewRecord.gameObject.activeSelf);
 		// reached stage, best, points earned
@@ -346,5 +348,19 @@ public class EndlessTests : Play
 		Do("tap ClickTitleButton", "wait 3");
 		Assert.Equal("Scene_Title", Screen);
 		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception in"));
+	}
+
+	[Fact]
+	public void TheComputerKeepsItsChoiceOverAnObstacleInItsWay()
+	{
+		Begin();
+		GameSaveData.SaveEndlessNowData(55);
+		Do("drag 320 800 390 720");	// your eraser stops with the left desk object between it and the computer
+		Until(() => Eraser(1).rigidbody.velocity != Vector3.zero);
+		var log = Player.NewLog();
+		// it chose to go at the obstacle: a normal attack, not the obstacle avoidance
+		Assert.Contains("障害物に近づく", log);
+		Assert.Contains("通常攻撃", log);
+		Assert.DoesNotContain("障害物", log);
 	}
 }
