@@ -44,10 +44,10 @@ public class EraserEffect : MonoBehaviour {
 
 	// プレイヤー色.
 	private Color[] PLAYER_EFFECT_COLOR = new Color[]{
-		new Color(0.0f, 255.0f, 0.0f),
-		new Color(255.0f, 0.0f, 0.0f),
-		new Color(0.0f, 33.0f, 255.0f),
-		new Color(255.0f, 227.0f, 0.0f),
+		new Color(0.0f, 255.0f / 255.0f, 0.0f),
+		new Color(255.0f / 255.0f, 0.0f, 0.0f),
+		new Color(0.0f, 33.0f / 255.0f, 255.0f / 255.0f),
+		new Color(255.0f / 255.0f, 227.0f / 255.0f, 0.0f),
 	};
 
 	/// <summary>

@@ -200,7 +200,7 @@ public class ItemManager : SingletonCustom<ItemManager>  {
 
 			// マルチモードであれば出現確率は100%
 			// それぞれの番号のアイテムがアクティブでなかったら、生成する
-			if( SingletonCustom<MainEraserManager>.Instance.GetEnabledSkill( _no ) == MainEraserManager.SKILL_LIST.NONE ) {
+			if( !IsItemActiveFlg( _no ) && SingletonCustom<MainEraserManager>.Instance.GetEnabledSkill( _no ) == MainEraserManager.SKILL_LIST.NONE ) {
 
 				// 生成フラグが立ってたら、アイテム有効フラグを立てて、Prefabから指定座標にインスタンスを生成
 				itemActiveFlg[ _no ] = true;

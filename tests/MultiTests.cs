@@ -70,6 +70,8 @@ public class MultiTests : Play
 		Assert.Equal(3, Erasers.GetPlayerNum());
 		Assert.Equal(3, Enumerable.Range(0, 3).Select(i => Erasers.GetEraser(i).transform.position).Distinct().Count());
 		Assert.Equal(2, PlayerPrefs.GetInt("PREF_MULTI_STAGE_SELECT_NO"));
+		// player 3's turn effect is blue
+		Assert.Equal(new Color(0f, 33f / 255f, 1f), Erasers.GetEraser(2).GetComponentsInChildren<ParticleSystem>().First(p => p.name == "TurnEffect0").startColor);
 		int first = Erasers.GetNowTurn();
 		Flick();
 		Do("wait 6");
