@@ -337,7 +337,7 @@ public class SkillCutInManager : SingletonCustom<SkillCutInManager>
 
 		backObject.gameObject.SetActive(true);
 		charaObject.gameObject.SetActive(true);
-		backObject.color = GetCutInColor(GetCutInCharaData().colorNo).color;
+		backObject.color = GetCutInColor(GetCutInCharaData(_eraserGameTitle * 6 + _no).colorNo).color;
 		charaObject.Collection = characterSpriteCollection[_eraserGameTitle];
 
 		// 色違いであれば"_df"を付け足し、そして消しゴムのもとの色を別の色にする 2015/01/18
@@ -345,7 +345,7 @@ public class SkillCutInManager : SingletonCustom<SkillCutInManager>
 		if (_otherColorFlg)
 		{
 			differentColorCharacterName = "_df";
-			backObject.color = GetCutInColor(GetCutInCharaData().differentColorNo).color;
+			backObject.color = GetCutInColor(GetCutInCharaData(_eraserGameTitle * 6 + _no).differentColorNo).color;
 		}
 
 		if (_no != 0) 
@@ -357,9 +357,9 @@ public class SkillCutInManager : SingletonCustom<SkillCutInManager>
 		}
 		charaObject.SetSprite ("charaTex_" + _eraserGameTitle + "_" + _no + differentColorCharacterName);
 
-		charaObject.transform.localPosition = GetCutInCharaData().pos;
-		charaObject.transform.localEulerAngles = GetCutInCharaData().rot;
-		charaObject.scale = GetCutInCharaData().scale;
+		charaObject.transform.localPosition = GetCutInCharaData(_eraserGameTitle * 6 + _no).pos;
+		charaObject.transform.localEulerAngles = GetCutInCharaData(_eraserGameTitle * 6 + _no).rot;
+		charaObject.scale = GetCutInCharaData(_eraserGameTitle * 6 + _no).scale;
 
 		iTween.ScaleTo(backObject.gameObject, iTween.Hash("y", 1, "time", 0.3f)); // 背景の表示
 		iTween.MoveTo(charaObject.gameObject, iTween.Hash("x", 0, "islocal", true, "time", 0.8f, "oncomplete", "Itween_Exit", "oncompletetarget", gameObject)); // 立ち絵の表示

@@ -217,6 +217,7 @@ public class ChallengePlayTests : ChallengePlay
 	[Fact]
 	public void AnItemGivesASkillShotTwiceAsStrong()
 	{
+		PuckStatusManager.SetUsePuckNo(1);	// the eraser chosen for the other modes, not the challenge's
 		ToChallenge(0);
 		// the second strike of the stage's item giver puts out an item, and the eraser takes it
 		Do("drag 320 600 320 900", "hit ItemGiver " + Eraser.name);
@@ -227,6 +228,7 @@ public class ChallengePlayTests : ChallengePlay
 		// two fingers pull together: the cut-in, then the shot
 		Do("wait 4", "drag2 300 600 300 900");
 		Assert.True(Challenge_PlayerManager.Instance.IsCutInPlayFlg());
+		Assert.Equal(SkillCutInManager.cutInCharaData[0].scale, Player.Find("Chara").GetComponent<tk2dSprite>().scale);	// the challenge's eraser
 		Do("wait 2.05");
 		Assert.True(Eraser.rigidbody.velocity.z < -15.0f);	// a plain shot tops out near 10
 		Do("wait 5");
