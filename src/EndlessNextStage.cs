@@ -135,9 +135,9 @@ public class EndlessNextStage : StateBaseClass {
 		
 		mAreaBack.ColorA = mStateTime / FADE_IN_TIME;
 		
-		// Fade-in ends once FADE_OUT_TIME has passed. With both at 1.0 this matches the ramp, and
-		// the values are then snapped to exactly 1.
-		if (mStateTime >= FADE_OUT_TIME) {
+		// Fade-in ends once FADE_IN_TIME has passed, at the end of the ramp, and the values are then
+		// snapped to exactly 1.
+		if (mStateTime >= FADE_IN_TIME) {
 			for(int i = 0 ; i < mNextText.Length ; i ++){
 				mNextText[i].ColorA = 1.0f;
 			}

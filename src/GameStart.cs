@@ -122,11 +122,10 @@ public class GameStart : StateBaseClass {
 	void StateDestroy()
 	{
 		for (int i = 0; i < mStartText.Length; i ++) {
-			// Fades over DELETE_TIME but ends after SCALE_TIME. With 0.5 and 0.3, alpha is 0.4
-			// when it is snapped to 0.
+			// Fades over DELETE_TIME, then is snapped to 0.
 			mStartText[i].ColorA = 1 - (mStateTime / DELETE_TIME);
 		}
-		if (mStateTime >= SCALE_TIME)
+		if (mStateTime >= DELETE_TIME)
 		{
 			for (int i = 0; i < mStartText.Length; i ++) {
 				mStartText[i].ColorA = 0;

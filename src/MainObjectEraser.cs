@@ -276,7 +276,7 @@ public class MainObjectEraser : StateBaseClass {
 			if( mPlayerNo == 1 && ( GameSaveData.LoadEndlessNowData() + 1) % 5 == 0 ) { // エンドレスのボスステージではボスエフェクトを表示.
 				mEraserEffect.PlayBossEffect( false );
 			}
-			else if( mPlayerNo != 1 ) {
+			else {
 				mEraserEffect.StopBossEffect( false );
 			}
 		} else {

@@ -45,8 +45,8 @@ public class ResultEndlessFailedManager : StateBaseClass {
 
 	public override void Init () {
 		ShowEndlessStageNum();
-		// Init clears the record flag, so SetNewRecordFlg has to be called after Init and before
-		// ShowEndlessStageNum for the record effect to play.
+		// Init runs when the screen is first shown; SetNewRecordFlg has to be called before that,
+		// for ShowEndlessStageNum above to play the record effect. The flag is then cleared.
 		mNewRecordFlg = false;
 		Debug.Log("Init = " + mNewRecordFlg);
 
