@@ -185,7 +185,8 @@ public class Scene_ChallengeSelect : MonoBehaviour
         mHavePoint.SetNumber(GameSaveData.GetEraserPoint().ToString(), 0.3f, 10.0f, NumberSpriteManager.FONT_TYPE.MAX);
 
         // The A key multiplies the points by ten, starting at 1 from zero, and the R key resets
-        // them to zero.
+        // them to zero: debug keys, built into the editor only.
+        #if UNITY_EDITOR
         if (Input.GetKeyDown(KeyCode.A) == true)
         {
             if (GameSaveData.GetEraserPoint() == 0)
@@ -202,6 +203,7 @@ public class Scene_ChallengeSelect : MonoBehaviour
         {
             GameSaveData.SetEraserPoint(0);
         }
+        #endif
     }
 
     /// <summary>

@@ -172,6 +172,8 @@ public class TitleCharaAnimation : StateBaseClass
 	{
 		iTween.Stop(arriveCharaSprite.gameObject);
 		iTween.Stop(charaSprite[randCharaNo].gameObject);
+		// The dummy timer too, so its EndCharaMove does not undo this reset.
+		iTween.Stop(this.gameObject);
 		
 		for(int i = 0; i < charaSprite.Length; i++)
 		{

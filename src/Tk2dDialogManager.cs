@@ -33,12 +33,15 @@ public class Tk2dDialogManager : SingletonCustom<Tk2dDialogManager> {
     private Vector3 mDefPos;
 
     /// <summary>
-    /// These three lists stay index-aligned; entry 0 is the dialog on screen, and every removal
-    /// takes all three together.
+    /// These lists stay index-aligned; entry 0 is the dialog on screen, and every removal
+    /// takes all of them together.
     /// </summary>
     private List<GameObject[]> mTargetObj=new List<GameObject[]>();
     private List<string[]> mSendMessage = new List<string[]>();
     private List<string[]> mButtonText = new List<string[]>();
+    private List<string> mDialogTextList = new List<string>();
+    private List<float> mFontSize = new List<float>();
+    private List<float> mHeightPos = new List<float>();
     private List<Tk2dDialogButton> mDialogButton=new List<Tk2dDialogButton>();
 
     public void Awake(){
@@ -74,6 +77,9 @@ public class Tk2dDialogManager : SingletonCustom<Tk2dDialogManager> {
         mTargetObj.RemoveAt(0);
         mSendMessage.RemoveAt(0);
         mButtonText.RemoveAt(0);
+        mDialogTextList.RemoveAt(0);
+        mFontSize.RemoveAt(0);
+        mHeightPos.RemoveAt(0);
         DialogContract();
         StartCoroutine(DialogClose());
     }
@@ -121,21 +127,19 @@ public class Tk2dDialogManager : SingletonCustom<Tk2dDialogManager> {
     }
 
     public void OpenDialog(string _dialogText,GameObject[] _target,string[] _message,string[] _buttonText,float _fontSize=-1,float _heightPos=0){
-        // This offset is undone only when the dialog closes and restores mDefPos, so back-to-back
-        // calls before a close add up.
-        transform.Translate(0,_heightPos,0);
         if(_fontSize==-1){
             _fontSize = mDialogCenterTextSize;
         }
-        mDialogText.characterSize = _fontSize;
-        mDialogText.text = _dialogText;
 
         mTargetObj.Add(_target);
         mSendMessage.Add(_message);
         mButtonText.Add(_buttonText);
+        mDialogTextList.Add(_dialogText);
+        mFontSize.Add(_fontSize);
+        mHeightPos.Add(_heightPos);
 
-        // While a dialog is showing, this request only waits in the queue; its text above still
-        // replaces the visible text at once.
+        // While a dialog is showing, this request only waits in the queue; its text, size and
+        // offset are shown when CreateButton builds it.
         if(!mDialog.gameObject.activeSelf){
             CreateButton();
         }
@@ -147,6 +151,10 @@ public class Tk2dDialogManager : SingletonCustom<Tk2dDialogManager> {
         // Clears any visible dialog, which also drops queue entry 0, before laying out buttons for
         // the new entry 0.
         DirectDialogClose();
+        // The offset is undone when the dialog closes and restores mDefPos.
+        transform.Translate(0,mHeightPos[0],0);
+        mDialogText.characterSize = mFontSize[0];
+        mDialogText.text = mDialogTextList[0];
         // Spacing grows with the square of the button count. With DimensionsX 10, width 2 and 2
         // buttons: (10 + 2*0.3*2)/3 = 3.73.
         float butToButDistance = (mDialog.DimensionsX+mDialogButtonPref.GetWidth()*(mTargetObj[0].Length*1.5f*0.1f)*mTargetObj[0].Length)/(mTargetObj[0].Length+1);
@@ -192,12 +200,6 @@ public class Tk2dDialogManager : SingletonCustom<Tk2dDialogManager> {
         mDialogText.text = string.Empty;
         mDialogCenterText.text = string.Empty;
 
-        // With more queued, CreateButton runs its own DirectDialogClose, which returns early
-        // because the box was just deactivated, then builds the new buttons. The loop below then
-        // destroys everything in mDialogButton, including those just made.
-        if(mTargetObj.Count>0){
-            CreateButton();
-        }
         for(int loopCnt=mDialogButton.Count-1;loopCnt>=0;loopCnt--){
             Destroy(mDialogButton[loopCnt].gameObject);
         }
@@ -211,6 +213,13 @@ public class Tk2dDialogManager : SingletonCustom<Tk2dDialogManager> {
             iTween.PARAM_LIST.X,0f,
             iTween.PARAM_LIST.Y,0f,
             iTween.PARAM_LIST.TIME,0f));
+
+        // With more queued, CreateButton runs its own DirectDialogClose, which returns early
+        // because the box was just deactivated, then builds the next dialog on the cleared box.
+        if(mTargetObj.Count>0){
+            CreateButton();
+            mTouchBlock.SetActive(true);
+        }
     }
 
     /// <summary>
@@ -229,6 +238,11 @@ public class Tk2dDialogManager : SingletonCustom<Tk2dDialogManager> {
         }
         if(mButtonText.Count>0){
             mButtonText.RemoveAt(0);
+        }
+        if(mDialogTextList.Count>0){
+            mDialogTextList.RemoveAt(0);
+            mFontSize.RemoveAt(0);
+            mHeightPos.RemoveAt(0);
         }
         // Only x and y are zeroed; z keeps its value.
         mCalcVector3 = mDialog.transform.localScale;

@@ -58,6 +58,11 @@ public class ChallengeSelectTests : ChallengePlay
 		return Player.Find("Button" + _no).transform.Find("ClearMark0").gameObject.activeSelf;
 	}
 
+	static string DialogText
+	{
+		get { return Player.Find("DialogText0").GetComponent<TextMesh>().text; }
+	}
+
 	[Fact]
 	public void EnteringMarksTheClearsAndOpensTheNextSetAtFiveClears()
 	{
@@ -125,8 +130,14 @@ public class ChallengeSelectTests : ChallengePlay
 	{
 		GameSaveData.SetEraserPoint(5000);
 		ToSelect();
-		Do("tap ClicRightArrowButton", "wait 1", "tap ClickLockButton", "wait 1");
+		// asked while a challenge's dialog shows, the lock's dialog waits its turn
+		Do("tap ClicRightArrowButton", "wait 1", "tap ClickButton Button3", "wait 1");
+		string asked = DialogText;
+		Do("tap ClickLockButton", "wait 1");
+		Assert.Equal(asked, DialogText);
+		Do("tap ClickDialogButton DialogButton1", "wait 1");
 		Assert.True(DialogOpen);
+		Assert.NotEqual(asked, DialogText);
 		Do("tap ClickDialogButton DialogButton0", "wait 1");
 		Assert.Equal(0, GameSaveData.GetEraserPoint());
 		Assert.True(Challenge_Data.IsUnlockChallenge(0));
@@ -139,6 +150,7 @@ public class ChallengeSelectTests : ChallengePlay
 	{
 		GameSaveData.SetEraserPoint(4999);
 		ToSelect();
+		Do("key A", "key R");	// no debug keys here
 		Do("tap ClicRightArrowButton", "wait 1", "tap ClickLockButton", "wait 1", "tap ClickDialogButton DialogButton0", "wait 1");
 		Assert.True(PointGetManager.Instance.IsOpenDialog());
 		Assert.Equal(4999, GameSaveData.GetEraserPoint());

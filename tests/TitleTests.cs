@@ -122,6 +122,22 @@ public class TitleTests : Play
 	}
 
 	[Fact]
+	public void TheReturnToTheTitleShowsEachPictureSlotsOwnAgain()
+	{
+		// leaves while a slot's old picture slides out, its timer running (checked below)
+		TitleCharaAnimation pictures = Object.FindObjectOfType<TitleCharaAnimation>();
+		while (pictures.GetState().Method.Name != "StateArriveChara") Engine.Frame();
+		Do("tap ClickChallengeButton");
+		while (pictures.gameObject.activeInHierarchy) Engine.Frame();
+		Assert.NotNull(pictures.GetComponent<iTween>());
+		Do("wait 1", "tap ClickHelp", "tap ClickTitleButton");
+		while (!pictures.gameObject.activeInHierarchy) Engine.Frame();
+		Engine.Frame();
+		for (int i = 0; i < 9; i++)	// the stand-in's slots all start on title 0
+			Assert.Equal("charaTex_0_0", Player.Find("charaSprite" + i).GetComponent<tk2dSpriteController>().TextureName);
+	}
+
+	[Fact]
 	public void SingleStartsAtTheEraserSelect()
 	{
 		Do("tap ClickSingleButton", "wait 3");
