@@ -96,10 +96,15 @@ public class MiniGame_Result : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Unlike the other buttons, this one does not check for a running fade.
+	/// Like the other buttons, this one does nothing during a scene change.
 	/// </summary>
 	public void ClickLineButton()
 	{
+		if (SingletonCustom<SceneManager>.Instance.GetFadeFlg ())
+		{
+			return;
+		}
+
 		if (Define.IsEnglishLanguage ())
 		{
 			AdManager.Instance.ShowShareLine ("[DropEraser]" +

@@ -96,12 +96,11 @@ public class MiniGame_Start : StateBaseClass
 	{
 		for (int i = 0;i < mStartText.Length; i++)
 		{
-			// Alpha falls from 1 toward 0 over DELETE_TIME, but the step ends at FADE_TIME, so
-			// both values set how far the fade gets.
+			// Alpha falls from 1 to 0 over DELETE_TIME, when the step ends.
 			mStartText[i].ColorA = 1.0f-(mStateTime / DELETE_TIME);
 		}
 		
-		if (mStateTime >= FADE_TIME)
+		if (mStateTime >= DELETE_TIME)
 		{
 			for (int j = 0;j < mStartText.Length;j++)
 			{

@@ -394,7 +394,7 @@ IEnumerator Fase0()
 		}
 
 		//リストに確率＜指定した数だったらNEWを入れる
-		if (newEraserProbability >= UnityEngine.Random.Range (0.0f, 100.0f) && NEW_ERASER_LIST [0] != null) {		
+		if (newEraserProbability >= UnityEngine.Random.Range (0.0f, 100.0f) && number > 0) {		
 						Debug.Log ("未取得消しゴムから選出!" + newEraserProbability + "%");
 						// The upper bound is the count just returned, so stale entries past it are
 						// never picked.

@@ -284,9 +284,8 @@ public class Scene_MiniGame : StateBaseClass
 
 	public void ClickRetryButton()
 	{
-		// This returns only when the game has ended and a fade is running; otherwise a repeat tap
-		// can request another scene change.
-		if (mGameEndFlg && SingletonCustom<SceneManager>.Instance.GetFadeFlg ())
+		// A repeat tap during the fade requests no second scene change.
+		if (SingletonCustom<SceneManager>.Instance.GetFadeFlg ())
 		{
 			return;
 		}

@@ -174,10 +174,10 @@ public class Scene_SingleAreaSelect : MonoBehaviour
                 GameSaveData.SaveEndlessNowData(_buttonNo * 5 - 1);
                 SetStartFirstAreaFlg(false);
             }
+            // Only a started area resets this count; a locked area's tap keeps it.
+            PlayerPrefs.SetInt("AREA_CLEAR_NUM", 0);
+            PlayerPrefs.Save();
         }
-        // Runs even for locked areas, so tapping a locked area still resets this count.
-        PlayerPrefs.SetInt("AREA_CLEAR_NUM", 0);
-        PlayerPrefs.Save();
     }
 
     //タイトルボタン
