@@ -36,15 +36,15 @@ public class Scene_ChallengeSelect : MonoBehaviour
 
     private string[] SELECT_TITLE_DIALOG_EN = new string[]
     {
-        "[パックマン]"         + System.Environment.NewLine + "のチャレンジに" + System.Environment.NewLine + "挑戦しますか？",
-        "[マッピー]"           + System.Environment.NewLine + "のチャレンジに" + System.Environment.NewLine + "挑戦しますか？",
-        "[ギャラクシアン]"     + System.Environment.NewLine + "のチャレンジに" + System.Environment.NewLine + "挑戦しますか？",
-        "[ディグダグ]"         + System.Environment.NewLine + "のチャレンジに" + System.Environment.NewLine + "挑戦しますか？",
-        "[ギャラガ]"           + System.Environment.NewLine + "のチャレンジに" + System.Environment.NewLine + "挑戦しますか？",
-        "[ワルキューレの冒険]" + System.Environment.NewLine + "のチャレンジに" + System.Environment.NewLine + "挑戦しますか？",
-        "[ドルアーガの塔]"     + System.Environment.NewLine + "のチャレンジに" + System.Environment.NewLine + "挑戦しますか？",
-        "[ワギャンランド]"     + System.Environment.NewLine + "のチャレンジに" + System.Environment.NewLine + "挑戦しますか？",
-        "[ゼビウス]"           + System.Environment.NewLine + "のチャレンジに" + System.Environment.NewLine + "挑戦しますか？",
+        "[Pacman]"    + System.Environment.NewLine + "Do you try" + System.Environment.NewLine + "the challenge？",
+        "[Mappy]"     + System.Environment.NewLine + "Do you try" + System.Environment.NewLine + "the challenge？",
+        "[Galaxian]"  + System.Environment.NewLine + "Do you try" + System.Environment.NewLine + "the challenge？",
+        "[Digdag]"    + System.Environment.NewLine + "Do you try" + System.Environment.NewLine + "the challenge？",
+        "[Galaga]"    + System.Environment.NewLine + "Do you try" + System.Environment.NewLine + "the challenge？",
+        "[Valkyrie]"  + System.Environment.NewLine + "Do you try" + System.Environment.NewLine + "the challenge？",
+        "[Druaga]"    + System.Environment.NewLine + "Do you try" + System.Environment.NewLine + "the challenge？",
+        "[WaganLand]" + System.Environment.NewLine + "Do you try" + System.Environment.NewLine + "the challenge？",
+        "[Xevious]"   + System.Environment.NewLine + "Do you try" + System.Environment.NewLine + "the challenge？",
     };
 
     private string[] SELECT_TITLE_DIALOG_JP = new string[]

@@ -87,6 +87,7 @@ public class ChallengeSelectTests : ChallengePlay
 		ToSelect();
 		Do("tap ClickButton Button3", "wait 1");
 		Assert.True(DialogOpen);
+		Assert.Contains("challenge", DialogText);	// asked in the player's language, English here
 		Assert.Equal(3, Scene_Challenge.GetSelectChallengeNo());
 		Do("tap ClickDialogButton DialogButton1", "wait 1");
 		Assert.False(DialogOpen);
