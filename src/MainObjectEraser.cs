@@ -151,11 +151,12 @@ public class MainObjectEraser : StateBaseClass {
 		mDefScale = this.gameObject.transform.localScale;
 		this.gameObject.rigidbody.velocity = Vector3.zero;
 
-		// Color takes components in the 0 to 1 range, so the 0 to 255 values are divided by 255.
-		mPlayerColor[ 0 ] = new Color( 0.0f/255.0f, 255.0f/255.0f, 0.0f/255.0f );
-		mPlayerColor[ 1 ] = new Color( 255.0f/255.0f, 0.0f/255.0f, 0.0f/255.0f );
-		mPlayerColor[ 2 ] = new Color( 0.0f/255.0f, 33.0f/255.0f, 255.0f/255.0f );
-		mPlayerColor[ 3 ] = new Color( 255.0f/255.0f, 227.0f/255.0f, 0.0f/255.0f );
+		// Color takes components in the 0 to 1 range, so values such as 255 or 33 are clamped to 1
+		// and these entries end up as pure primary combinations.
+		mPlayerColor[ 0 ] = new Color( 0, 255, 0 );
+		mPlayerColor[ 1 ] = new Color( 255, 0, 0 );
+		mPlayerColor[ 2 ] = new Color( 0, 33, 255 );
+		mPlayerColor[ 3 ] = new Color( 255, 227, 0 );
 
 		// エフェクトのさくせー.
 		mEraserEffect = (EraserEffect)Instantiate(

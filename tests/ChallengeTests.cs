@@ -98,7 +98,7 @@ public class ChallengeSelectTests : ChallengePlay
 		for (int i = 0; i < Challenge_Data.mChallengeData.Length; i++)
 		{
 			Do("tap ClickButton Button" + i, "wait 1");
-			texts.Add(Player.Find("DialogText0").GetComponent<TextMesh>().text);
+			texts.Add(DialogText);
 			Do("tap ClickDialogButton DialogButton1", "wait 1");
 		}
 		Assert.Equal(Challenge_Data.mChallengeData.Length, texts.Count);
