@@ -17,7 +17,7 @@ public class Challenge_EnemyManager : SingletonCustom<Challenge_EnemyManager>
 	{
 		// Converts ENEMY_ERROR from degrees to radians; the default 5 gives about 0.0873, so each
 		// shot is rotated by up to plus or minus 5 degrees.
-		ENEMY_DIR_TILT = 0.017453292f * ENEMY_ERROR;
+		ENEMY_DIR_TILT = Mathf.Deg2Rad * ENEMY_ERROR;
 
 		for (int i = 0; i < mEnemy.Length; i++) {
 			mEnemy [i].STATE_STOP_CHECK ();
