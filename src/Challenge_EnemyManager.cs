@@ -56,18 +56,18 @@ public class Challenge_EnemyManager : SingletonCustom<Challenge_EnemyManager>
 
 					CalcManager.mCalcVector3 = Vector3.Normalize(SingletonCustom<Challenge_PlayerManager>.Instance.GetMyEraser().transform.position - mEnemy[mEnemyNo].transform.position) * CalcManager.mCalcFloat;
 
-					Vector3 tmp = CalcManager.mCalcVector3;;
+					Vector3 _shot = CalcManager.mCalcVector3;
 					// Rotates the aim vector around the Y axis by a random angle within the tilt,
 					// using the standard 2D rotation formula on x and z.
 					CalcManager.mCalcFloat = UnityEngine.Random.Range(-ENEMY_DIR_TILT, ENEMY_DIR_TILT);
-					tmp.x = CalcManager.mCalcVector3.x * Mathf.Cos(CalcManager.mCalcFloat) - CalcManager.mCalcVector3.z * Mathf.Sin(CalcManager.mCalcFloat);
-					tmp.z = CalcManager.mCalcVector3.x * Mathf.Sin(CalcManager.mCalcFloat) + CalcManager.mCalcVector3.z * Mathf.Cos(CalcManager.mCalcFloat);
-					tmp.y = 0f;
-					mEnemy[mEnemyNo].rigidbody.velocity = tmp;
+					_shot.x = CalcManager.mCalcVector3.x * Mathf.Cos(CalcManager.mCalcFloat) - CalcManager.mCalcVector3.z * Mathf.Sin(CalcManager.mCalcFloat);
+					_shot.z = CalcManager.mCalcVector3.x * Mathf.Sin(CalcManager.mCalcFloat) + CalcManager.mCalcVector3.z * Mathf.Cos(CalcManager.mCalcFloat);
+					_shot.y = 0f;
+					mEnemy[mEnemyNo].rigidbody.velocity = _shot;
 
 					// The spin is around Y and is proportional to the shot speed: a speed of 2
 					// gives an angular velocity of -8.
-					CalcManager.mCalcVector3.y = CalcManager.Length(CalcManager.mVector3Zero, tmp);
+					CalcManager.mCalcVector3.y = CalcManager.Length(CalcManager.mVector3Zero, _shot);
 					CalcManager.mCalcVector3.x = 0f;
 					CalcManager.mCalcVector3.z = 0f;
 					mEnemy[mEnemyNo].rigidbody.angularVelocity = CalcManager.mCalcVector3 * -4f;

@@ -75,17 +75,17 @@ public class Challenge_EraserRaceAI : MonoBehaviour
 			CalcManager.mCalcFloat = 150.0f / 17.0f;
             // The shot speed is fixed at 150/17, about 8.82, aimed at the next route anchor.
             CalcManager.mCalcVector3 = Vector3.Normalize(GetRoutePos() - transform.position) * CalcManager.mCalcFloat;
-			Vector3 _routePos = CalcManager.mCalcVector3;
+			Vector3 _shot = CalcManager.mCalcVector3;
 
 			// ランダム
 			CalcManager.mCalcFloat = Random.Range(-TARGET_DIR_TILT, TARGET_DIR_TILT);
 			// A plain 2D rotation of the x/z direction by the random angle; the length stays the
 			// same.
-			_routePos.x = CalcManager.mCalcVector3.x * Mathf.Cos(CalcManager.mCalcFloat) - CalcManager.mCalcVector3.z * Mathf.Sin(CalcManager.mCalcFloat);
-			_routePos.z = CalcManager.mCalcVector3.x * Mathf.Sin(CalcManager.mCalcFloat) + CalcManager.mCalcVector3.z * Mathf.Cos(CalcManager.mCalcFloat);
-			_routePos.y = 0.0f;
-			rigidbody.velocity = _routePos;
-			CalcManager.mCalcVector3.y = CalcManager.Length(CalcManager.mVector3Zero, _routePos);
+			_shot.x = CalcManager.mCalcVector3.x * Mathf.Cos(CalcManager.mCalcFloat) - CalcManager.mCalcVector3.z * Mathf.Sin(CalcManager.mCalcFloat);
+			_shot.z = CalcManager.mCalcVector3.x * Mathf.Sin(CalcManager.mCalcFloat) + CalcManager.mCalcVector3.z * Mathf.Cos(CalcManager.mCalcFloat);
+			_shot.y = 0.0f;
+			rigidbody.velocity = _shot;
+			CalcManager.mCalcVector3.y = CalcManager.Length(CalcManager.mVector3Zero, _shot);
 			CalcManager.mCalcVector3.x = 0;
 			CalcManager.mCalcVector3.z = 0;
 			// The spin is about y, with magnitude four times the shot speed and a negative sign.

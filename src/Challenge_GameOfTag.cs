@@ -22,15 +22,15 @@ public class Challenge_GameOfTag : MonoBehaviour
                 // The shot aims at the player's eraser with the same fixed speed and ±9° spread as
                 // the race AI.
                 CalcManager.mCalcVector3 = Vector3.Normalize(SingletonCustom<Challenge_PlayerManager>.Instance.GetMyEraser().transform.position - this.transform.position) * CalcManager.mCalcFloat;
-                Vector3 _routePos = CalcManager.mCalcVector3;
+                Vector3 _shot = CalcManager.mCalcVector3;
 
                 // ランダム
                 CalcManager.mCalcFloat = Random.Range(-TARGET_DIR_TILT, TARGET_DIR_TILT);
-                _routePos.x = CalcManager.mCalcVector3.x * Mathf.Cos(CalcManager.mCalcFloat) - CalcManager.mCalcVector3.z * Mathf.Sin(CalcManager.mCalcFloat);
-                _routePos.z = CalcManager.mCalcVector3.x * Mathf.Sin(CalcManager.mCalcFloat) + CalcManager.mCalcVector3.z * Mathf.Cos(CalcManager.mCalcFloat);
-                _routePos.y = 0.0f;
-                rigidbody.velocity = _routePos;
-                CalcManager.mCalcVector3.y = CalcManager.Length(CalcManager.mVector3Zero, _routePos);
+                _shot.x = CalcManager.mCalcVector3.x * Mathf.Cos(CalcManager.mCalcFloat) - CalcManager.mCalcVector3.z * Mathf.Sin(CalcManager.mCalcFloat);
+                _shot.z = CalcManager.mCalcVector3.x * Mathf.Sin(CalcManager.mCalcFloat) + CalcManager.mCalcVector3.z * Mathf.Cos(CalcManager.mCalcFloat);
+                _shot.y = 0.0f;
+                rigidbody.velocity = _shot;
+                CalcManager.mCalcVector3.y = CalcManager.Length(CalcManager.mVector3Zero, _shot);
                 CalcManager.mCalcVector3.x = 0;
                 CalcManager.mCalcVector3.z = 0;
                 rigidbody.angularVelocity = CalcManager.mCalcVector3 * (-4);
