@@ -366,18 +366,18 @@ public class Challenge_Player : StateBaseClass
                 if (Challenge_StageManager.Instance.IsPlayerStayAddRigidbody())
                 {
                     // ストップした位置置き場作成
-                    GameObject tempObject = new GameObject();
-                    tempObject.transform.position = mEraserCreatePos;
-                    tempObject.transform.rotation = mEraserCreateRot;
-                    tempObject.transform.parent = transform.parent;
-                    tempObject.name = gameObject.name;
-                    tempObject.AddComponent<Rigidbody>();
-                    tempObject.rigidbody.mass = rigidbody.mass;
-                    tempObject.rigidbody.angularDrag = rigidbody.angularDrag;
+                    GameObject holderObject = new GameObject();
+                    holderObject.transform.position = mEraserCreatePos;
+                    holderObject.transform.rotation = mEraserCreateRot;
+                    holderObject.transform.parent = transform.parent;
+                    holderObject.name = gameObject.name;
+                    holderObject.AddComponent<Rigidbody>();
+                    holderObject.rigidbody.mass = rigidbody.mass;
+                    holderObject.rigidbody.angularDrag = rigidbody.angularDrag;
 
                     // ストップした位置に消しゴム作成
                     mCreateObject = (GameObject)Instantiate(mEraserObject, mEraserCreatePos, mEraserCreateRot);
-                    mCreateObject.transform.parent = tempObject.transform;
+                    mCreateObject.transform.parent = holderObject.transform;
                     // The local offset and rotation of the model inside the player are copied, so
                     // the copy sits in the holder the way the model sits in the player.
                     mCreateObject.transform.localPosition = mEraserObject.transform.localPosition;
