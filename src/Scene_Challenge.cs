@@ -363,10 +363,10 @@ public class Scene_Challenge : StateBaseClass
 
     IEnumerator ScreenShot()
     {
-        bool _flg = false;
+        bool _bannerFlg = false;
         // The top banner state is saved first, so the banner can be shown again only if it was
         // visible before.
-        _flg = AdManager.Instance.IsShowBannerDropEraser();
+        _bannerFlg = AdManager.Instance.IsShowBannerDropEraser();
 
         AdManager.Instance.ShowBanner(AdManager.BANNER_POS.TOP, false);
         // The capture starts only after the frame finishes rendering without the banner and result
@@ -379,7 +379,7 @@ public class Scene_Challenge : StateBaseClass
             yield return null;
         }
 
-        if (_flg == true)
+        if (_bannerFlg == true)
         {
             AdManager.Instance.ShowBanner(AdManager.BANNER_POS.TOP, true);
         }
