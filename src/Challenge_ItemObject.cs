@@ -3,10 +3,9 @@ using UnityEngine;
 public class Challenge_ItemObject : MonoBehaviour
 {
 	/// <summary>
-	/// Despite the name, this value is a maximum: x and z speed are clamped to plus or minus 1.5,
-	/// and y is left unclamped.
+	/// x and z speed are clamped to plus or minus 1.5, and y is left unclamped.
 	/// </summary>
-	private const float ITEM_MIN_VELOCITY = 1.5f;
+	private const float ITEM_MAX_VELOCITY = 1.5f;
 	[SerializeField] private Transform powerUpObject;
 	private bool moveFlg;
 	private float itemMove = -0.12f;
@@ -20,16 +19,16 @@ public class Challenge_ItemObject : MonoBehaviour
 		}
 
 		CalcManager.mCalcVector3 = rigidbody.velocity;
-		if (CalcManager.mCalcVector3.x < -ITEM_MIN_VELOCITY) {
-			CalcManager.mCalcVector3.x = -ITEM_MIN_VELOCITY;
-		} else if (CalcManager.mCalcVector3.x > ITEM_MIN_VELOCITY) {
-			CalcManager.mCalcVector3.x = ITEM_MIN_VELOCITY;
+		if (CalcManager.mCalcVector3.x < -ITEM_MAX_VELOCITY) {
+			CalcManager.mCalcVector3.x = -ITEM_MAX_VELOCITY;
+		} else if (CalcManager.mCalcVector3.x > ITEM_MAX_VELOCITY) {
+			CalcManager.mCalcVector3.x = ITEM_MAX_VELOCITY;
 		}
 
-		if (CalcManager.mCalcVector3.z < -ITEM_MIN_VELOCITY) {
-			CalcManager.mCalcVector3.z = -ITEM_MIN_VELOCITY;
-		} else if (CalcManager.mCalcVector3.z > ITEM_MIN_VELOCITY) {
-			CalcManager.mCalcVector3.z = ITEM_MIN_VELOCITY;
+		if (CalcManager.mCalcVector3.z < -ITEM_MAX_VELOCITY) {
+			CalcManager.mCalcVector3.z = -ITEM_MAX_VELOCITY;
+		} else if (CalcManager.mCalcVector3.z > ITEM_MAX_VELOCITY) {
+			CalcManager.mCalcVector3.z = ITEM_MAX_VELOCITY;
 		}
 
 		rigidbody.velocity = CalcManager.mCalcVector3;
