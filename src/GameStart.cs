@@ -96,7 +96,7 @@ public class GameStart : StateBaseClass {
 	{
 		// In single mode player 1 always starts, and only on the main scene. In versus mode a
 		// random player from 0 to player count minus 1 starts.
-		if (PlayerPrefs.GetInt ("SINGLE_MODE_FLG") == (int)1) {
+		if (PlayerPrefs.GetInt ("SINGLE_MODE_FLG") == 1) {
 			if(SingletonCustom<SceneManager>.Instance.CheckNowScene(SceneManager.SCENE_TYPE.MAIN) == true){
 				SingletonCustom<MainEraserManager>.Instance.SetNowTurn(MainEraserManager.PLAYER_TYPE.PLAYER_1);
 				SingletonCustom<MainEraserManager>.Instance.SetEraserStandBy(0);
@@ -110,7 +110,7 @@ public class GameStart : StateBaseClass {
 
 		// The turn cut-in shows only in versus mode. A missing key reads as 0, which counts as
 		// versus.
-		if( PlayerPrefs.GetInt ("SINGLE_MODE_FLG") == (int)0) {
+		if( PlayerPrefs.GetInt ("SINGLE_MODE_FLG") == 0) {
 			SingletonCustom<MainScreenManager>.Instance.ShowTurnCutIn(
 				SingletonCustom<MainEraserManager>.Instance.GetNowTurn());
 		}

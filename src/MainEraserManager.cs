@@ -931,7 +931,7 @@ public class MainEraserManager : SingletonCustom<MainEraserManager> {
 
         // The arrow is rotated in UI space from the eraser toward the projected line end. The +90
         // matches the sprite's vertical default.
-        mPuckArrow.transform.rotation = Quaternion.Euler(0, 0, Mathf.Rad2Deg * Mathf.Atan2((float)(mPuckScreenPos.y - mGuideHitScreenPos.y), (float)(mPuckScreenPos.x - mGuideHitScreenPos.x)) + 90);
+        mPuckArrow.transform.rotation = Quaternion.Euler(0, 0, Mathf.Rad2Deg * Mathf.Atan2(mPuckScreenPos.y - mGuideHitScreenPos.y, mPuckScreenPos.x - mGuideHitScreenPos.x) + 90);
     }
 
     /// <summary>
