@@ -152,7 +152,7 @@ public class MainEraserManager : SingletonCustom<MainEraserManager> {
     public MainStageManager mMainStageManager = null;
 
     //	現在のストックの数
-	private int mPlayerStockNum = 3;
+	private int mPlayerStockNum = PLAYER_ERASER_NUM;
 
     public ParticleSystem mStockMoveEffect = null;
 
@@ -197,7 +197,7 @@ public class MainEraserManager : SingletonCustom<MainEraserManager> {
     // **************************************************
     void Start()
     {
-        mPlayerStockNum = 3;
+        mPlayerStockNum = PLAYER_ERASER_NUM;
         mNowTurn = -1;
         mEnemyMoveFlg = false;
         mGameStartFlg = false;
@@ -1065,7 +1065,7 @@ public class MainEraserManager : SingletonCustom<MainEraserManager> {
     {
         // If the computer has a skill, its cut-in plays and its shot is doubled, with a 2-second
         // wait before the normal delay. Enemy numbers split into five characters per title.
-        if (this.mSkillEnabledFlg[1] != SKILL_LIST.NONE)
+        if (this.mSkillEnabledFlg[ENEMY_NO] != SKILL_LIST.NONE)
         {
             SingletonCustom<SkillCutInManager>.Instance.PlayCutInEnemy(this.mMainStageManager.GetEnemyEraserNo() / 5, this.mMainStageManager.GetEnemyEraserNo() % 5);
             this.skillUsingFlg = true;
@@ -1074,7 +1074,7 @@ public class MainEraserManager : SingletonCustom<MainEraserManager> {
         }
         
         yield return new WaitForSeconds(_waitTime);
-        mMoveFlg[1] = true;
+        mMoveFlg[ENEMY_NO] = true;
         for (int j = 0; j < mPlayerNum; j++)
         {
             // 消しゴムのRigidbodyの制約を解除
@@ -1126,7 +1126,7 @@ public class MainEraserManager : SingletonCustom<MainEraserManager> {
         // A skill used by the computer side is consumed here, so it is a one-shot use.
         if (this.skillUsingFlg)
         {
-            SingletonCustom<ItemManager>.Instance.Init(1);
+            SingletonCustom<ItemManager>.Instance.Init(ENEMY_NO);
         }
 
         mEraser[ENEMY_NO].STATE_STOP_CHECK();
@@ -1146,12 +1146,12 @@ public class MainEraserManager : SingletonCustom<MainEraserManager> {
             {
                 if (i == PLAYER_NO)
                 {
-                    stockObjectManager[0].SetStockNum(mStockEraserNum[0], MAX_ERASER_NUM, PuckStatusManager.GetUsePuckNo(), PLAYER_NO, PuckStatusManager.GetUseEraserColor());
+                    stockObjectManager[PLAYER_NO].SetStockNum(mStockEraserNum[PLAYER_NO], MAX_ERASER_NUM, PuckStatusManager.GetUsePuckNo(), PLAYER_NO, PuckStatusManager.GetUseEraserColor());
                 }
                 else if (i == ENEMY_NO)
                 {
                     mStockEraserNum[i] = TARGET_ERASER_NUM;
-                    stockObjectManager[1].SetStockNum(mStockEraserNum[1], MAX_ERASER_NUM, mMainStageManager.GetEnemyEraserNo(), ENEMY_NO, 0);
+                    stockObjectManager[ENEMY_NO].SetStockNum(mStockEraserNum[ENEMY_NO], MAX_ERASER_NUM, mMainStageManager.GetEnemyEraserNo(), ENEMY_NO, 0);
                 }
             }
             else
@@ -1322,7 +1322,7 @@ public class MainEraserManager : SingletonCustom<MainEraserManager> {
 
         if ((int)_player == PLAYER_NO)
         {
-            if (mStockEraserNum[0] >= MAX_ERASER_NUM - 1)
+            if (mStockEraserNum[PLAYER_NO] >= MAX_ERASER_NUM - 1)
             {
                 SingletonCustom<MainScreenManager>.Instance.ShowMaxStockIcon(true);
             }
@@ -1468,10 +1468,10 @@ public class MainEraserManager : SingletonCustom<MainEraserManager> {
         Scene_Main.SetBossDeathFlg(false);
 
         mStockMoveEffect.Stop();
-        stockObjectManager[PLAYER_NO].UpdateStockNum(mStockEraserNum[0]);
+        stockObjectManager[PLAYER_NO].UpdateStockNum(mStockEraserNum[PLAYER_NO]);
         Instantiate(mStockEffect.gameObject, stockObjectManager[PLAYER_NO].transform.position, mStockEffect.transform.rotation);
 
-        if (mStockEraserNum[0] >= MAX_ERASER_NUM - 1)
+        if (mStockEraserNum[PLAYER_NO] >= MAX_ERASER_NUM - 1)
         {
             SingletonCustom<MainScreenManager>.Instance.ShowMaxStockIcon(true);
         }
