@@ -561,8 +561,7 @@ public class EnemyArtificialIntelligence : MonoBehaviour
 	/// </summary>
 	private void CenterAvoid(Vector3 _dir, float _power)
 	{
-		Vector3 _shot = _dir * _power;
-		mMoveVector = _shot;
+		mMoveVector = _dir * _power;
 	}
 
 	/// <summary>
