@@ -233,7 +233,7 @@ public class Scene_MiniGame : StateBaseClass
 		
 		// Clearing the state stops the state machine; Update then waits for the eraser animation
 		// to finish before opening the result.
-		SetState ((StateMethod)null, true);
+		SetState (null, true);
 	}
 
 	public void ClickPauseButton()

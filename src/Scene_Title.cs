@@ -215,7 +215,7 @@ public class Scene_Title : StateBaseClass
         // i / STAGE_NUM is always 0 in this loop, so only the first group's stages are summed.
         for (int i = 0; i < Define.STAGE_NUM; i++)
         {
-            _data = GameSaveData.LoadStageData(i / (int)Define.STAGE_NUM, i % (int)Define.STAGE_NUM);
+            _data = GameSaveData.LoadStageData(i / Define.STAGE_NUM, i % Define.STAGE_NUM);
             if (_data > 0) _stageclear += _data;
         }
 
