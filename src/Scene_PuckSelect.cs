@@ -260,7 +260,7 @@ public class Scene_PuckSelect : StateBaseClass {
 		{
 			mPlayerButton[i].SetActive(false);
 			mTurnIcon[i].SetActive(false);
-			mPlayerButton[i].GetComponent<tk2dSpriteController>().ColorA = 0.5f;
+			mPlayerButton[i].GetComponent<tk2dSpriteController>().ColorA = BUTTON_DEFAULT_ALPHA;
 		}
 
 		for(int i = 0; i < mPlayerIcon.Length; i++)

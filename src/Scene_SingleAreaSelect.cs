@@ -171,7 +171,7 @@ public class Scene_SingleAreaSelect : MonoBehaviour
             {
                 // Area n starts at endless stage n*5-1, e.g. area 2 starts at 9; area 0 starts at
                 // 0.
-                GameSaveData.SaveEndlessNowData(_buttonNo * 5 - 1);
+                GameSaveData.SaveEndlessNowData(_buttonNo * Define.STAGE_NUM - 1);
                 SetStartFirstAreaFlg(false);
             }
             // Only a started area resets this count; a locked area's tap keeps it.
