@@ -4,7 +4,7 @@ using UnityEngine;
 public class ItemObject : MonoBehaviour {
 
 	// パラメータ
-	private const float ITEM_MIN_VELOCITY = 1.5f;		// 水平速度の上限
+	private const float ITEM_MAX_VELOCITY = 1.5f;		// 水平速度の上限
 
 	// Prefab
 	[SerializeField]
@@ -22,15 +22,15 @@ public class ItemObject : MonoBehaviour {
 
 		// 速度の上限調整
 		CalcManager.mCalcVector3 = rigidbody.velocity;
-		if( CalcManager.mCalcVector3.x < -ITEM_MIN_VELOCITY ) {
-			CalcManager.mCalcVector3.x = -ITEM_MIN_VELOCITY;
-		} else if( CalcManager.mCalcVector3.x > ITEM_MIN_VELOCITY ) {
-			CalcManager.mCalcVector3.x = ITEM_MIN_VELOCITY;
+		if( CalcManager.mCalcVector3.x < -ITEM_MAX_VELOCITY ) {
+			CalcManager.mCalcVector3.x = -ITEM_MAX_VELOCITY;
+		} else if( CalcManager.mCalcVector3.x > ITEM_MAX_VELOCITY ) {
+			CalcManager.mCalcVector3.x = ITEM_MAX_VELOCITY;
 		}
-		if( CalcManager.mCalcVector3.z < -ITEM_MIN_VELOCITY ) {
-			CalcManager.mCalcVector3.z = -ITEM_MIN_VELOCITY;
-		} else if( CalcManager.mCalcVector3.z > ITEM_MIN_VELOCITY ) {
-			CalcManager.mCalcVector3.z = ITEM_MIN_VELOCITY;
+		if( CalcManager.mCalcVector3.z < -ITEM_MAX_VELOCITY ) {
+			CalcManager.mCalcVector3.z = -ITEM_MAX_VELOCITY;
+		} else if( CalcManager.mCalcVector3.z > ITEM_MAX_VELOCITY ) {
+			CalcManager.mCalcVector3.z = ITEM_MAX_VELOCITY;
 		}
 		rigidbody.velocity = CalcManager.mCalcVector3;
 	}
