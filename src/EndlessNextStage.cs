@@ -47,7 +47,7 @@ public class EndlessNextStage : StateBaseClass {
 	public void  START_DIRECTION(int _areaNum , int _stageNum)
 	{
 		// Stages divisible by 5, including 0, hand off to NextStageWarning instead.
-		if (_stageNum % 5 != 0) {
+		if (_stageNum % Define.STAGE_NUM != 0) {
 			// Text 0 and number 0 are moved to mMoveAnhor's x, keeping their own y and z. This is
 			// where the slide-in starts.
 			CalcManager.mCalcVector3 = mMoveAnhor.position;

@@ -74,7 +74,7 @@ public class Main3DObjectManger : MonoBehaviour {
 			
 			// In single mode the area changes every 5 stages and cycles over 3 areas. Stage 12
 			// gives 12/5 = 2 and 2%3 = 2, so area 2; stage 15 gives area 0.
-			mStageManager.CreateEndlessStage( (GameSaveData.LoadEndlessNowData() / 5) % Define.AREA_NUM , GameSaveData.LoadEndlessNowData() , true,0 , 2);
+			mStageManager.CreateEndlessStage( (GameSaveData.LoadEndlessNowData() / Define.STAGE_NUM) % Define.AREA_NUM , GameSaveData.LoadEndlessNowData() , true,0 , 2);
 
 		}else {
 			mStageManager.CreateEndlessStage(0 , 0 , false , _objNum , _playerNum);

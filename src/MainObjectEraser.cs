@@ -273,7 +273,7 @@ public class MainObjectEraser : StateBaseClass {
 		if( PlayerPrefs.GetInt( "SINGLE_MODE_FLG" ) == 1 ) { // エンドレス.
 			// In endless mode every fifth stage is a boss stage, counting from the saved stage
 			// plus one; for example, a saved value of 4 gives 5, and 5 % 5 == 0.
-			if( mPlayerNo == 1 && ( GameSaveData.LoadEndlessNowData() + 1) % 5 == 0 ) { // エンドレスのボスステージではボスエフェクトを表示.
+			if( mPlayerNo == 1 && ( GameSaveData.LoadEndlessNowData() + 1) % Define.STAGE_NUM == 0 ) { // エンドレスのボスステージではボスエフェクトを表示.
 				mEraserEffect.PlayBossEffect( false );
 			}
 			else {

@@ -349,7 +349,7 @@ public class Scene_Main : StateBaseClass
 		if( PlayerPrefs.GetInt( "SINGLE_MODE_FLG" ) == 1 ){
 			// Boss stage when the stage about to be played is a multiple of five, e.g. saved count
 			// 4 makes stage 5 a boss; the "!= 1" test can never be true for a multiple of five.
-			if( ( GameSaveData.LoadEndlessNowData() + 1 ) % 5 == 0 && GameSaveData.LoadEndlessNowData() + 1 != 1 ){
+			if( ( GameSaveData.LoadEndlessNowData() + 1 ) % Define.STAGE_NUM == 0 && GameSaveData.LoadEndlessNowData() + 1 != 1 ){
 				SingletonCustom<AudioManager>.Instance.BgmPlay( AudioManager.BGM_INDEX.BOSS, true, 0f, 0.5f, 1f );
 				if (SingletonCustom<AudioManager>.Instance.IsBgmPlaying(AudioManager.BGM_INDEX.MAIN))
 				{
@@ -502,11 +502,11 @@ public class Scene_Main : StateBaseClass
 					// The count was just raised, so a value of 5, 10, 15... means the boss stage
 					// was cleared; the unlocked area is that value divided by five, e.g. 10
 					// unlocks area 2.
-					if( GameSaveData.LoadEndlessNowData() % 5 == 0 ){
+					if( GameSaveData.LoadEndlessNowData() % Define.STAGE_NUM == 0 ){
 						//ボスを倒した時にボスの背景に変える.
 						mBossDeathFlg		= true;
 						//ボスのエリアを倒したらロック解除.
-						Scene_SingleAreaSelect.SetAreaUnlockButton( GameSaveData.LoadEndlessNowData() / 5 );
+						Scene_SingleAreaSelect.SetAreaUnlockButton( GameSaveData.LoadEndlessNowData() / Define.STAGE_NUM );
 						SetState( StateBossWinCameraDirectionInit , StateBossWinCameraDirection );
 						mIntervalTime = CAMERA_DIRECTION_DELAY_TIME;
 					}else{
@@ -583,9 +583,9 @@ public class Scene_Main : StateBaseClass
 	{
 		// Area index is (count-1)/5 wrapped by Define.AREA_NUM, e.g. count 5 gives area 0 and
 		// count 6 gives area 1, so the direction still shows the area of the boss just beaten.
-		mEndlessNextStage.START_DIRECTION( ( GameSaveData.LoadEndlessNowData() - 1 ) / 5 % Define.AREA_NUM , GameSaveData.LoadEndlessNowData() + 1 );
+		mEndlessNextStage.START_DIRECTION( ( GameSaveData.LoadEndlessNowData() - 1 ) / Define.STAGE_NUM % Define.AREA_NUM , GameSaveData.LoadEndlessNowData() + 1 );
 		//エリアが変わったらハドルを最初にする.
-		if( GetEndlessAreaNum() != ( GameSaveData.LoadEndlessNowData() - 1 ) / 5 % Define.AREA_NUM ){
+		if( GetEndlessAreaNum() != ( GameSaveData.LoadEndlessNowData() - 1 ) / Define.STAGE_NUM % Define.AREA_NUM ){
 			SetState( UpdateStageNum );
 		}else{
 			SetState( UpdateStageNum );
@@ -708,7 +708,7 @@ public class Scene_Main : StateBaseClass
 	{
 		// Area from the saved count, five stages per area, wrapping at Define.AREA_NUM, e.g. 12
 		// gives area 2 when AREA_NUM is 3.
-		return ( GameSaveData.LoadEndlessNowData() / 5 ) % Define.AREA_NUM;
+		return ( GameSaveData.LoadEndlessNowData() / Define.STAGE_NUM ) % Define.AREA_NUM;
 	}
 	public static int GetEndlessStageNum()
 	{
