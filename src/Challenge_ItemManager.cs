@@ -66,7 +66,7 @@ public class Challenge_ItemManager : SingletonCustom<Challenge_ItemManager>
 				itemObject.transform.parent = transform;
 
 				// 飛ばす速度
-				CalcManager.mCalcVector2 = new Vector2((float)(UnityEngine.Random.Range(0, 2) * 2 - 1), (float)(UnityEngine.Random.Range(0, 2) * 2 - 1)) * ITEM_SPEED;
+				CalcManager.mCalcVector2 = new Vector2(UnityEngine.Random.Range(0, 2) * 2 - 1, UnityEngine.Random.Range(0, 2) * 2 - 1) * ITEM_SPEED;
 				// 飛ばす
 				itemObject.rigidbody.velocity = new Vector3(CalcManager.mCalcVector2.x, INITIAL_VELOCITY_Y, CalcManager.mCalcVector2.y);
 
